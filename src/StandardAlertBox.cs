@@ -1,7 +1,6 @@
 using System;
 using QUAVITO;
 using QUAVITO.DataIO;
-using QUAVITO.PubSub;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,0 +1,112 @@
+// The host's typed commands: wait, tap, touch, button, show, quit. The tests drive the game through the same calls.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Commands
+	{
+		/// <summary>Registers the scene builders, loads the first scene and runs a frame so that it is built.</summary>
+		public static void Start(string sceneName)
+		{
+			Scenes.SceneBuilders.RegisterAll();
+			SceneManager.LoadScene(sceneName);
+			Engine.RunFrames(1);
+		}
+
+		public static RuntimePlatform ParsePlatform(string name)
+		{
+			switch (name.ToLowerInvariant())
+			{
+				case "android": return RuntimePlatform.Android;
+				case "ios": return RuntimePlatform.IPhonePlayer;
+				case "tvos": return RuntimePlatform.tvOS;
+				default: throw new ArgumentException("unknown platform " + name);
+			}
+		}
+
+		/// <summary>Runs one command line; false on quit.</summary>
+		public static bool Execute(string line)
+		{
+			string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+				return true;
+			switch (words[0])
+			{
+				case "wait":
+					Engine.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+					break;
+				case "tap":
+					Tap(string.Join(" ", words.Skip(1)));
+					break;
+				case "touch":
+					Input.SimulateTouch(ParsePhase(words[1]), new Vector2(Number(words[2]), Number(words[3])));
+					Engine.RunFrames(1);
+					break;
+				case "button":
+					Input.SimulateButton(string.Join(" ", words.Skip(1)));
+					Engine.RunFrames(2);
+					break;
+				case "show":
+					Console.WriteLine(Show());
+					break;
+				case "quit":
+					return false;
+				default:
+					Console.WriteLine("unknown command: " + line);
+					break;
+			}
+			return true;
+		}
+
+		static float Number(string word)
+		{
+			return float.Parse(word, CultureInfo.InvariantCulture);
+		}
+
+		static TouchPhase ParsePhase(string word)
+		{
+			switch (word)
+			{
+				case "began": return TouchPhase.Began;
+				case "moved": return TouchPhase.Moved;
+				case "ended": return TouchPhase.Ended;
+				default: throw new ArgumentException("touch began|moved|ended X Y");
+			}
+		}
+
+		/// <summary>Clicks the active object of that name: its Button and pointer-click handlers; then runs a frame.</summary>
+		public static bool Tap(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			if (target == null)
+			{
+				Console.WriteLine("tap: no active object named " + name);
+				return false;
+			}
+			ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+			Engine.RunFrames(1);
+			return true;
+		}
+
+		/// <summary>The active scene and the text of every active Text and input field.</summary>
+		public static string Show()
+		{
+			var lines = new System.Collections.Generic.List<string> { "scene: " + SceneManager.GetActiveScene().name };
+			foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+			{
+				if (text.GetComponentInParent<InputField>() == null)
+					lines.Add("  " + text.name + ": " + text.text);
+			}
+			foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>())
+				lines.Add("  " + field.name + " [input]: " + field.text);
+			return string.Join(Environment.NewLine, lines);
+		}
+	}
+}

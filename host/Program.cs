@@ -1,0 +1,47 @@
+// The host: does the engine's part. Registers the scene builders, loads the first scene, runs frames and reads typed
+// commands from a script file or standard input.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string scene = "Mobile_Title";
+			string script = null;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--scene":
+						scene = args[++i];
+						break;
+					case "--platform":
+						Application.platform = Commands.ParsePlatform(args[++i]);
+						break;
+					case "--script":
+						script = args[++i];
+						break;
+					default:
+						Console.Error.WriteLine("usage: Host [--scene NAME] [--platform Android|tvOS] [--script FILE]");
+						return 2;
+				}
+			}
+
+			Commands.Start(scene);
+			TextReader input = script != null ? new StreamReader(script) : Console.In;
+			string line;
+			while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+			{
+				if (!Commands.Execute(line))
+					break;
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Scene stand-ins: each builder creates the objects and components whose scripts a Unity scene runs, and sets only
+// the inspector fields those scripts read. Art is left blank. No game logic lives here.
+using UnityEngine.SceneManagement;
+
+namespace Host.Scenes
+{
+	public static class SceneBuilders
+	{
+		public static void RegisterAll()
+		{
+			SceneManager.RegisterSceneBuilder("Mobile_Title", TitleScene.Build);
+			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
+		}
+	}
+}
