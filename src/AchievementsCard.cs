@@ -79,7 +79,7 @@ public class AchievementsCard : MonoBehaviour
     foreach( Strike.eAchievement achievement in System.Enum.GetValues(typeof(Strike.eAchievement)))
     {
       // Every other enum value must have an icon here, or the lookup throws KeyNotFoundException.
-      if( achievement == Strike.eAchievement.Null || achievement == Strike.eAchievement.RatedTheGame)
+      if( achievement == Strike.eAchievement.UNDEFINED || achievement == Strike.eAchievement.RatedTheGame)
       {
         continue;
       }

@@ -1,3 +1,5 @@
+using Strike;
+
 /// <summary>
 /// Records best scores and, through won tournaments, trophies and rank-ups for the main profile.
 /// </summary>
@@ -101,7 +103,7 @@ public static class BestScoreJudicator
         if (mainProgress == null)
             return;
         
-        if (wonTournamentConfig.trophy == Strike.eTrophy.None)
+        if (wonTournamentConfig.trophy == Strike.eTrophy.NoTrophy)
             return;
 
         // The rank is read before the trophy count goes up so any rank change can be detected.

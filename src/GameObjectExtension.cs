@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 
 public static class GameObjectExtension
 {
@@ -39,7 +38,7 @@ public static class GameObjectExtension
   /// The parent's own layer is left unchanged. The recursive call uses the default isRecursive,
   /// which is only reached when it is true.
   /// </summary>
-  public static void SetChildrensLayer(GameObject parent, int layer, bool isRecursive = true)
+  public static void SetChildrensLayer(this GameObject parent, int layer, bool isRecursive = true)
   {
     foreach (Transform transform in parent.transform)
     {

@@ -291,7 +291,7 @@ public class GameRulesJudicator
 
 		{				
 
-			if ( matchInfo.result != Strike.ePlayResult.None )
+			if ( matchInfo.result != Strike.ePlayResult.StillPlaying )
 
 				continue;
 
@@ -1261,8 +1261,7 @@ public class GameRulesJudicator
 	#region MiniGame
 
 	/// <summary>
-	/// A throw fails the frame if it knocks down a KingPin, or leaves a Glass or VisionTechnology
-	/// pin standing.
+	/// A throw fails the frame if it knocks down a KingPin, or leaves a Glass pin standing.
 	/// </summary>
 	public static bool MiniGame_IsFrameClear ( PlayerGameInfo gameInfo, PlayerThrowInfo throwInfo )
 
@@ -1301,14 +1300,6 @@ public class GameRulesJudicator
 			}
 
 			
-
-			if ( pinNumber.type == Strike.ePinType.VisionTechnology )
-
-			{
-
-				return false;
-
-			}
 
 		}
 

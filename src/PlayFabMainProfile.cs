@@ -5,7 +5,6 @@ using PlayFab;
 using PlayFab.ClientModels;
 using Strike;
 using QUAVITO.DataIO;
-using Tracking;
 using UnityEngine;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using PlayFab;
 using PlayFab.ClientModels;
-using IOTools;
-using Tracking;
 using UnityEngine;
 
 /// <summary>

@@ -6,7 +6,7 @@ using System;
 /// Editor test profile. It also serves as its own Inventory and iProgression, so its counters and
 /// item checks are what callers read in local tests.
 /// </summary>
-public class ProfilePlaceholder : MonoBehaviour, iMainProfile
+public class ProfilePlaceholder : MonoBehaviour, iMainProfile, Inventory, iProgression
 {
 	/// <summary>
 	/// Sample profile class for local testing of new player profile customization features.

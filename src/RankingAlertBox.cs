@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using System;
 
 using QUAVITO.DataIO;
+using Strike;
 
 /// <summary>
 /// Rank-up announcement; lights as many stars as the rank has and dims the others.

@@ -69,7 +69,7 @@ public struct TimeStampedValue : ISerializationCallbackReceiver
         // loses every timestamp comparison in a merge.
         try
         {
-            timeStamp = DateTime.FromFileTimeUtc(_timeStampBinary);
+            timeStamp = DateTime.FromFileTime(_timeStampBinary);
         }
         catch (Exception)
         {

@@ -71,7 +71,7 @@ namespace UnityEngine.StandIn
 				return LiveObjects().Where(g => g.activeInHierarchy).Cast<Object>().ToArray();
 			return LiveObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components)
-				.Where(c => !c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled || !(c is MonoBehaviour)))
+				.Where(c => !c.destroyed && type.IsInstanceOfType(c))
 				.Cast<Object>().ToArray();
 		}
 

@@ -334,10 +334,12 @@ namespace UnityEngine
 				Vector2 parentSize = ParentSize();
 				float w = (anchorMax.x - anchorMin.x) * parentSize.x + sizeDelta.x;
 				float h = (anchorMax.y - anchorMin.y) * parentSize.y + sizeDelta.y;
-				if (parent == null && gameObject.GetComponent<Canvas>() != null)
+				Canvas canvas = parent == null ? gameObject.GetComponent<Canvas>() : null;
+				if (canvas != null)
 				{
-					w = parentSize.x;
-					h = parentSize.y;
+					float scale = canvas.scaleFactor > 0f ? canvas.scaleFactor : 1f;
+					w = parentSize.x / scale;
+					h = parentSize.y / scale;
 				}
 				return new Rect(-pivot.x * w, -pivot.y * h, w, h);
 			}

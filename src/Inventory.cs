@@ -1,0 +1,7 @@
+/// <summary>
+/// The items a profile owns.
+/// </summary>
+public interface Inventory
+{
+	bool ownsItemId(string id);
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How iMainProfile.SaveData ended.
+/// </summary>
+public enum eMainProfileSaveResult
+{
+	Success,
+	NoChanges,
+	Failure
+}

@@ -1,0 +1,47 @@
+// Stand-in for Photon PUN (classic) PhotonPlayer: a player of a room, held in memory. Custom properties are merged
+// in place (string keys only; a null value removes its key); nothing is sent to a server.
+using ExitGames.Client.Photon;
+
+public class PhotonPlayer
+{
+	readonly int actorID;
+
+	// Anything the game hangs on the player (Strike keeps its iProfile here).
+	public object TagObject;
+
+	public PhotonPlayer(bool isLocal, int actorID, string name)
+	{
+		IsLocal = isLocal;
+		this.actorID = actorID;
+		NickName = name;
+		CustomProperties = new Hashtable();
+	}
+
+	public int ID
+	{
+		get { return actorID; }
+	}
+
+	public bool IsLocal { get; private set; }
+
+	public string NickName { get; set; }
+
+	public string UserId { get; set; }
+
+	public Hashtable CustomProperties { get; private set; }
+
+	public void SetCustomProperties(Hashtable propertiesToSet)
+	{
+		if (propertiesToSet == null)
+			return;
+		foreach (var pair in propertiesToSet)
+		{
+			if (!(pair.Key is string))
+				continue;
+			if (pair.Value == null)
+				CustomProperties.Remove(pair.Key);
+			else
+				CustomProperties[pair.Key] = pair.Value;
+		}
+	}
+}

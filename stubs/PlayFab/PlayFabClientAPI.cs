@@ -1,0 +1,161 @@
+// Stand-in for the PlayFab SDK (PlayFab.PlayFabClientAPI): the client calls the game makes, answered by the in-memory
+// PlayFabService. A call takes its request and the client's session ticket at once, as the real SDK sends them; the
+// service handles it on a later frame (UnityEngine.StandIn.Engine.Post) and the result or the error goes to the
+// callback then. Every call but the login needs a session: with none it fails as NotAuthenticated (401), with a
+// ticket the service never issued as InvalidTicket (401). While PlayFabStandIn.Offline is set every call fails with
+// ConnectionError.
+using System;
+using System.Collections.Generic;
+using PlayFab.ClientModels;
+using PlayFab.Internal;
+using PlayFab.StandIn;
+using UnityEngine.StandIn;
+
+namespace PlayFab
+{
+	public static class PlayFabClientAPI
+	{
+		static void Send<TResult>(bool needsSession, Func<Account, TResult> handle, Action<TResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string ticket = PlayFabHttp.AuthKey;
+			int generation = PlayFabService.Generation;
+			Engine.Post(() =>
+			{
+				if (generation != PlayFabService.Generation)
+					return;
+
+				TResult result;
+				try
+				{
+					if (PlayFabService.Offline)
+						throw PlayFabService.ConnectionFailure();
+					Account account = needsSession ? PlayFabService.Authenticate(ticket) : null;
+					result = handle(account);
+				}
+				catch (ServiceException e)
+				{
+					if (errorCallback != null)
+						errorCallback(e.Error);
+					return;
+				}
+				if (resultCallback != null)
+					resultCallback(result);
+			});
+		}
+
+		// Session
+
+		public static bool IsClientLoggedIn()
+		{
+			return !string.IsNullOrEmpty(PlayFabHttp.AuthKey);
+		}
+
+		public static void ForgetClientCredentials()
+		{
+			PlayFabHttp.AuthKey = null;
+		}
+
+		// Logs in with the account of the device id; with CreateAccount, a device with no account gets a new one.
+		public static void LoginWithAndroidDeviceID(LoginWithAndroidDeviceIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string titleId = string.IsNullOrEmpty(request.TitleId) ? PlayFabSettings.TitleId : request.TitleId;
+			string deviceId = request.AndroidDeviceId;
+			bool createAccount = request.CreateAccount == true;
+			Send(false, account =>
+			{
+				string ticket;
+				LoginResult result = PlayFabService.LoginWithDevice(titleId, deviceId, createAccount, out ticket);
+				PlayFabHttp.AuthKey = ticket;
+				return result;
+			}, resultCallback, errorCallback);
+		}
+
+		// Player
+
+		public static void GetPlayerCombinedInfo(GetPlayerCombinedInfoRequest request, Action<GetPlayerCombinedInfoResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			GetPlayerCombinedInfoRequestParams parameters = Copy(request.InfoRequestParameters);
+			Send(true, account => new GetPlayerCombinedInfoResult { InfoResultPayload = PlayFabService.CombinedInfo(account, parameters) },
+				resultCallback, errorCallback);
+		}
+
+		public static void GetPlayerStatistics(GetPlayerStatisticsRequest request, Action<GetPlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			Send(true, account => new GetPlayerStatisticsResult { Statistics = PlayFabService.Statistics(account) },
+				resultCallback, errorCallback);
+		}
+
+		public static void UpdateAvatarUrl(UpdateAvatarUrlRequest request, Action<EmptyResponse> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string imageUrl = request.ImageUrl;
+			Send(true, account =>
+			{
+				account.AvatarUrl = string.IsNullOrEmpty(imageUrl) ? null : imageUrl;
+				return new EmptyResponse();
+			}, resultCallback, errorCallback);
+		}
+
+		public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string displayName = request.DisplayName;
+			Send(true, account => new UpdateUserTitleDisplayNameResult { DisplayName = PlayFabService.UpdateDisplayName(account, displayName) },
+				resultCallback, errorCallback);
+		}
+
+		public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			Dictionary<string, string> data = request.Data == null ? null : new Dictionary<string, string>(request.Data);
+			UserDataPermission permission = request.Permission ?? UserDataPermission.Private;
+			Send(true, account =>
+			{
+				PlayFabService.UpdateUserData(account, data, permission);
+				return new UpdateUserDataResult();
+			}, resultCallback, errorCallback);
+		}
+
+		public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			Send(true, account => new GetUserDataResult { Data = PlayFabService.UserData(account) },
+				resultCallback, errorCallback);
+		}
+
+		// Title
+
+		public static void GetTime(GetTimeRequest request, Action<GetTimeResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			Send(true, account => new GetTimeResult { Time = DateTime.UtcNow }, resultCallback, errorCallback);
+		}
+
+		public static void GetTitleData(GetTitleDataRequest request, Action<GetTitleDataResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			Send(true, account => new GetTitleDataResult { Data = PlayFabService.TitleData() }, resultCallback, errorCallback);
+		}
+
+		public static void GetCatalogItems(GetCatalogItemsRequest request, Action<GetCatalogItemsResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string catalogVersion = request.CatalogVersion;
+			Send(true, account => new GetCatalogItemsResult { Catalog = PlayFabService.Catalog(catalogVersion) },
+				resultCallback, errorCallback);
+		}
+
+		static GetPlayerCombinedInfoRequestParams Copy(GetPlayerCombinedInfoRequestParams p)
+		{
+			if (p == null)
+				return null;
+			return new GetPlayerCombinedInfoRequestParams
+			{
+				GetUserAccountInfo = p.GetUserAccountInfo,
+				GetUserData = p.GetUserData,
+				GetUserInventory = p.GetUserInventory,
+				GetUserVirtualCurrency = p.GetUserVirtualCurrency,
+				GetPlayerProfile = p.GetPlayerProfile,
+				GetPlayerStatistics = p.GetPlayerStatistics,
+				ProfileConstraints = p.ProfileConstraints == null ? null : new PlayerProfileViewConstraints
+				{
+					ShowDisplayName = p.ProfileConstraints.ShowDisplayName,
+					ShowAvatarUrl = p.ProfileConstraints.ShowAvatarUrl
+				}
+			};
+		}
+	}
+}

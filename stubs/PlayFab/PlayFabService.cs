@@ -1,0 +1,311 @@
+// Stand-in for the PlayFab SDK: the PlayFab service itself, in memory for the run (a single title). It keeps an account
+// per Android device id (display name, avatar URL, first and last login, user data, statistics, virtual currency and
+// inventory), the session tickets it issued, and the title's data, catalogs and currencies (the title has "CO",
+// starting at 0). PlayFabClientAPI calls it when a request "arrives", on a later frame; errors are thrown as
+// ServiceException and handed to the error callback. PlayFabStandIn resets and seeds it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PlayFab.ClientModels;
+
+namespace PlayFab.StandIn
+{
+	internal sealed class Account
+	{
+		public string PlayFabId;
+		public DateTime? FirstLogin;
+		public DateTime? LastLogin;
+		public string DisplayName;
+		public string AvatarUrl;
+		public readonly Dictionary<string, UserDataRecord> UserData = new Dictionary<string, UserDataRecord>();
+		public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
+		public readonly Dictionary<string, int> VirtualCurrency = new Dictionary<string, int>();
+		public readonly List<string> Inventory = new List<string>();
+	}
+
+	internal sealed class ServiceException : Exception
+	{
+		public readonly PlayFabError Error;
+
+		public ServiceException(PlayFabError error) : base(error.ErrorMessage)
+		{
+			Error = error;
+		}
+	}
+
+	internal static class PlayFabService
+	{
+		// The key of the primary catalog, which a request with no CatalogVersion reads.
+		internal const string PrimaryCatalog = "";
+		const int DisplayNameMinLength = 3;
+		const int DisplayNameMaxLength = 25;
+		const int MaxUserDataKeysPerUpdate = 10;
+
+		static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+		static readonly Dictionary<string, Account> accountsByDevice = new Dictionary<string, Account>();
+		static readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();
+		static readonly Dictionary<string, string> titleData = new Dictionary<string, string>();
+		static readonly Dictionary<string, List<CatalogItem>> catalogs = new Dictionary<string, List<CatalogItem>>();
+		static readonly Dictionary<string, int> currencies = new Dictionary<string, int>();
+		static Random random;
+
+		// Answers to calls made before the last Reset are dropped.
+		internal static int Generation { get; private set; }
+
+		internal static bool Offline { get; set; }
+
+		static PlayFabService()
+		{
+			Reset();
+		}
+
+		internal static void Reset()
+		{
+			accounts.Clear();
+			accountsByDevice.Clear();
+			sessions.Clear();
+			titleData.Clear();
+			catalogs.Clear();
+			currencies.Clear();
+			currencies["CO"] = 0;
+			random = new Random(20170601);
+			Offline = false;
+			Generation++;
+		}
+
+		// Errors
+
+		static ServiceException Failure(int httpCode, string httpStatus, PlayFabErrorCode code, string message, string field, string detail)
+		{
+			PlayFabError error = new PlayFabError
+			{
+				HttpCode = httpCode,
+				HttpStatus = httpStatus,
+				Error = code,
+				ErrorMessage = message
+			};
+			if (field != null)
+				error.ErrorDetails = new Dictionary<string, List<string>> { { field, new List<string> { detail } } };
+			return new ServiceException(error);
+		}
+
+		static ServiceException BadRequest(PlayFabErrorCode code, string message, string field = null, string detail = null)
+		{
+			return Failure(400, "BadRequest", code, message, field, detail);
+		}
+
+		internal static ServiceException ConnectionFailure()
+		{
+			return Failure(0, "ConnectionError", PlayFabErrorCode.ConnectionError, "Cannot connect to the PlayFab service", null, null);
+		}
+
+		// Accounts and sessions
+
+		internal static Account Authenticate(string ticket)
+		{
+			if (string.IsNullOrEmpty(ticket))
+				throw Failure(401, "Unauthorized", PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method", null, null);
+			Account account;
+			if (!sessions.TryGetValue(ticket, out account))
+				throw Failure(401, "Unauthorized", PlayFabErrorCode.InvalidTicket, "Invalid session ticket", null, null);
+			return account;
+		}
+
+		internal static LoginResult LoginWithDevice(string titleId, string deviceId, bool createAccount, out string ticket)
+		{
+			if (string.IsNullOrEmpty(titleId))
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "TitleId", "The TitleId field is required.");
+			if (string.IsNullOrEmpty(deviceId))
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "AndroidDeviceId", "The AndroidDeviceId field is required.");
+
+			bool created = false;
+			Account account;
+			if (!accountsByDevice.TryGetValue(deviceId, out account))
+			{
+				if (!createAccount)
+					throw BadRequest(PlayFabErrorCode.AccountNotFound, "User not found");
+				account = CreateAccount();
+				accountsByDevice[deviceId] = account;
+				created = true;
+			}
+
+			DateTime now = DateTime.UtcNow;
+			if (account.FirstLogin == null)
+				account.FirstLogin = now;
+			account.LastLogin = now;
+
+			ticket = account.PlayFabId + "-" + NewHex(8) + "-" + sessions.Count.ToString("X");
+			sessions[ticket] = account;
+			return new LoginResult { PlayFabId = account.PlayFabId, NewlyCreated = created };
+		}
+
+		static Account CreateAccount()
+		{
+			string id;
+			do
+				id = NewHex(8);
+			while (accounts.ContainsKey(id));
+
+			Account account = new Account { PlayFabId = id };
+			foreach (KeyValuePair<string, int> currency in currencies)
+				account.VirtualCurrency[currency.Key] = currency.Value;
+			accounts[id] = account;
+			return account;
+		}
+
+		static string NewHex(int byteCount)
+		{
+			byte[] bytes = new byte[byteCount];
+			random.NextBytes(bytes);
+			return Convert.ToHexString(bytes);
+		}
+
+		internal static Account AccountById(string playFabId)
+		{
+			Account account;
+			if (playFabId == null || !accounts.TryGetValue(playFabId, out account))
+				throw new ArgumentException("PlayFab stand-in: no account " + playFabId);
+			return account;
+		}
+
+		internal static string PlayFabIdForDevice(string deviceId)
+		{
+			Account account;
+			return deviceId != null && accountsByDevice.TryGetValue(deviceId, out account) ? account.PlayFabId : null;
+		}
+
+		// Player data
+
+		internal static GetPlayerCombinedInfoResultPayload CombinedInfo(Account account, GetPlayerCombinedInfoRequestParams parameters)
+		{
+			if (parameters == null)
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "InfoRequestParameters", "The InfoRequestParameters field is required.");
+
+			GetPlayerCombinedInfoResultPayload payload = new GetPlayerCombinedInfoResultPayload();
+			if (parameters.GetUserAccountInfo)
+				payload.AccountInfo = new UserAccountInfo { TitleInfo = new UserTitleInfo { FirstLogin = account.FirstLogin, LastLogin = account.LastLogin } };
+			if (parameters.GetUserData)
+				payload.UserData = UserData(account);
+			if (parameters.GetUserInventory)
+				payload.UserInventory = account.Inventory.Select(id => new ItemInstance { ItemId = id }).ToList();
+			if (parameters.GetUserVirtualCurrency)
+				payload.UserVirtualCurrency = new Dictionary<string, int>(account.VirtualCurrency);
+			if (parameters.GetPlayerProfile)
+			{
+				PlayerProfileViewConstraints show = parameters.ProfileConstraints;
+				payload.PlayerProfile = new PlayerProfileModel
+				{
+					DisplayName = show == null || show.ShowDisplayName ? account.DisplayName : null,
+					AvatarUrl = show != null && show.ShowAvatarUrl ? account.AvatarUrl : null
+				};
+			}
+			if (parameters.GetPlayerStatistics)
+				payload.PlayerStatistics = Statistics(account);
+			return payload;
+		}
+
+		internal static List<StatisticValue> Statistics(Account account)
+		{
+			return account.Statistics.Select(s => new StatisticValue { StatisticName = s.Key, Value = s.Value }).ToList();
+		}
+
+		internal static Dictionary<string, UserDataRecord> UserData(Account account)
+		{
+			return account.UserData.ToDictionary(r => r.Key, r => new UserDataRecord
+			{
+				Value = r.Value.Value,
+				LastUpdated = r.Value.LastUpdated,
+				Permission = r.Value.Permission
+			});
+		}
+
+		internal static void UpdateUserData(Account account, Dictionary<string, string> data, UserDataPermission permission)
+		{
+			if (data == null)
+				return;
+			if (data.Count > MaxUserDataKeysPerUpdate)
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "Data", "At most " + MaxUserDataKeysPerUpdate + " keys can be updated at once.");
+			foreach (string key in data.Keys)
+			{
+				if (string.IsNullOrWhiteSpace(key) || key.Trim().StartsWith("!", StringComparison.Ordinal))
+					throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "Data", "Invalid key '" + key + "'.");
+			}
+
+			DateTime now = DateTime.UtcNow;
+			foreach (KeyValuePair<string, string> entry in data)
+			{
+				string key = entry.Key.Trim();
+				if (entry.Value == null)
+					account.UserData.Remove(key);
+				else
+					account.UserData[key] = new UserDataRecord { Value = entry.Value, LastUpdated = now, Permission = permission };
+			}
+		}
+
+		internal static string UpdateDisplayName(Account account, string displayName)
+		{
+			if (displayName == null || displayName.Length < DisplayNameMinLength || displayName.Length > DisplayNameMaxLength)
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "DisplayName",
+					"The DisplayName field must be between " + DisplayNameMinLength + " and " + DisplayNameMaxLength + " characters long.");
+			foreach (Account other in accounts.Values)
+			{
+				if (other != account && string.Equals(other.DisplayName, displayName, StringComparison.OrdinalIgnoreCase))
+					throw BadRequest(PlayFabErrorCode.NameNotAvailable, "Name not available");
+			}
+			account.DisplayName = displayName;
+			return displayName;
+		}
+
+		// Title
+
+		internal static Dictionary<string, string> TitleData()
+		{
+			return new Dictionary<string, string>(titleData);
+		}
+
+		internal static void SetTitleData(string key, string value)
+		{
+			if (value == null)
+				titleData.Remove(key);
+			else
+				titleData[key] = value;
+		}
+
+		internal static List<CatalogItem> Catalog(string catalogVersion)
+		{
+			List<CatalogItem> items;
+			if (!catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items))
+				return new List<CatalogItem>();
+			return items.Select(i => new CatalogItem { ItemId = i.ItemId, DisplayName = i.DisplayName }).ToList();
+		}
+
+		internal static void AddCatalogItem(string catalogVersion, string itemId, string displayName)
+		{
+			if (string.IsNullOrEmpty(itemId))
+				throw new ArgumentException("PlayFab stand-in: a catalog item needs an id");
+			string version = catalogVersion ?? PrimaryCatalog;
+			List<CatalogItem> items;
+			if (!catalogs.TryGetValue(version, out items))
+				catalogs[version] = items = new List<CatalogItem>();
+			items.RemoveAll(i => i.ItemId == itemId);
+			items.Add(new CatalogItem { ItemId = itemId, DisplayName = displayName });
+		}
+
+		internal static void GrantItem(string playFabId, string itemId, string catalogVersion)
+		{
+			Account account = AccountById(playFabId);
+			List<CatalogItem> items;
+			if (!catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items) || !items.Any(i => i.ItemId == itemId))
+				throw new ArgumentException("PlayFab stand-in: no item " + itemId + " in catalog '" + catalogVersion + "'");
+			account.Inventory.Add(itemId);
+		}
+
+		internal static void AddVirtualCurrency(string playFabId, string currencyCode, int amount)
+		{
+			Account account = AccountById(playFabId);
+			if (currencyCode == null || !currencies.ContainsKey(currencyCode))
+				throw new ArgumentException("PlayFab stand-in: the title has no currency " + currencyCode);
+			account.VirtualCurrency[currencyCode] += amount;
+		}
+	}
+}
