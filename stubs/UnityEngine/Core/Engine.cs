@@ -391,7 +391,7 @@ namespace UnityEngine.StandIn
 			}
 		}
 
-		/// <summary>Unloads everything and sets the clock back, for a fresh start (tests).</summary>
+		/// <summary>Unloads everything, sets the clock back and rereads PlayerPrefs from the data folder: a fresh start.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -414,6 +414,7 @@ namespace UnityEngine.StandIn
 			Time.Reset();
 			Input.Reset();
 			SceneManager.Reset();
+			PlayerPrefs.Reload();
 		}
 	}
 }

@@ -1,0 +1,78 @@
+using System.Threading;
+using Strike;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Tests
+{
+	public class ProfileTests
+	{
+		[Fact]
+		public void OfflineProfileIsReadBackInANewRun()
+		{
+			using (GameRun run = new GameRun("Mobile_Title"))
+			{
+				OfflineMainProfile profile = new OfflineMainProfile();
+				profile.Load();
+				profile.displayName = "Ada";
+				profile.ballIDs = new[] { eBallID.RedHouseBall, eBallID.BlueHouseBall };
+				profile.progress.SetBestScoreForGame(187, "classic");
+				((Progression)profile.progress).IncrementWonCountForTrophy(eTrophy.Club);
+				profile.progress.IncrementCountForAchievement(eAchievement.RatedTheGame);
+				profile.SaveData();
+
+				Engine.Reset();
+
+				OfflineMainProfile reloaded = new OfflineMainProfile();
+				reloaded.Load();
+				Assert.Equal("Ada", reloaded.displayName);
+				Assert.Equal(new[] { eBallID.RedHouseBall, eBallID.BlueHouseBall }, reloaded.ballIDs);
+				Assert.Equal(187, reloaded.progress.BestScoreForGame("classic"));
+				Assert.Equal(1, reloaded.progress.WonCountForTrophy(eTrophy.Club));
+				Assert.Equal(1, reloaded.progress.CountForAchievement(eAchievement.RatedTheGame));
+				Assert.Equal(-1, reloaded.progress.BestScoreForGame("never-played"));
+			}
+		}
+
+		[Fact]
+		public void MergeKeepsTheNewestValueOfEachKey()
+		{
+			Progression older = new Progression();
+			Progression newer = new Progression();
+			for (int i = 0; i < 5; i++)
+				older.IncrementWonCountForTrophy(eTrophy.Club);
+			older.SetBestScoreForGame(150, "only-older");
+			Thread.Sleep(5);
+			for (int i = 0; i < 3; i++)
+				newer.IncrementWonCountForTrophy(eTrophy.Club);
+
+			Progression merged = Progression.Merged(older, newer);
+			Assert.Equal(3, merged.WonCountForTrophy(eTrophy.Club));
+			Assert.Equal(150, merged.BestScoreForGame("only-older"));
+
+			newer.Merge(older);
+			Assert.Equal(3, newer.WonCountForTrophy(eTrophy.Club));
+			Assert.Equal(150, newer.BestScoreForGame("only-older"));
+		}
+
+		[Fact]
+		public void LegacyBestScoreIsImportedAndLosesToANewerScore()
+		{
+			using (GameRun run = new GameRun("Mobile_Title"))
+			{
+				PlayerPrefs.SetInt("classic_Strike_Profile_Score", 120);
+				Progression imported = new Progression();
+				Assert.Equal(120, imported.BestScoreForGame("classic"));
+				imported.SetBestScoreForGame(110, "classic");
+				Assert.Equal(120, imported.BestScoreForGame("classic"));
+
+				Progression played = new Progression();
+				PlayerPrefs.DeleteKey("classic_Strike_Profile_Score");
+				played.SetBestScoreForGame(90, "classic");
+				imported.Merge(played);
+				Assert.Equal(90, imported.BestScoreForGame("classic"));
+			}
+		}
+	}
+}

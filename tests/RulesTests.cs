@@ -1,0 +1,107 @@
+using System.Linq;
+using Strike;
+using Xunit;
+
+namespace Tests
+{
+	public class RulesTests
+	{
+		static MatchState Match(eGameRules rules, params int[][] throwsPerPlayer)
+		{
+			MatchState match = new MatchState { gameRules = rules, matchInfos = new PlayerMatchInfo[throwsPerPlayer.Length] };
+			for (int p = 0; p < throwsPerPlayer.Length; p++)
+			{
+				match.matchInfos[p] = Bowler.NewMatchInfo(rules);
+				Bowler.Bowl(match.matchInfos[p], throwsPerPlayer[p]);
+			}
+			return match;
+		}
+
+		static int[] Game(int pinsEachThrow)
+		{
+			return Enumerable.Repeat(pinsEachThrow, 20).ToArray();
+		}
+
+		[Fact]
+		public void MatchResultsGiveWinnerAndLoser()
+		{
+			MatchState match = Match(eGameRules.ClassicTenPin, Game(3), Game(4));
+			Assert.True(GameRulesJudicator.IsMatchFinished(match));
+			GameRulesJudicator.CalcMatchResults(match);
+			Assert.Equal(ePlayResult.Loser, match.matchInfos[0].result);
+			Assert.Equal(ePlayResult.Winner, match.matchInfos[1].result);
+		}
+
+		[Fact]
+		public void TiedScoresShareAPlacing()
+		{
+			MatchState draw = Match(eGameRules.ClassicTenPin, Game(4), Game(4));
+			GameRulesJudicator.CalcMatchResults(draw);
+			Assert.All(draw.matchInfos, m => Assert.Equal(ePlayResult.Draw, m.result));
+
+			MatchState three = Match(eGameRules.ClassicTenPin, Game(4), Game(4), Game(2));
+			GameRulesJudicator.CalcMatchResults(three);
+			Assert.Equal(new[] { ePlayResult.Winner, ePlayResult.Winner, ePlayResult.ThirdPlace }, three.matchInfos.Select(m => m.result));
+		}
+
+		[Fact]
+		public void ForfeitLeavesTheOtherPlayerTheWinnerEvenUnfinished()
+		{
+			MatchState match = Match(eGameRules.ClassicTenPin, new[] { 5 }, Game(4));
+			match.matchInfos[1].result = ePlayResult.Forfeited;
+			Assert.True(GameRulesJudicator.IsMatchForfeited(match));
+			GameRulesJudicator.CalcMatchResults(match);
+			Assert.Equal(ePlayResult.Winner, match.matchInfos[0].result);
+		}
+
+		[Fact]
+		public void SeriesMatchIsNotFinishedUntilEveryGameIsPlayed()
+		{
+			MatchState match = Match(eGameRules.ClassicTenPin, Game(1));
+			match.totalGames = 3;
+			Assert.False(GameRulesJudicator.IsMatchFinished(match));
+		}
+
+		static PlayerThrowInfo Throw(string starting, string toppled)
+		{
+			PlayerThrowInfo throwInfo = new PlayerThrowInfo(new PinLayout(starting));
+			throwInfo.ToppledPinLayout = new PinLayout(toppled);
+			return throwInfo;
+		}
+
+		[Fact]
+		public void MiniGameFrameFailsOnAKingPinOrAStandingGlassPin()
+		{
+			Assert.True(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("1,2,3", "2,3")));
+			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("k1,2,3", "k1,2,3")));
+			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("g1,2,3", "2,3")));
+		}
+
+		[Fact]
+		public void MiniGameEndsWhenClearedOrOnTheLastAttempt()
+		{
+			MatchState match = new MatchState { gameRules = eGameRules.MiniGame, framesPinLayoutDesc = new[] { "7,10", "4,6" }, matchInfos = new[] { new PlayerMatchInfo() } };
+			PlayerGameInfo game = new PlayerGameInfo(eGameRules.MiniGame, 2) { totalAttemptsRemaining = 1 };
+			match.matchInfos[0].AddGame(game);
+			game.AddFrame();
+			game.LastFrame().isCleared = true;
+			Assert.False(GameRulesJudicator.IsGameFinished(match));
+
+			game.AddFrame();
+			Assert.False(GameRulesJudicator.IsGameFinished(match));
+			game.totalAttemptsRemaining = 0;
+			Assert.True(GameRulesJudicator.IsGameFinished(match));
+			Assert.Equal("1/2", ScoreFormatter.ScoreDescription(game));
+
+			game.LastFrame().isCleared = true;
+			Assert.True(GameRulesJudicator.MiniGame_IsGameClear(match));
+			Assert.Equal(2, GameRulesJudicator.MaxScoreForGameRules(eGameRules.MiniGame, match.TotalFrames));
+		}
+
+		[Fact]
+		public void MegaLaneRacksAreTriangular()
+		{
+			Assert.Equal(new[] { 1, 3, 6, 10, 15 }, Enumerable.Range(1, 5).Select(GameRulesJudicator.MegaLane_TotalPinsForFrameNumber));
+		}
+	}
+}
