@@ -36,6 +36,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OnlineLoginMergesProgressBothWays()
+		{
+			using (GameRun run = new GameRun("Mobile_Title"))
+			{
+				PlayFab.StandIn.PlayFabStandIn.Reset();
+				PlayFabLoginManager.Init("TEST");
+				ProfileManager.offlineMainProfile.progress.SetBestScoreForGame(140, "offline-best");
+				ProfileManager.offlineMainProfile.SaveData();
+
+				PlayFabMainProfile online = null;
+				PlayFabLoginManager.AutoLogin(profile => online = profile);
+				Assert.True(Engine.RunUntil(() => online != null, 5f));
+				online.progress.SetBestScoreForGame(210, "online-best");
+				ProfileManager.mainProfile = online;
+				Engine.RunFor(1f);
+
+				Assert.Equal(140, online.progress.BestScoreForGame("offline-best"));
+				Assert.Equal(210, ProfileManager.offlineMainProfile.progress.BestScoreForGame("online-best"));
+				Assert.Equal(online.displayName, ProfileManager.offlineMainProfile.displayName);
+				ProfileManager.mainProfile = null;
+			}
+		}
+
+		[Fact]
 		public void MergeKeepsTheNewestValueOfEachKey()
 		{
 			Progression older = new Progression();

@@ -99,6 +99,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SplitsAreNamedFromTheShippedSplitsData()
+		{
+			PlayerThrowInfo leftSevenTen = Throw("1,2,3,4,5,6,7,8,9,10", "1,2,3,4,5,6,8,9");
+			Assert.Equal("The 7-10 Split!", SplitsChecker.SplitName(leftSevenTen.RemainingPinLayout));
+			Assert.True(SplitsChecker.Is710Split(leftSevenTen.RemainingPinLayout));
+			Assert.False(SplitsChecker.IsSplit(new PinLayout("1,2,3")));
+			Assert.True(SplitsChecker.HasSleeperPin(new PinLayout("2,8")));
+		}
+
+		[Fact]
 		public void MegaLaneRacksAreTriangular()
 		{
 			Assert.Equal(new[] { 1, 3, 6, 10, 15 }, Enumerable.Range(1, 5).Select(GameRulesJudicator.MegaLane_TotalPinsForFrameNumber));
