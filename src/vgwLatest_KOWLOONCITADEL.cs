@@ -10,7 +10,6 @@ using QUAVITO;
 using QUAVITO.Admob;
 using QUAVITO.DataIO;
 
-
 using Strike;
 
 /// <summary>

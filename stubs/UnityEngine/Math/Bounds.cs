@@ -16,19 +16,16 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+		public Vector3 extents { get { return m_Extents; } }
 
 		public Vector3 min
 		{
 			get { return m_Center - m_Extents; }
-			set { SetMinMax(value, max); }
 		}
 
 		public Vector3 max
 		{
 			get { return m_Center + m_Extents; }
-			set { SetMinMax(min, value); }
 		}
 
 		public void SetMinMax(Vector3 min, Vector3 max)
@@ -37,97 +34,9 @@ namespace UnityEngine
 			m_Center = min + m_Extents;
 		}
 
-		public void Encapsulate(Vector3 point)
-		{
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
 		public void Encapsulate(Bounds bounds)
 		{
 			SetMinMax(Vector3.Min(min, bounds.min), Vector3.Max(max, bounds.max));
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			return point.x >= lo.x && point.x <= hi.x
-				&& point.y >= lo.y && point.y <= hi.y
-				&& point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			Vector3 olo = bounds.min;
-			Vector3 ohi = bounds.max;
-			return lo.x <= ohi.x && hi.x >= olo.x
-				&& lo.y <= ohi.y && hi.y >= olo.y
-				&& lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Min(Vector3.Max(point, min), max);
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			return IntersectRay(ray, out float distance);
-		}
-
-		// Slab test; distance is where the ray enters the box (0 if it starts inside).
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			distance = 0f;
-			float tMin = float.NegativeInfinity;
-			float tMax = float.PositiveInfinity;
-			Vector3 o = ray.origin;
-			Vector3 d = ray.direction;
-			Vector3 lo = min;
-			Vector3 hi = max;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(d[i]) < 1e-12f)
-				{
-					if (o[i] < lo[i] || o[i] > hi[i])
-						return false;
-					continue;
-				}
-				float t1 = (lo[i] - o[i]) / d[i];
-				float t2 = (hi[i] - o[i]) / d[i];
-				if (t1 > t2)
-				{
-					float tmp = t1;
-					t1 = t2;
-					t2 = tmp;
-				}
-				tMin = Math.Max(tMin, t1);
-				tMax = Math.Min(tMax, t2);
-				if (tMin > tMax)
-					return false;
-			}
-			if (tMax < 0f)
-				return false;
-			distance = Math.Max(tMin, 0f);
-			return true;
 		}
 
 		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents; }
@@ -140,11 +49,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return "Center: " + m_Center.ToString() + ", Extents: " + m_Extents.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return "Center: " + m_Center.ToString(format) + ", Extents: " + m_Extents.ToString(format);
 		}
 	}
 }

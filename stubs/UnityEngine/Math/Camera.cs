@@ -16,10 +16,6 @@ namespace UnityEngine
 
 		bool hasCustomAspect;
 		float m_Aspect;
-		bool hasCustomProjection;
-		Matrix4x4 m_ProjectionMatrix;
-		bool hasCustomWorldToCamera;
-		Matrix4x4 m_WorldToCameraMatrix;
 
 		// First enabled camera on an active object tagged "MainCamera".
 		public static Camera main
@@ -39,18 +35,6 @@ namespace UnityEngine
 		{
 			get { return m_FieldOfView; }
 			set { m_FieldOfView = value; }
-		}
-
-		public float nearClipPlane
-		{
-			get { return m_NearClipPlane; }
-			set { m_NearClipPlane = value; }
-		}
-
-		public float farClipPlane
-		{
-			get { return m_FarClipPlane; }
-			set { m_FarClipPlane = value; }
 		}
 
 		// Viewport rect, normalized to the screen.
@@ -105,7 +89,7 @@ namespace UnityEngine
 		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
 
-		// Width over height of the viewport unless set; ResetAspect goes back to the viewport's.
+		// Width over height of the viewport unless set.
 		public float aspect
 		{
 			get
@@ -122,55 +106,26 @@ namespace UnityEngine
 			}
 		}
 
-		public void ResetAspect()
-		{
-			hasCustomAspect = false;
-		}
-
 		public Matrix4x4 projectionMatrix
 		{
 			get
 			{
-				if (hasCustomProjection)
-					return m_ProjectionMatrix;
 				return Matrix4x4.Perspective(m_FieldOfView, aspect, m_NearClipPlane, m_FarClipPlane);
 			}
-			set
-			{
-				m_ProjectionMatrix = value;
-				hasCustomProjection = true;
-			}
-		}
-
-		public void ResetProjectionMatrix()
-		{
-			hasCustomProjection = false;
 		}
 
 		public Matrix4x4 worldToCameraMatrix
 		{
 			get
 			{
-				if (hasCustomWorldToCamera)
-					return m_WorldToCameraMatrix;
 				Matrix4x4 cameraToWorld = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
 				return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * cameraToWorld.inverse;
-			}
-			set
-			{
-				m_WorldToCameraMatrix = value;
-				hasCustomWorldToCamera = true;
 			}
 		}
 
 		public Matrix4x4 cameraToWorldMatrix
 		{
 			get { return worldToCameraMatrix.inverse; }
-		}
-
-		public void ResetWorldToCameraMatrix()
-		{
-			hasCustomWorldToCamera = false;
 		}
 
 		// Nothing is drawn.

@@ -15,22 +15,9 @@ namespace UnityEngine
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return m_Origin + m_Direction * distance;
-		}
-
 		public override string ToString()
 		{
 			return "Origin: " + m_Origin.ToString() + ", Dir: " + m_Direction.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return "Origin: " + m_Origin.ToString(format) + ", Dir: " + m_Direction.ToString(format);
 		}
 	}
 }

@@ -21,19 +21,6 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
-		public Rect(Rect source)
-		{
-			this = source;
-		}
-
 		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
 
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
@@ -41,102 +28,44 @@ namespace UnityEngine
 			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 		}
 
-		public void Set(float x, float y, float width, float height)
-		{
-			m_XMin = x;
-			m_YMin = y;
-			m_Width = width;
-			m_Height = height;
-		}
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
 
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set
-			{
-				m_XMin = value.x;
-				m_YMin = value.y;
-			}
-		}
-
 		public Vector2 size
 		{
 			get { return new Vector2(m_Width, m_Height); }
-			set
-			{
-				m_Width = value.x;
-				m_Height = value.y;
-			}
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-			set
-			{
-				m_XMin = value.x - m_Width / 2f;
-				m_YMin = value.y - m_Height / 2f;
-			}
 		}
 
 		public Vector2 min
 		{
 			get { return new Vector2(xMin, yMin); }
-			set
-			{
-				xMin = value.x;
-				yMin = value.y;
-			}
 		}
 
 		public Vector2 max
 		{
 			get { return new Vector2(xMax, yMax); }
-			set
-			{
-				xMax = value.x;
-				yMax = value.y;
-			}
 		}
 
-		// Setting one edge keeps the opposite edge where it is.
 		public float xMin
 		{
 			get { return Math.Min(m_XMin, m_XMin + m_Width); }
-			set
-			{
-				float oldMax = xMax;
-				m_XMin = value;
-				m_Width = oldMax - m_XMin;
-			}
 		}
 
 		public float yMin
 		{
 			get { return Math.Min(m_YMin, m_YMin + m_Height); }
-			set
-			{
-				float oldMax = yMax;
-				m_YMin = value;
-				m_Height = oldMax - m_YMin;
-			}
 		}
 
 		public float xMax
 		{
 			get { return Math.Max(m_XMin, m_XMin + m_Width); }
-			set { m_Width = value - m_XMin; }
 		}
 
 		public float yMax
 		{
 			get { return Math.Max(m_YMin, m_YMin + m_Height); }
-			set { m_Height = value - m_YMin; }
 		}
 
 		public bool Contains(Vector2 point)
@@ -147,32 +76,6 @@ namespace UnityEngine
 		public bool Contains(Vector3 point)
 		{
 			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Contains(Vector3 point, bool allowInverse)
-		{
-			if (!allowInverse)
-				return point.x >= m_XMin && point.x < m_XMin + m_Width && point.y >= m_YMin && point.y < m_YMin + m_Height;
-			return Contains(point);
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
-
-		public static Vector2 NormalizedToPoint(Rect rectangle, Vector2 normalizedRectCoordinates)
-		{
-			return new Vector2(
-				Mathf.Lerp(rectangle.x, rectangle.xMax, normalizedRectCoordinates.x),
-				Mathf.Lerp(rectangle.y, rectangle.yMax, normalizedRectCoordinates.y));
-		}
-
-		public static Vector2 PointToNormalized(Rect rectangle, Vector2 point)
-		{
-			return new Vector2(
-				Mathf.InverseLerp(rectangle.x, rectangle.xMax, point.x),
-				Mathf.InverseLerp(rectangle.y, rectangle.yMax, point.y));
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)
