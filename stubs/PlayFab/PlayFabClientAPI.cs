@@ -2,8 +2,7 @@
 // PlayFabService. A call takes its request and the client's session ticket at once, as the real SDK sends them; the
 // service handles it on a later frame (UnityEngine.StandIn.Engine.Post) and the result or the error goes to the
 // callback then. Every call but the login needs a session: with none it fails as NotAuthenticated (401), with a
-// ticket the service never issued as InvalidTicket (401). While PlayFabStandIn.Offline is set every call fails with
-// ConnectionError.
+// ticket the service never issued as InvalidTicket (401).
 using System;
 using System.Collections.Generic;
 using PlayFab.ClientModels;
@@ -27,8 +26,6 @@ namespace PlayFab
 				TResult result;
 				try
 				{
-					if (PlayFabService.Offline)
-						throw PlayFabService.ConnectionFailure();
 					Account account = needsSession ? PlayFabService.Authenticate(ticket) : null;
 					result = handle(account);
 				}

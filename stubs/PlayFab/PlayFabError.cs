@@ -7,7 +7,6 @@ namespace PlayFab
 	public enum PlayFabErrorCode
 	{
 		Unknown,
-		ConnectionError,
 		InvalidParams,
 		AccountNotFound,
 		UsernameNotAvailable,

@@ -52,7 +52,6 @@ namespace PlayFab.StandIn
 		// Answers to calls made before the last Reset are dropped.
 		internal static int Generation { get; private set; }
 
-		internal static bool Offline { get; set; }
 
 		static PlayFabService()
 		{
@@ -69,7 +68,6 @@ namespace PlayFab.StandIn
 			currencies.Clear();
 			currencies["CO"] = 0;
 			random = new Random(20170601);
-			Offline = false;
 			Generation++;
 		}
 
@@ -92,11 +90,6 @@ namespace PlayFab.StandIn
 		static ServiceException BadRequest(PlayFabErrorCode code, string message, string field = null, string detail = null)
 		{
 			return Failure(400, "BadRequest", code, message, field, detail);
-		}
-
-		internal static ServiceException ConnectionFailure()
-		{
-			return Failure(0, "ConnectionError", PlayFabErrorCode.ConnectionError, "Cannot connect to the PlayFab service", null, null);
 		}
 
 		// Accounts and sessions
@@ -166,12 +159,6 @@ namespace PlayFab.StandIn
 			if (playFabId == null || !accounts.TryGetValue(playFabId, out account))
 				throw new ArgumentException("PlayFab stand-in: no account " + playFabId);
 			return account;
-		}
-
-		internal static string PlayFabIdForDevice(string deviceId)
-		{
-			Account account;
-			return deviceId != null && accountsByDevice.TryGetValue(deviceId, out account) ? account.PlayFabId : null;
 		}
 
 		// Player data
@@ -263,49 +250,12 @@ namespace PlayFab.StandIn
 			return new Dictionary<string, string>(titleData);
 		}
 
-		internal static void SetTitleData(string key, string value)
-		{
-			if (value == null)
-				titleData.Remove(key);
-			else
-				titleData[key] = value;
-		}
-
 		internal static List<CatalogItem> Catalog(string catalogVersion)
 		{
 			List<CatalogItem> items;
 			if (!catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items))
 				return new List<CatalogItem>();
 			return items.Select(i => new CatalogItem { ItemId = i.ItemId, DisplayName = i.DisplayName }).ToList();
-		}
-
-		internal static void AddCatalogItem(string catalogVersion, string itemId, string displayName)
-		{
-			if (string.IsNullOrEmpty(itemId))
-				throw new ArgumentException("PlayFab stand-in: a catalog item needs an id");
-			string version = catalogVersion ?? PrimaryCatalog;
-			List<CatalogItem> items;
-			if (!catalogs.TryGetValue(version, out items))
-				catalogs[version] = items = new List<CatalogItem>();
-			items.RemoveAll(i => i.ItemId == itemId);
-			items.Add(new CatalogItem { ItemId = itemId, DisplayName = displayName });
-		}
-
-		internal static void GrantItem(string playFabId, string itemId, string catalogVersion)
-		{
-			Account account = AccountById(playFabId);
-			List<CatalogItem> items;
-			if (!catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items) || !items.Any(i => i.ItemId == itemId))
-				throw new ArgumentException("PlayFab stand-in: no item " + itemId + " in catalog '" + catalogVersion + "'");
-			account.Inventory.Add(itemId);
-		}
-
-		internal static void AddVirtualCurrency(string playFabId, string currencyCode, int amount)
-		{
-			Account account = AccountById(playFabId);
-			if (currencyCode == null || !currencies.ContainsKey(currencyCode))
-				throw new ArgumentException("PlayFab stand-in: the title has no currency " + currencyCode);
-			account.VirtualCurrency[currencyCode] += amount;
 		}
 	}
 }

@@ -91,11 +91,6 @@ namespace UnityEngine
 			return owner.GetComponentInParent<T>();
 		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return owner.GetComponentsInParent<T>(includeInactive);
-		}
-
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			owner.SendMessage(methodName, value, options);
@@ -136,7 +131,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -166,19 +160,9 @@ namespace UnityEngine
 			Coroutines.Stop(this, routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Coroutines.StopAll(this);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
-			Engine.ScheduleInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.ScheduleInvoke(this, methodName, time, repeatRate);
+			Engine.ScheduleInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke()
@@ -194,11 +178,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName)
 		{
 			return Engine.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

@@ -41,10 +41,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -100,21 +96,6 @@ namespace UnityEngine
 			get { return !predicate(); }
 		}
 	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			this.predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return predicate(); }
-		}
-	}
 }
 
 namespace UnityEngine.StandIn
@@ -124,7 +105,6 @@ namespace UnityEngine.StandIn
 		internal enum Phase
 		{
 			Update,
-			Fixed,
 			EndOfFrame
 		}
 
@@ -237,10 +217,6 @@ namespace UnityEngine.StandIn
 					case WaitForEndOfFrame _:
 						co.ready = null;
 						co.phase = Phase.EndOfFrame;
-						return;
-					case WaitForFixedUpdate _:
-						co.ready = null;
-						co.phase = Phase.Fixed;
 						return;
 					case Coroutine other:
 						co.ready = () => other.done;

@@ -111,13 +111,5 @@ namespace UnityEngine
 			if (!condition)
 				Write(Prefix(LogType.Assert) + message);
 		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f)
-		{
-		}
 	}
 }

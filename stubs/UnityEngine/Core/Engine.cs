@@ -21,7 +21,7 @@ namespace UnityEngine.StandIn
 		static float fixedAccumulator;
 		static readonly List<(Action action, float time)> posted = new List<(Action, float)>();
 
-		internal static SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad", -1);
+		internal static SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad");
 
 		/// <summary>Exceptions thrown by game code inside messages, coroutines and callbacks (logged, as Unity does).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -40,7 +40,6 @@ namespace UnityEngine.StandIn
 			public MonoBehaviour target;
 			public string method;
 			public float time;
-			public float repeat;
 		}
 
 		// Registry
@@ -251,9 +250,9 @@ namespace UnityEngine.StandIn
 
 		// Invoke
 
-		internal static void ScheduleInvoke(MonoBehaviour target, string method, float delay, float repeat)
+		internal static void ScheduleInvoke(MonoBehaviour target, string method, float delay)
 		{
-			invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + delay, repeat = repeat });
+			invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + delay });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
@@ -313,11 +312,8 @@ namespace UnityEngine.StandIn
 			while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
-				Time.inFixedTimeStep = true;
 				ForEachBehaviour("FixedUpdate");
 				Guard(() => FixedStep?.Invoke());
-				Time.inFixedTimeStep = false;
-				Coroutines.Resume(Coroutines.Phase.Fixed);
 			}
 
 			foreach (MonoBehaviour mb in Behaviours())
@@ -360,10 +356,7 @@ namespace UnityEngine.StandIn
 			{
 				if (entry.time > Time.time || !invokes.Contains(entry))
 					continue;
-				if (entry.repeat > 0f)
-					entry.time += entry.repeat;
-				else
-					invokes.Remove(entry);
+				invokes.Remove(entry);
 				if (!entry.target.destroyed)
 					Messages.Send(entry.target, entry.method, null);
 			}

@@ -223,17 +223,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					found.AddRange(t.gameObject.components.OfType<T>());
-			}
-			return found.ToArray();
-		}
-
 		// Messages
 
 		public void SendMessage(string methodName)
@@ -282,11 +271,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return Engine.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.tagName == tag);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

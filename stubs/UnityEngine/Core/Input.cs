@@ -15,7 +15,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
@@ -86,11 +85,6 @@ namespace UnityEngine
 		public static bool GetButtonUp(string buttonName)
 		{
 			return !reset && up.Contains(buttonName);
-		}
-
-		public static float GetAxis(string axisName)
-		{
-			return GetAxisRaw(axisName);
 		}
 
 		public static float GetAxisRaw(string axisName)

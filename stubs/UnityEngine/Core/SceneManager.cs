@@ -16,8 +16,6 @@ namespace UnityEngine
 		{
 			get { return isDone ? 1f : 0f; }
 		}
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 
 		public event Action<AsyncOperation> completed
 		{
@@ -52,14 +50,12 @@ namespace UnityEngine.SceneManagement
 		static int nextHandle = 1;
 
 		internal readonly string name;
-		internal readonly int buildIndex;
 		internal readonly int handle = nextHandle++;
 		internal bool loaded = true;
 
-		internal SceneData(string name, int buildIndex)
+		internal SceneData(string name)
 		{
 			this.name = name;
-			this.buildIndex = buildIndex;
 		}
 	}
 
@@ -77,24 +73,9 @@ namespace UnityEngine.SceneManagement
 			get { return data?.name; }
 		}
 
-		public int buildIndex
-		{
-			get { return data?.buildIndex ?? -1; }
-		}
-
-		public bool isLoaded
-		{
-			get { return data != null && data.loaded; }
-		}
-
 		public int handle
 		{
 			get { return data?.handle ?? 0; }
-		}
-
-		public bool IsValid()
-		{
-			return data != null;
 		}
 
 		public GameObject[] GetRootGameObjects()
@@ -133,14 +114,9 @@ namespace UnityEngine.SceneManagement
 		}
 
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static readonly List<string> buildOrder = new List<string>();
 		static readonly List<SceneData> loadedScenes = new List<SceneData>();
 		static readonly List<PendingLoad> pending = new List<PendingLoad>();
-		static SceneData active = new SceneData("Untitled", -1);
-
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static event Action<Scene> sceneUnloaded;
-		public static event Action<Scene, Scene> activeSceneChanged;
+		static SceneData active = new SceneData("Untitled");
 
 		internal static SceneData LoadingScene { get; private set; }
 
@@ -152,44 +128,12 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Stand-in only: registers the code that builds a scene's objects in place of a scene file.</summary>
 		public static void RegisterSceneBuilder(string sceneName, Action build)
 		{
-			if (!buildOrder.Contains(sceneName))
-				buildOrder.Add(sceneName);
 			builders[sceneName] = build;
-		}
-
-		public static bool HasSceneBuilder(string sceneName)
-		{
-			return builders.ContainsKey(sceneName);
-		}
-
-		public static int sceneCount
-		{
-			get { return loadedScenes.Count; }
-		}
-
-		public static int sceneCountInBuildSettings
-		{
-			get { return buildOrder.Count; }
 		}
 
 		public static Scene GetActiveScene()
 		{
 			return new Scene(active);
-		}
-
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (scene.data == null || !scene.data.loaded)
-				return false;
-			Scene old = GetActiveScene();
-			active = scene.data;
-			activeSceneChanged?.Invoke(old, scene);
-			return true;
-		}
-
-		public static Scene GetSceneAt(int index)
-		{
-			return new Scene(loadedScenes[index]);
 		}
 
 		public static Scene GetSceneByName(string name)
@@ -205,11 +149,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			Queue(sceneName, mode);
-		}
-
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			Queue(sceneBuildIndex >= 0 && sceneBuildIndex < buildOrder.Count ? buildOrder[sceneBuildIndex] : "#" + sceneBuildIndex, mode);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
@@ -262,14 +201,10 @@ namespace UnityEngine.SceneManagement
 				foreach (GameObject root in Engine.RootsOf(active).ToArray())
 					Engine.DestroyNow(root);
 			}
-			SceneData data = new SceneData(load.name, buildOrder.IndexOf(load.name));
+			SceneData data = new SceneData(load.name);
 			loadedScenes.Add(data);
-			Scene old = GetActiveScene();
 			if (load.mode == LoadSceneMode.Single)
-			{
 				active = data;
-				Time.levelLoadTime = Time.time;
-			}
 			LoadingScene = data;
 			Engine.BeginDeferred();
 			try
@@ -285,9 +220,6 @@ namespace UnityEngine.SceneManagement
 				LoadingScene = null;
 				Engine.EndDeferred();
 			}
-			if (load.mode == LoadSceneMode.Single)
-				activeSceneChanged?.Invoke(old, GetActiveScene());
-			sceneLoaded?.Invoke(new Scene(data), load.mode);
 			load.operation.Complete();
 		}
 
@@ -297,19 +229,15 @@ namespace UnityEngine.SceneManagement
 				Engine.DestroyNow(root);
 			scene.loaded = false;
 			loadedScenes.Remove(scene);
-			sceneUnloaded?.Invoke(new Scene(scene));
 			if (active == scene)
-				active = loadedScenes.LastOrDefault() ?? new SceneData("Untitled", -1);
+				active = loadedScenes.LastOrDefault() ?? new SceneData("Untitled");
 		}
 
 		internal static void Reset()
 		{
 			pending.Clear();
 			loadedScenes.Clear();
-			active = new SceneData("Untitled", -1);
-			sceneLoaded = null;
-			sceneUnloaded = null;
-			activeSceneChanged = null;
+			active = new SceneData("Untitled");
 		}
 	}
 }

@@ -10,15 +10,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad
-		{
-			get { return time - levelLoadTime; }
-		}
-		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static bool inFixedTimeStep { get; internal set; }
-
-		internal static float levelLoadTime;
 
 		public static float timeScale
 		{
@@ -28,7 +20,6 @@ namespace UnityEngine
 
 		internal static void BeginFrame(float step)
 		{
-			frameCount++;
 			unscaledDeltaTime = step;
 			deltaTime = step * scale;
 			unscaledTime += step;
@@ -38,8 +29,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f;
-			frameCount = 0;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
 			scale = 1f;
 			fixedDeltaTime = 0.02f;
 		}

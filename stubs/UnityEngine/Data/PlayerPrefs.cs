@@ -90,15 +90,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void DeleteAll()
-		{
-			lock (gate)
-			{
-				Values().Clear();
-				Write();
-			}
-		}
-
 		public static void Save()
 		{
 			lock (gate)

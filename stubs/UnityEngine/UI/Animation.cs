@@ -87,17 +87,6 @@ namespace UnityEngine
 		[NonSerialized] Dictionary<string, AnimationState> m_States;
 		[NonSerialized] AnimationState m_Playing;
 
-		/// <summary>Registers a clip under a name (the inspector's Animations list).</summary>
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			if (clip == null || newName == null)
-				return;
-			m_Clips.Add(clip);
-			m_ClipNames.Add(newName);
-			if (m_States != null)
-				m_States[newName] = new AnimationState(clip, newName);
-		}
-
 		public AnimationState this[string name]
 		{
 			get

@@ -20,8 +20,6 @@ namespace UnityEngine
 		[SerializeField] float m_Speed = 1f;
 
 		[NonSerialized] HashSet<string> m_Triggers;
-		[NonSerialized] string m_LastTrigger;
-		[NonSerialized] string m_LastState;
 
 		public float speed
 		{
@@ -32,7 +30,6 @@ namespace UnityEngine
 		public void SetTrigger(string name)
 		{
 			Triggers().Add(name);
-			m_LastTrigger = name;
 		}
 
 		public void ResetTrigger(string name)
@@ -42,25 +39,6 @@ namespace UnityEngine
 
 		public void Play(string stateName)
 		{
-			m_LastState = stateName;
-		}
-
-		/// <summary>Stand-in only: the last trigger set, for tests to read.</summary>
-		public string lastTrigger
-		{
-			get { return m_LastTrigger; }
-		}
-
-		/// <summary>Stand-in only: the last state played, for tests to read.</summary>
-		public string lastState
-		{
-			get { return m_LastState; }
-		}
-
-		/// <summary>Stand-in only: whether a trigger is set and not reset (nothing consumes triggers here).</summary>
-		public bool IsTriggerSet(string name)
-		{
-			return Triggers().Contains(name);
 		}
 
 		HashSet<string> Triggers()

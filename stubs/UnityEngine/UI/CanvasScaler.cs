@@ -20,12 +20,6 @@ namespace UnityEngine.UI
 
 		[NonSerialized] Canvas m_Canvas;
 
-		public ScaleMode uiScaleMode
-		{
-			get { return m_UiScaleMode; }
-			set { m_UiScaleMode = value; }
-		}
-
 		public Vector2 referenceResolution
 		{
 			get { return m_ReferenceResolution; }

@@ -1,14 +1,10 @@
-// Stand-in for the Unity engine (UnityEngine.Events.UnityEvent): persistent calls by method name, then runtime listeners.
+// Stand-in for the Unity engine (UnityEngine.Events.UnityEvent): the calls wired in the inspector, by method name.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
-	public delegate void UnityAction<T0>(T0 arg0);
-
 	/// <summary>A call wired in the inspector: a method of the target, found by name when the event is invoked.</summary>
 	[Serializable]
 	public class PersistentCall
@@ -23,9 +19,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-
-		// Listeners added from code are not serialized, so Instantiate does not copy them.
-		[NonSerialized] List<Delegate> m_RuntimeCalls;
 
 		/// <summary>Wires a persistent call, as the inspector does: a public or private instance method with no
 		/// parameters (or, for an event with an argument, one parameter of that type).</summary>
@@ -42,34 +35,6 @@ namespace UnityEngine.Events
 			AddPersistentListener(target, methodName);
 			m_PersistentCalls[m_PersistentCalls.Count - 1].hasIntArgument = true;
 			m_PersistentCalls[m_PersistentCalls.Count - 1].intArgument = argument;
-		}
-
-		public void RemoveAllListeners()
-		{
-			m_RuntimeCalls?.Clear();
-		}
-
-		protected void AddRuntime(Delegate call)
-		{
-			if (call == null)
-				return;
-			if (m_RuntimeCalls == null)
-				m_RuntimeCalls = new List<Delegate>();
-			m_RuntimeCalls.Add(call);
-		}
-
-		protected void RemoveRuntime(Delegate call)
-		{
-			if (call == null || m_RuntimeCalls == null)
-				return;
-			int index = m_RuntimeCalls.FindIndex(d => d.Equals(call));
-			if (index >= 0)
-				m_RuntimeCalls.RemoveAt(index);
-		}
-
-		protected Delegate[] RuntimeCalls()
-		{
-			return m_RuntimeCalls == null ? Array.Empty<Delegate>() : m_RuntimeCalls.ToArray();
 		}
 
 		protected void InvokePersistent(Type argType, object arg)
@@ -123,42 +88,18 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		public void AddListener(UnityAction call)
-		{
-			AddRuntime(call);
-		}
-
-		public void RemoveListener(UnityAction call)
-		{
-			RemoveRuntime(call);
-		}
-
 		public void Invoke()
 		{
 			InvokePersistent(null, null);
-			foreach (Delegate call in RuntimeCalls())
-				((UnityAction)call)();
 		}
 	}
 
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call)
-		{
-			AddRuntime(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			RemoveRuntime(call);
-		}
-
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(typeof(T0), arg0);
-			foreach (Delegate call in RuntimeCalls())
-				((UnityAction<T0>)call)(arg0);
 		}
 	}
 }
