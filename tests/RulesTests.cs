@@ -109,6 +109,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void EveryTournamentLoadsWithPlayableMatchesAndAnAlley()
+		{
+			int loaded = 0;
+			foreach (eTournament id in System.Enum.GetValues(typeof(eTournament)))
+			{
+				TournamentConfig config = id.LoadConfig();
+				if (config == null)
+					continue;
+				loaded++;
+				Assert.Equal(id, config.identifier);
+				Assert.EndsWith("_Alley", eLocationExtension.LoadConfig(config.location).scene.GetStringValue());
+				foreach (MatchConfig matchConfig in config.matchConfigs)
+				{
+					MatchState match = new MatchState();
+					match.RestoreNonSerialisedData(config, matchConfig);
+					Assert.True(match.TotalFrames > 0 && match.totalGames > 0);
+					Assert.All(match.framesPinLayoutDesc ?? new string[0], desc => Assert.True(new PinLayout(desc).TotalPins > 0));
+				}
+			}
+			Assert.Equal(20, loaded);
+		}
+
+		[Fact]
 		public void MegaLaneRacksAreTriangular()
 		{
 			Assert.Equal(new[] { 1, 3, 6, 10, 15 }, Enumerable.Range(1, 5).Select(GameRulesJudicator.MegaLane_TotalPinsForFrameNumber));
