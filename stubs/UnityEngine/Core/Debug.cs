@@ -60,11 +60,6 @@ namespace UnityEngine
 			Write(message?.ToString() ?? "Null");
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogFormat(string format, params object[] args)
 		{
 			LogFormat(LogType.Log, format, args);
@@ -75,11 +70,6 @@ namespace UnityEngine
 			Write(Prefix(LogType.Warning) + message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogWarningFormat(string format, params object[] args)
 		{
 			LogFormat(LogType.Warning, format, args);
@@ -88,11 +78,6 @@ namespace UnityEngine
 		public static void LogError(object message)
 		{
 			Write(Prefix(LogType.Error) + message);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
 		}
 
 		public static void LogErrorFormat(string format, params object[] args)
@@ -106,10 +91,5 @@ namespace UnityEngine
 			Write(Prefix(LogType.Exception) + exception);
 		}
 
-		public static void Assert(bool condition, object message = null)
-		{
-			if (!condition)
-				Write(Prefix(LogType.Assert) + message);
-		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.PlayerPrefs): typed key/values kept in PlayerPrefs.json under Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -15,7 +14,7 @@ namespace UnityEngine
 		const string FileName = "PlayerPrefs.json";
 
 		static readonly object gate = new object();
-		// Values are int, float or string; a key holds one type at a time, as in Unity.
+		// Values are int or string; a key holds one type at a time, as in Unity.
 		static Dictionary<string, object> values;
 		static string loadedFrom;
 
@@ -41,24 +40,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value)
-		{
-			Set(key, value);
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			lock (gate)
-			{
-				return Values().TryGetValue(key ?? string.Empty, out object v) && v is float f ? f : defaultValue;
-			}
-		}
-
-		public static void SetFloat(string key, float value)
 		{
 			Set(key, value);
 		}
@@ -154,16 +135,6 @@ namespace UnityEngine
 								result[p.Name] = i;
 						}
 					}
-					if (root.TryGetProperty("float", out JsonElement floats) && floats.ValueKind == JsonValueKind.Object)
-					{
-						foreach (JsonProperty p in floats.EnumerateObject())
-						{
-							if (p.Value.ValueKind == JsonValueKind.Number && p.Value.TryGetSingle(out float f))
-								result[p.Name] = f;
-							else if (p.Value.ValueKind == JsonValueKind.String && float.TryParse(p.Value.GetString(), NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-								result[p.Name] = f;
-						}
-					}
 					if (root.TryGetProperty("string", out JsonElement strings) && strings.ValueKind == JsonValueKind.Object)
 					{
 						foreach (JsonProperty p in strings.EnumerateObject())
@@ -218,20 +189,6 @@ namespace UnityEngine
 					{
 						if (kv.Value is int i)
 							writer.WriteNumber(kv.Key, i);
-					}
-					writer.WriteEndObject();
-
-					writer.WriteStartObject("float");
-					foreach (KeyValuePair<string, object> kv in sorted)
-					{
-						if (kv.Value is float f)
-						{
-							writer.WritePropertyName(kv.Key);
-							if (float.IsFinite(f))
-								writer.WriteRawValue(f.ToString("R", CultureInfo.InvariantCulture));
-							else
-								writer.WriteStringValue(f.ToString(CultureInfo.InvariantCulture));
-						}
 					}
 					writer.WriteEndObject();
 
