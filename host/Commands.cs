@@ -81,10 +81,15 @@ namespace Host
 			}
 		}
 
-		/// <summary>Clicks the active object of that name: its Button and pointer-click handlers; then runs a frame.</summary>
+		/// <summary>Clicks the active object of that name (NAME#N: the N-th of that name): its Button and pointer-click
+		/// handlers; then runs a frame.</summary>
 		public static bool Tap(string name)
 		{
-			GameObject target = GameObject.Find(name);
+			int hash = name.LastIndexOf('#');
+			int index = hash > 0 ? int.Parse(name.Substring(hash + 1), CultureInfo.InvariantCulture) - 1 : 0;
+			string objectName = hash > 0 ? name.Substring(0, hash) : name;
+			GameObject target = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+				.Where(g => g.activeInHierarchy && g.name == objectName).Skip(index).FirstOrDefault();
 			if (target == null)
 			{
 				Console.WriteLine("tap: no active object named " + name);

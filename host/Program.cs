@@ -12,7 +12,7 @@ namespace Host
 	{
 		public static int Main(string[] args)
 		{
-			string scene = "Mobile_Title";
+			string scene = "LoadingApp";
 			string script = null;
 			for (int i = 0; i < args.Length; i++)
 			{

@@ -1,3 +1,4 @@
+using Strike;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -207,7 +207,7 @@ public class CarouselController : MonoBehaviour
 					shopItem.ConfigureSoldStatus(sold);
 				}
 			}
-			else if(item.ItemID != eCarouselItemID.None)
+			else if(item.ItemID != eCarouselItemID.UNKNOWN)
 			{
 				MonoBehaviour itemBehaviour = item as MonoBehaviour;
 				if(itemBehaviour != null)

@@ -4,8 +4,12 @@ using UnityEngine;
 /// <summary>
 /// A panel that shows a carousel item's details.
 /// </summary>
-public class CarouselItemPanel : MonoBehaviour
+public class CarouselItemPanel : StrikeUIController
 {
+	public virtual void ConfigureWithItem(iCarouselItem item)
+	{
+	}
+
 	/// <summary>
 	/// The short delay lets the button's press feedback play before the app leaves focus.
 	/// </summary>
@@ -14,5 +18,20 @@ public class CarouselItemPanel : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 
 		Application.OpenURL(url);
+	}
+
+	public static IEnumerator LaunchEmailAfterDelay(string emailAddress)
+	{
+		yield return new WaitForSeconds(0.3f);
+
+		iMainProfile profile = ProfileManager.mainProfile;
+		QUAVITO.EmailComposer.ComposeHelpEmail(profile != null ? profile.membershipId : null, emailAddress);
+	}
+
+	public static IEnumerator LaunchAppAfterDelay(string bundleID)
+	{
+		yield return new WaitForSeconds(0.3f);
+
+		QUAVITO.AppLauncher.LaunchApp(bundleID);
 	}
 }

@@ -16,7 +16,7 @@ public class LocationCarouselBuilder : MonoBehaviour
 		int index = 0;
 		foreach (eLocation requiredLocationID in Enum.GetValues(typeof(eLocation)))
 		{
-			if (requiredLocationID == eLocation.Unknown)
+			if (requiredLocationID == eLocation.UserChooses)
 			{
 				continue;
 			}

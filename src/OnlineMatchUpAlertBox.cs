@@ -85,7 +85,7 @@ public class OnlineMatchUpAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, IT
         if(mainProfile == null)
         {
             Dismiss(()=> {
-                StandardAlertBox.ShowError("No Internet Connection", "Please check your internet connection and try again");
+                StandardAlertBox.ShowError("No Internet Connection", "Please check your internet connection and try again", "OK");
             });
         }
         else
@@ -330,7 +330,7 @@ public class OnlineMatchUpAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, IT
                 {
                     // only ball id is downloaded from photon
                     var ballId = StrikePhotonHelper.BallID(player);
-                    if (ballId != eBallID.None)
+                    if (ballId != eBallID.UNDEFINED)
                     {
                         opponentProfile.ballIDs = new eBallID[] { ballId };
                     }

@@ -1,8 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 
-using QUAVITO.Statistics;
-
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -8,21 +8,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using TMPro;
 using QUAVITO;
 using QUAVITO.Admob;
 using QUAVITO.DataIO;
-using QUAVITO.Framework;
-using QUAVITO.Input;
-using QUAVITO.UI;
 
-using Crosstales.BWF.Filter;
 using Crosstales.BWF.Manager;
 using PlayFab;
 using PlayFab.ClientModels;
-using DG.Tweening;
-using I2.Loc;
-using Tweening = DG.Tweening;
 
 /// <summary>
 /// Dialog for entering or editing the main profile's display name; names are uppercased, limited to

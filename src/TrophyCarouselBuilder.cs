@@ -16,7 +16,7 @@ public class TrophyCarouselBuilder : MonoBehaviour
 		int index = 0;
 		foreach (eTrophy requiredTrophyID in Enum.GetValues(typeof(eTrophy)))
 		{
-			if (requiredTrophyID == eTrophy.Unknown)
+			if (requiredTrophyID == eTrophy.NoTrophy)
 			{
 				continue;
 			}

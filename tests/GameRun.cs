@@ -1,7 +1,9 @@
 // Starts the game for a test as the host does: a fresh engine, a data folder of the test's own, the host's scene
 // builders, and the first scene loaded.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -19,8 +21,19 @@ namespace Tests
 			DataFolder = Path.Combine(Path.GetTempPath(), "strike-test-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("STRIKE_DATA", DataFolder);
 			Engine.Reset();
+			ResetGameStatics();
 			Application.platform = platform;
 			Host.Commands.Start(scene);
+		}
+
+		/// <summary>What a new process starts without: the profiles, the lobby's saved navigation, the online services.</summary>
+		static void ResetGameStatics()
+		{
+			const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+			typeof(ProfileManager).GetField("_mainProfile", flags).SetValue(null, null);
+			typeof(ProfileManager).GetField("_offlineMainProfile", flags).SetValue(null, null);
+			typeof(CarouselController).GetField("_navStackState", flags).SetValue(null, new Stack<NavStackCarouselState>());
+			PlayFab.StandIn.PlayFabStandIn.Reset();
 		}
 
 		public void Wait(float seconds)

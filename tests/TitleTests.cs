@@ -18,7 +18,7 @@ namespace Tests
 
 				run.Tap("StartButton");
 				run.Wait(1f);
-				Assert.Contains(Engine.Output, line => line.Contains("'Mobile_Carousel'"));
+				Assert.Equal("Mobile_Carousel", run.ActiveScene);
 			}
 		}
 

@@ -8,7 +8,9 @@ namespace Host.Scenes
 	{
 		public static void RegisterAll()
 		{
+			SceneManager.RegisterSceneBuilder("LoadingApp", LoadingScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_Title", TitleScene.Build);
+			SceneManager.RegisterSceneBuilder("Mobile_Carousel", CarouselScene.Build);
 			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
 		}
 	}

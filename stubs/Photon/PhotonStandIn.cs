@@ -1,5 +1,6 @@
 // Stand-in only, not part of Photon PUN: puts the offline PhotonNetwork into a room with the given players, as a
-// matchmaking would, or takes it back to its starting state (not connected, no room, no players).
+// matchmaking would, or takes it back to its starting state (not connected, no room, no players, no connect attempt
+// pending, PUN's default settings, the server settings read again).
 namespace Photon.StandIn
 {
 	public static class PhotonStandIn
@@ -13,6 +14,7 @@ namespace Photon.StandIn
 		public static void Reset()
 		{
 			PhotonNetwork.Leave(false);
+			PhotonNetwork.ResetSettings();
 		}
 	}
 }

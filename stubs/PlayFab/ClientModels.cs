@@ -33,6 +33,8 @@ namespace PlayFab.ClientModels
 	public class GetPlayerCombinedInfoRequest
 	{
 		public GetPlayerCombinedInfoRequestParams InfoRequestParameters;
+		// Null asks for the logged-in player.
+		public string PlayFabId;
 	}
 
 	public class GetPlayerCombinedInfoRequestParams
@@ -161,6 +163,18 @@ namespace PlayFab.ClientModels
 	public class GetUserDataResult
 	{
 		public Dictionary<string, UserDataRecord> Data;
+	}
+
+	// Photon
+
+	public class GetPhotonAuthenticationTokenRequest
+	{
+		public string PhotonApplicationId;
+	}
+
+	public class GetPhotonAuthenticationTokenResult
+	{
+		public string PhotonCustomAuthenticationToken;
 	}
 
 	// Title

@@ -72,7 +72,8 @@ namespace PlayFab
 		public static void GetPlayerCombinedInfo(GetPlayerCombinedInfoRequest request, Action<GetPlayerCombinedInfoResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			GetPlayerCombinedInfoRequestParams parameters = Copy(request.InfoRequestParameters);
-			Send(true, account => new GetPlayerCombinedInfoResult { InfoResultPayload = PlayFabService.CombinedInfo(account, parameters) },
+			string playFabId = request.PlayFabId;
+			Send(true, account => new GetPlayerCombinedInfoResult { InfoResultPayload = PlayFabService.CombinedInfo(account, playFabId, parameters) },
 				resultCallback, errorCallback);
 		}
 
@@ -113,6 +114,15 @@ namespace PlayFab
 		public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			Send(true, account => new GetUserDataResult { Data = PlayFabService.UserData(account) },
+				resultCallback, errorCallback);
+		}
+
+		// Photon
+
+		public static void GetPhotonAuthenticationToken(GetPhotonAuthenticationTokenRequest request, Action<GetPhotonAuthenticationTokenResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string applicationId = request.PhotonApplicationId;
+			Send(true, account => new GetPhotonAuthenticationTokenResult { PhotonCustomAuthenticationToken = PlayFabService.PhotonToken(account, applicationId) },
 				resultCallback, errorCallback);
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the PlayFab SDK: the PlayFab service itself, in memory for the run (a single title). It keeps an account
 // per Android device id (display name, avatar URL, first and last login, user data, statistics, virtual currency and
-// inventory), the session tickets it issued, and the title's data, catalogs and currencies (the title has "CO",
+// inventory), the session tickets and Photon tokens it issued, and the title's data, catalogs and currencies (the title has "CO",
 // starting at 0). PlayFabClientAPI calls it when a request "arrives", on a later frame; errors are thrown as
 // ServiceException and handed to the error callback. PlayFabStandIn resets and seeds it.
 using System;
@@ -44,6 +44,8 @@ namespace PlayFab.StandIn
 		static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		static readonly Dictionary<string, Account> accountsByDevice = new Dictionary<string, Account>();
 		static readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();
+		// Each token issued for Photon's custom authentication, with its player and Photon application.
+		static readonly Dictionary<string, (Account account, string applicationId)> photonTokens = new Dictionary<string, (Account, string)>();
 		static readonly Dictionary<string, string> titleData = new Dictionary<string, string>();
 		static readonly Dictionary<string, List<CatalogItem>> catalogs = new Dictionary<string, List<CatalogItem>>();
 		static readonly Dictionary<string, int> currencies = new Dictionary<string, int>();
@@ -63,6 +65,7 @@ namespace PlayFab.StandIn
 			accounts.Clear();
 			accountsByDevice.Clear();
 			sessions.Clear();
+			photonTokens.Clear();
 			titleData.Clear();
 			catalogs.Clear();
 			currencies.Clear();
@@ -161,18 +164,36 @@ namespace PlayFab.StandIn
 			return account;
 		}
 
+		// Photon
+
+		internal static string PhotonToken(Account account, string applicationId)
+		{
+			if (string.IsNullOrEmpty(applicationId))
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "PhotonApplicationId", "The PhotonApplicationId field is required.");
+			string token;
+			do
+				token = NewHex(16);
+			while (photonTokens.ContainsKey(token));
+			photonTokens[token] = (account, applicationId);
+			return token;
+		}
+
 		// Player data
 
-		internal static GetPlayerCombinedInfoResultPayload CombinedInfo(Account account, GetPlayerCombinedInfoRequestParams parameters)
+		// Another player (playFabId set) shows only the user data it made public.
+		internal static GetPlayerCombinedInfoResultPayload CombinedInfo(Account caller, string playFabId, GetPlayerCombinedInfoRequestParams parameters)
 		{
 			if (parameters == null)
 				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "InfoRequestParameters", "The InfoRequestParameters field is required.");
+			Account account = caller;
+			if (playFabId != null && !accounts.TryGetValue(playFabId, out account))
+				throw BadRequest(PlayFabErrorCode.AccountNotFound, "User not found");
 
 			GetPlayerCombinedInfoResultPayload payload = new GetPlayerCombinedInfoResultPayload();
 			if (parameters.GetUserAccountInfo)
 				payload.AccountInfo = new UserAccountInfo { TitleInfo = new UserTitleInfo { FirstLogin = account.FirstLogin, LastLogin = account.LastLogin } };
 			if (parameters.GetUserData)
-				payload.UserData = UserData(account);
+				payload.UserData = UserData(account, account != caller);
 			if (parameters.GetUserInventory)
 				payload.UserInventory = account.Inventory.Select(id => new ItemInstance { ItemId = id }).ToList();
 			if (parameters.GetUserVirtualCurrency)
@@ -196,9 +217,9 @@ namespace PlayFab.StandIn
 			return account.Statistics.Select(s => new StatisticValue { StatisticName = s.Key, Value = s.Value }).ToList();
 		}
 
-		internal static Dictionary<string, UserDataRecord> UserData(Account account)
+		internal static Dictionary<string, UserDataRecord> UserData(Account account, bool publicOnly = false)
 		{
-			return account.UserData.ToDictionary(r => r.Key, r => new UserDataRecord
+			return account.UserData.Where(r => !publicOnly || r.Value.Permission == UserDataPermission.Public).ToDictionary(r => r.Key, r => new UserDataRecord
 			{
 				Value = r.Value.Value,
 				LastUpdated = r.Value.LastUpdated,

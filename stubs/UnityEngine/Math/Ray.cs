@@ -15,6 +15,16 @@ namespace UnityEngine
 			m_Direction = direction.normalized;
 		}
 
+		public Vector3 origin
+		{
+			get { return m_Origin; }
+		}
+
+		public Vector3 direction
+		{
+			get { return m_Direction; }
+		}
+
 		public override string ToString()
 		{
 			return "Origin: " + m_Origin.ToString() + ", Dir: " + m_Direction.ToString();

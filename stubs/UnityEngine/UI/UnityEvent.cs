@@ -5,6 +5,8 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
+	public delegate void UnityAction();
+
 	/// <summary>A call wired in the inspector: a method of the target, found by name when the event is invoked.</summary>
 	[Serializable]
 	public class PersistentCall
@@ -88,9 +90,22 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
+		[NonSerialized] List<UnityAction> m_Listeners;
+
+		/// <summary>A call added by code at run time; it is not copied by Instantiate, as in Unity.</summary>
+		public void AddListener(UnityAction call)
+		{
+			if (m_Listeners == null)
+				m_Listeners = new List<UnityAction>();
+			m_Listeners.Add(call);
+		}
+
 		public void Invoke()
 		{
 			InvokePersistent(null, null);
+			if (m_Listeners != null)
+				foreach (UnityAction call in m_Listeners.ToArray())
+					call();
 		}
 	}
 

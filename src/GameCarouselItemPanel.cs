@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Linq;
+using Strike;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The levels of a game item: one button per match of its single-player tournament, then of its versus tournament.
+/// A press starts that tournament from that match and opens the carousel that launches it.
+/// </summary>
+public class GameCarouselItemPanel : CarouselItemPanel
+{
+	public CarouselNavController navController;
+	public CarouselGameButton gameButtonTemplate;
+
+	private List<CarouselGameButton> gameButtons = new List<CarouselGameButton>();
+
+	public override void ConfigureWithItem(iCarouselItem item)
+	{
+		base.ConfigureWithItem(item);
+
+		GameCarouselItem gameItem = item as GameCarouselItem;
+		foreach (CarouselGameButton button in gameButtons)
+		{
+			Destroy(button.gameObject);
+		}
+		gameButtons.Clear();
+
+		AddButtons(gameItem.singleTournamentConfig);
+		AddButtons(gameItem.versusTournamentConfig);
+		gameButtonTemplate.gameObject.SetActive(false);
+	}
+
+	private void AddButtons(TournamentConfig config)
+	{
+		if (config == null)
+		{
+			return;
+		}
+
+		iMainProfile profile = ProfileManager.mainProfile;
+		bool tournamentLocked = profile.rank.TotalStars() < config.rankStarsRequired;
+		for (int index = 0; index < config.matchConfigs.Length; index++)
+		{
+			// A level opens once the level before it has been played.
+			bool isLocked = tournamentLocked || (index > 0 && profile.progress.BestScoreForGame(config.matchConfigs[index - 1].bestScoreID) < 0);
+
+			CarouselGameButton button = Instantiate(gameButtonTemplate);
+			button.transform.SetParent(gameButtonTemplate.transform.parent, false);
+			button.gameObject.SetActive(true);
+			button.ConfigureWithMatchConfig(config.matchConfigs[index], isLocked);
+
+			int matchIndex = index;
+			button.GetComponent<Button>().onClick.AddListener(() => GameButtonPushed(config, matchIndex));
+			gameButtons.Add(button);
+		}
+	}
+
+	private void GameButtonPushed(TournamentConfig config, int matchIndex)
+	{
+		TournamentConfig chosenConfig = Instantiate(config);
+		chosenConfig.matchConfigs = config.matchConfigs.Skip(matchIndex).ToArray();
+		TournamentController.CreateInstance(chosenConfig);
+
+		navController.NavigateToCarousel(chosenConfig.location == eLocation.UserChooses ? eCarouselStageID.Locations : eCarouselStageID.Balls);
+	}
+}

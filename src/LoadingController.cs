@@ -1,0 +1,17 @@
+using Strike;
+using UnityEngine;
+
+/// <summary>
+/// The first scene: the offline profile becomes the main profile and PlayFab is set up, then the title is loaded.
+/// </summary>
+public class LoadingController : MonoBehaviour
+{
+	public string titleID;
+
+	private void Start()
+	{
+		ProfileManager.mainProfile = ProfileManager.offlineMainProfile;
+		PlayFabLoginManager.Init(titleID);
+		SceneFader.FadeOutAndLoadScene(eSceneID.Title);
+	}
+}

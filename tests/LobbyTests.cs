@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Linq;
+using QUAVITO;
+using Strike;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	public class LobbyTests
+	{
+		static GameRun Lobby()
+		{
+			GameRun run = new GameRun("LoadingApp");
+			run.Wait(2f);
+			run.Tap("StartButton");
+			run.Wait(2f);
+			Assert.Equal("Mobile_Carousel", run.ActiveScene);
+			return run;
+		}
+
+		static CarouselNavController Nav
+		{
+			get { return GameObject.FindGameObjectWithTag("CarouselController").GetComponent<CarouselNavController>(); }
+		}
+
+		static string Title
+		{
+			get { return GameObject.Find("TitleLabel").GetComponent<Text>().text; }
+		}
+
+		[Fact]
+		public void TheStartSetsTheOfflineProfileAndShowsTheTitle()
+		{
+			using (GameRun run = new GameRun("LoadingApp"))
+			{
+				run.Wait(1.5f);
+				Assert.IsType<OfflineMainProfile>(ProfileManager.mainProfile);
+				Assert.Equal("Mobile_Title", run.ActiveScene);
+				Assert.Equal("STRIKE", PlayFab.PlayFabSettings.TitleId);
+			}
+		}
+
+		[Fact]
+		public void FromTheTitleAGameChosenInTheLobbyRequestsItsAlley()
+		{
+			using (GameRun run = Lobby())
+			{
+				Assert.IsType<PlayFabMainProfile>(ProfileManager.mainProfile);
+				Assert.Equal("New balls in the Pro Shop", GameObject.Find("NewsTitleLabel").GetComponent<Text>().text);
+
+				run.Tap("PrevButton");
+				run.Wait(1f);
+				Assert.Equal("Web Site", Title);
+				run.Tap("WebLinkButton");
+				run.Tap("PrevButton");
+				run.Wait(1f);
+				run.Tap("ContactUsButton");
+				run.Wait(0.5f);
+				Assert.Contains("OpenURL: http://www.telnolix.example", Engine.Output);
+				Assert.Contains(Engine.Output, line => line.StartsWith("OpenURL: mailto:help@telnolix.example?subject="));
+
+				run.Tap("MusicOnButton");
+				Assert.Equal(0f, MusicPlayer.Instance.maxVolume);
+				Assert.NotNull(GameObject.Find("MusicOffButton"));
+
+				run.Tap("NextButton");
+				run.Wait(1f);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				Assert.Equal("Games", Title);
+				run.Tap("OpenFolderButton");
+				run.Wait(1f);
+				Assert.Equal(eCarouselStageID.Games, Nav.TopCarouselID);
+				Assert.Equal("Ten Pin", Title);
+				Assert.Equal("Single Game", GameObject.Find("SubTitleLabel").GetComponent<Text>().text);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				Assert.Equal("Series", GameObject.Find("SubTitleLabel").GetComponent<Text>().text);
+				run.Tap("PrevButton");
+				run.Wait(1f);
+
+				run.Tap("SelectGameButton");
+				run.Tap("GameButton(Clone)");
+				run.Wait(1f);
+				Assert.Equal(eTournament.ClassicTenPin_Single, TournamentController.instance.config.identifier);
+				Assert.Equal(eCarouselStageID.Balls, Nav.TopCarouselID);
+
+				run.Tap("SelectBallButton");
+				run.Wait(2f);
+				Assert.Contains(Engine.Output, line => line.Contains("'Standard_Alley'"));
+				Assert.Equal(eBallID.BlueHouseBall, ProfileManager.mainProfile.ballIDs[0]);
+			}
+		}
+
+		[Fact]
+		public void LevelsOpenInTurnAndATournamentAboveTheRankLocksThemAll()
+		{
+			using (GameRun run = Lobby())
+			{
+				GameCarouselItem spares = Nav.carousels[(int)eCarouselStageID.Games].transform.Find("MiniGameSpares").GetComponent<GameCarouselItem>();
+				Func<bool[]> unlocked = () =>
+				{
+					spares.Panel.ConfigureWithItem(spares);
+					run.Wait(0.1f);
+					return spares.Panel.GetComponentsInChildren<CarouselGameButton>(true).Where(b => b.gameObject.activeSelf).Select(b => b.GetComponent<Button>().interactable).ToArray();
+				};
+
+				Assert.Equal(new[] { true, false, false, false }, unlocked());
+				ProfileManager.mainProfile.progress.SetBestScoreForGame(3, spares.singleTournamentConfig.matchConfigs[0].bestScoreID);
+				Assert.Equal(new[] { true, true, false, false }, unlocked());
+
+				spares.singleTournamentConfig.rankStarsRequired = 1;
+				Assert.Equal(new[] { false, false, false, false }, unlocked());
+			}
+		}
+
+		[Fact]
+		public void LockedItemsFollowTheProfileAndNewItemsStayViewedAcrossVisits()
+		{
+			using (GameRun run = Lobby())
+			{
+				NewItemIDCounter counter = Nav.GetComponent<NewItemIDCounter>();
+				Assert.True(counter.IsNewItemID(eCarouselItemID.News));
+				Assert.True(counter.IsNewItemID(eCarouselItemID.PlayerCard));
+				Assert.False(counter.IsNewItemID(eCarouselItemID.Games));
+
+				Transform locations = Nav.carousels[(int)eCarouselStageID.Locations].transform;
+				LocationCarouselItem location = locations.GetChild(3).GetComponent<LocationCarouselItem>();
+				location.locationConfig.rankStarsRequired = 1;
+				Assert.Same(location.lockedPanel, location.Panel);
+				counter.RefreshNewIDs();
+				Assert.False(counter.IsNewItemID(location.ItemID));
+				location.locationConfig.rankStarsRequired = 0;
+				Assert.Same(location.panel, location.Panel);
+				counter.RefreshNewIDs();
+				Assert.True(counter.IsNewItemID(location.ItemID));
+
+				TrophyCarouselItem trophy = Nav.carousels[(int)eCarouselStageID.Trophies].GetComponentInChildren<TrophyCarouselItem>(true);
+				Assert.Same(trophy.lockedPanel, trophy.Panel);
+				((Progression)ProfileManager.mainProfile.progress).IncrementWonCountForTrophy(trophy.trophyConfig.trophy);
+				Assert.Same(trophy.tournamentStatsPanel, trophy.Panel);
+
+				run.Tap("NextButton");
+				run.Wait(1f);
+				Assert.Equal("News", Title);
+				Assert.False(counter.IsNewItemID(eCarouselItemID.News));
+
+				SceneFader.FadeOutAndLoadScene("Mobile_Carousel");
+				run.Wait(2f);
+				counter = Nav.GetComponent<NewItemIDCounter>();
+				Assert.False(counter.IsNewItemID(eCarouselItemID.News));
+				Assert.True(counter.IsNewItemID(eCarouselItemID.PlayerCard));
+			}
+		}
+
+		[Fact]
+		public void TheFolderAndItemComeBackAfterLeavingTheLobby()
+		{
+			using (GameRun run = Lobby())
+			{
+				run.Tap("OpenFolderButton");
+				run.Wait(1f);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				int selected = Nav.carousels[(int)eCarouselStageID.Games].SelectedChildIndex;
+
+				SceneFader.FadeOutAndLoadScene("Mobile_Carousel");
+				run.Wait(2f);
+				Assert.Equal(eCarouselStageID.Games, Nav.TopCarouselID);
+				Assert.Equal(selected, Nav.carousels[(int)eCarouselStageID.Games].SelectedChildIndex);
+				Assert.Equal("Series", GameObject.Find("SubTitleLabel").GetComponent<Text>().text);
+			}
+		}
+
+		[Fact]
+		public void AndroidBackStepsOutOfAFolderAndStopsAtTheRoot()
+		{
+			using (GameRun run = Lobby())
+			{
+				Input.SimulateButton("Android Back");
+				run.Wait(1f);
+				Assert.Equal(eCarouselStageID.Main, Nav.TopCarouselID);
+				Assert.Equal(1, Nav.NavStack.Count);
+				Assert.Equal("Games", Title);
+
+				run.Tap("OpenFolderButton");
+				run.Wait(1f);
+				Assert.Equal(2, Nav.NavStack.Count);
+				Input.SimulateButton("Android Back");
+				run.Wait(1f);
+				Assert.Equal(eCarouselStageID.Main, Nav.TopCarouselID);
+				Assert.Equal("Games", Title);
+			}
+		}
+
+		[Fact]
+		public void ANewsFeedThatCannotBeLoadedAsksToCheckTheConnection()
+		{
+			Environment.SetEnvironmentVariable("STRIKE_NEWS_FEED", Path.Combine(Path.GetTempPath(), "no-such-feed.rss"));
+			try
+			{
+				using (GameRun run = Lobby())
+				{
+					Assert.Equal("Check Internet Connection", GameObject.Find("NewsTitleLabel").GetComponent<Text>().text);
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("STRIKE_NEWS_FEED", null);
+			}
+		}
+	}
+}
