@@ -12,9 +12,9 @@ namespace Tests
 {
 	public class LobbyTests
 	{
-		static GameRun Lobby()
+		static GameRun Lobby(RuntimePlatform platform = RuntimePlatform.Android)
 		{
-			GameRun run = new GameRun("LoadingApp");
+			GameRun run = new GameRun("LoadingApp", platform);
 			run.Wait(2f);
 			run.Tap("StartButton");
 			run.Wait(2f);
@@ -194,6 +194,22 @@ namespace Tests
 				run.Wait(1f);
 				Assert.Equal(eCarouselStageID.Main, Nav.TopCarouselID);
 				Assert.Equal("Games", Title);
+			}
+		}
+
+		[Fact]
+		public void OnTheTVWithoutThePackTheLobbyOpensOnTheDemoAndGetLeadsToThePack()
+		{
+			using (GameRun run = Lobby(RuntimePlatform.tvOS))
+			{
+				Assert.Equal(eCarouselStageID.TVDemo, Nav.TopCarouselID);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				Assert.IsType<GetTVPackItem>(Nav.SelectedItem);
+
+				run.Tap("GetButton");
+				run.Wait(1f);
+				Assert.Equal("com.telnolix.strike.gamepack.tv_games001", ((ProShopItem)Nav.SelectedItem).productID);
 			}
 		}
 

@@ -57,7 +57,7 @@ namespace Host.Scenes
 
 			GamePanels(nav);
 			BuildMain(nav.carousels[(int)eCarouselStageID.Main].transform);
-			GameItem(nav.carousels[(int)eCarouselStageID.TVDemo].transform, eCarouselItemID.MiniGameTaster, eTournament.MiniGame_Taster);
+			BuildTVDemo(nav.carousels[(int)eCarouselStageID.TVDemo].transform);
 			BuildGames(nav.carousels[(int)eCarouselStageID.Games].transform);
 			BuildLocations(nav.carousels[(int)eCarouselStageID.Locations]);
 			BuildBalls(nav.carousels[(int)eCarouselStageID.Balls]);
@@ -144,6 +144,27 @@ namespace Host.Scenes
 			card.statsUI.bestGameScoreLabel = Scenes.Build.Text("BestGameScoreLabel", card.statsUI.transform);
 			card.statsUI.bowlingAverageLabel = Scenes.Build.Text("BowlingAverageLabel", card.statsUI.transform);
 			card.statsUI.forfeitsLabel = Scenes.Build.Text("ForfeitsLabel", card.statsUI.transform);
+		}
+
+		static void BuildTVDemo(Transform demo)
+		{
+			GameItem(demo, eCarouselItemID.MiniGameTaster, eTournament.MiniGame_Taster);
+
+			GetTVPackItem pack = Scenes.Build.Object<GetTVPackItem>("GetTVPack", demo);
+			pack.gameObject.AddComponent<CarouselItemUI>();
+			pack.singleTournamentConfig = eTournament.ClassicTenPin_Single.LoadConfig();
+			pack.panel = Panel("GetTVPackPanel", "GetButtonPushed");
+
+			ProShopItem shopItem = Scenes.Build.Object<ProShopItem>("TVGamesPack", demo);
+			shopItem.gameObject.AddComponent<CarouselItemUI>();
+			shopItem.productID = pack.productID;
+			shopItem.soldObject = Scenes.Build.Object("Sold", shopItem.transform);
+			shopItem.soldPanel = Panel("SoldPanel");
+			shopItem.purchaseItemPanel = Scenes.Build.Object<PurchaseCarouselItemPanel>("PurchasePanel", canvas);
+			UnityEngine.UI.Button button = Scenes.Build.Object<UnityEngine.UI.Button>("PurchaseButton", shopItem.purchaseItemPanel.transform);
+			shopItem.purchaseItemPanel.purchaseButton = button.gameObject.AddComponent<CarouselPurchaseButton>();
+			shopItem.purchaseItemPanel.purchaseButton.priceLabel = Scenes.Build.Text("PriceLabel", button.transform);
+			button.onClick.AddPersistentListener(shopItem.purchaseItemPanel.purchaseButton, "PurchaseButtonPushed");
 		}
 
 		static void BuildGames(Transform games)
