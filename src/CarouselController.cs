@@ -232,6 +232,10 @@ public class CarouselController : MonoBehaviour
 		if(this.newItemIDCounter != null)
 		{
 			this.newItemIDCounter.RefreshNewIDs();
+			foreach(iCarouselItem item in carousel.GetComponentsInChildren<iCarouselItem>(true))
+			{
+				iCarouselItemMessages.ShowNewBadge(item, this.newItemIDCounter.IsNewItemID(item.ItemID));
+			}
 		}
 
 		//	Ensure the item related stuff only happens when controller input is used.
@@ -253,6 +257,7 @@ public class CarouselController : MonoBehaviour
 			if(this.newItemIDCounter != null)
 			{
 				this.newItemIDCounter.ItemSelected(newItem.ItemID);
+				iCarouselItemMessages.ShowNewBadge(newItem, false);
 			}
 		}
 		else

@@ -28,4 +28,12 @@ public static class iCarouselItemMessages
             monoItem.gameObject.SendMessage(kOnDeselectMethod, SendMessageOptions.DontRequireReceiver);
         }
     }
+
+    public static void ShowNewBadge(iCarouselItem item, bool show)
+    {
+        var monoItem = item as MonoBehaviour;
+        if (monoItem != null) {
+            monoItem.gameObject.SendMessage(kShowNewBadge, show, SendMessageOptions.DontRequireReceiver);
+        }
+    }
 }

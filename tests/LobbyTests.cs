@@ -125,6 +125,7 @@ namespace Tests
 			{
 				NewItemIDCounter counter = Nav.GetComponent<NewItemIDCounter>();
 				Assert.True(counter.IsNewItemID(eCarouselItemID.News));
+				Assert.NotNull(GameObject.Find("NewsNewBadge"));
 				Assert.True(counter.IsNewItemID(eCarouselItemID.PlayerCard));
 				Assert.False(counter.IsNewItemID(eCarouselItemID.Games));
 
@@ -148,6 +149,7 @@ namespace Tests
 				run.Wait(1f);
 				Assert.Equal("News", Title);
 				Assert.False(counter.IsNewItemID(eCarouselItemID.News));
+				Assert.Null(GameObject.Find("NewsNewBadge"));
 
 				SceneFader.FadeOutAndLoadScene("Mobile_Carousel");
 				run.Wait(2f);

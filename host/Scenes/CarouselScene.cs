@@ -8,6 +8,7 @@ using QUAVITO.Data;
 using QUAVITO.Feeds;
 using Strike;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host.Scenes
 {
@@ -20,7 +21,7 @@ namespace Host.Scenes
 		{
 			Scenes.Build.EventSystem();
 			canvas = Scenes.Build.Canvas("Canvas").transform;
-			canvas.gameObject.AddComponent<UnityEngine.UI.CanvasScaler>();
+			canvas.gameObject.AddComponent<CanvasScaler>();
 			canvas.gameObject.AddComponent<CanvasScaleAdjuster>();
 
 			GameObject root = Scenes.Build.Object("CarouselController");
@@ -43,7 +44,7 @@ namespace Host.Scenes
 			carouselUI.backButton = Scenes.Build.Button("BackButton", carouselUI.transform, carouselUI, "BackButtonPushed", "Back");
 			controller.carouselUI = carouselUI;
 
-			MusicToggleButton music = Scenes.Build.Object<UnityEngine.UI.Button>("MusicToggle", canvas).gameObject.AddComponent<MusicToggleButton>();
+			MusicToggleButton music = Scenes.Build.Object<Button>("MusicToggle", canvas).gameObject.AddComponent<MusicToggleButton>();
 			music.onButton = Scenes.Build.Button("MusicOnButton", music.transform, music, "ButtonPushed", "Music On");
 			music.offButton = Scenes.Build.Button("MusicOffButton", music.transform, music, "ButtonPushed", "Music Off");
 
@@ -92,6 +93,9 @@ namespace Host.Scenes
 			item.itemID = id;
 			item.title = title;
 			item.panel = panel;
+			Text newBadge = Scenes.Build.Text(name + "NewBadge", item.transform, "New");
+			newBadge.tag = "NewBadge";
+			newBadge.gameObject.SetActive(false);
 			return item;
 		}
 
@@ -132,8 +136,8 @@ namespace Host.Scenes
 			card.membershipNoLabel = Scenes.Build.Text("MembershipNoLabel", card.transform);
 			card.joinDateLabel = Scenes.Build.Text("JoinDateLabel", card.transform);
 			card.rankingName = Scenes.Build.Text("RankingName", card.transform);
-			card.rankingStars = new[] { Scenes.Build.Object<UnityEngine.UI.Image>("RankingStar", card.transform) };
-			card.ballIcon = Scenes.Build.Object<UnityEngine.UI.Image>("BallIcon", card.transform).gameObject.AddComponent<BallIcon>();
+			card.rankingStars = new[] { Scenes.Build.Object<Image>("RankingStar", card.transform) };
+			card.ballIcon = Scenes.Build.Object<Image>("BallIcon", card.transform).gameObject.AddComponent<BallIcon>();
 			card.ballIcon.nameLabel = Scenes.Build.Text("BallNameLabel", card.transform);
 			card.statsUI = Scenes.Build.Object<OnlineStatsUI>("Stats", card.transform);
 			card.statsUI.matchWinsLabel = Scenes.Build.Text("MatchWinsLabel", card.statsUI.transform);
@@ -161,7 +165,7 @@ namespace Host.Scenes
 			shopItem.soldObject = Scenes.Build.Object("Sold", shopItem.transform);
 			shopItem.soldPanel = Panel("SoldPanel");
 			shopItem.purchaseItemPanel = Scenes.Build.Object<PurchaseCarouselItemPanel>("PurchasePanel", canvas);
-			UnityEngine.UI.Button button = Scenes.Build.Object<UnityEngine.UI.Button>("PurchaseButton", shopItem.purchaseItemPanel.transform);
+			Button button = Scenes.Build.Object<Button>("PurchaseButton", shopItem.purchaseItemPanel.transform);
 			shopItem.purchaseItemPanel.purchaseButton = button.gameObject.AddComponent<CarouselPurchaseButton>();
 			shopItem.purchaseItemPanel.purchaseButton.priceLabel = Scenes.Build.Text("PriceLabel", button.transform);
 			button.onClick.AddPersistentListener(shopItem.purchaseItemPanel.purchaseButton, "PurchaseButtonPushed");
@@ -191,11 +195,11 @@ namespace Host.Scenes
 			gameSelectPanel = Panel("GameSelectPanel", "SelectGameButtonPushed");
 			gameLevelsPanel = Scenes.Build.Object<GameCarouselItemPanel>("GameLevelsPanel", canvas);
 			gameLevelsPanel.navController = nav;
-			CarouselGameButton button = Scenes.Build.Object<UnityEngine.UI.Button>("GameButton", gameLevelsPanel.transform).gameObject.AddComponent<CarouselGameButton>();
+			CarouselGameButton button = Scenes.Build.Object<Button>("GameButton", gameLevelsPanel.transform).gameObject.AddComponent<CarouselGameButton>();
 			button.titleText = Scenes.Build.Text("GameButtonTitle", button.transform);
 			button.bestScoreText = Scenes.Build.Text("GameButtonBestScore", button.transform);
-			button.padlockImage = Scenes.Build.Object<UnityEngine.UI.Image>("Padlock", button.transform);
-			button.medalImage = Scenes.Build.Object<UnityEngine.UI.Image>("Medal", button.transform);
+			button.padlockImage = Scenes.Build.Object<Image>("Padlock", button.transform);
+			button.medalImage = Scenes.Build.Object<Image>("Medal", button.transform);
 			gameLevelsPanel.gameButtonTemplate = button;
 		}
 
