@@ -12,6 +12,9 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("Mobile_Title", TitleScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_Carousel", CarouselScene.Build);
 			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
+			SceneManager.RegisterSceneBuilder("Bowling_Test", BowlingTestScene.Build);
+			SceneManager.RegisterSceneBuilder("PinLayoutIndicator_Test", PinLayoutIndicatorTestScene.Build);
+			Prefabs.RegisterAll();
 		}
 	}
 }

@@ -113,6 +113,12 @@ public static class PhotonNetwork
 		return false;
 	}
 
+	// Offline there is no one to send an event to; outside a room it fails as PUN does.
+	public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
+	{
+		return isInRoom;
+	}
+
 	public static void Disconnect()
 	{
 		if (isConnected)

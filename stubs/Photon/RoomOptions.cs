@@ -1,5 +1,5 @@
-// Stand-in for Photon PUN (classic) RoomOptions and TypedLobby: the options of a room to create and the lobby to list
-// it in, as CreateRoom takes them.
+// Stand-in for Photon PUN (classic) RoomOptions, TypedLobby and RaiseEventOptions: the options of a room to create, the
+// lobby to list it in, as CreateRoom takes them, and the options of an event.
 public class RoomOptions
 {
 	// 0 means no limit.
@@ -10,5 +10,9 @@ public class RoomOptions
 }
 
 public class TypedLobby
+{
+}
+
+public class RaiseEventOptions
 {
 }

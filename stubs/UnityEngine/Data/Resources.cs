@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Resources): data assets read from Resources/ beside the build, blank placeholders for art.
+// Stand-in for the Unity engine (UnityEngine.Resources): data assets read from Resources/ beside the build, blank placeholders for art,
+// and prefabs made by the builders that the host registers.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,6 +17,20 @@ namespace UnityEngine
 		static readonly Dictionary<string, List<Object>> cache = new Dictionary<string, List<Object>>(StringComparer.OrdinalIgnoreCase);
 		static readonly ConcurrentDictionary<string, Type> namedTypes = new ConcurrentDictionary<string, Type>(StringComparer.Ordinal);
 		static string root;
+		static readonly List<KeyValuePair<string, Action<GameObject, string>>> prefabBuilders = new List<KeyValuePair<string, Action<GameObject, string>>>();
+
+		/// <summary>Stand-in only: the prefabs under a path are made by this builder (it fills a blank prefab asset and
+		/// is given the prefab's path), as the project's prefab files would hold them.</summary>
+		public static void RegisterPrefab(string pathPrefix, Action<GameObject, string> build)
+		{
+			lock (gate)
+			{
+				string prefix = Normalize(pathPrefix) + "/";
+				prefabBuilders.RemoveAll(b => b.Key == prefix);
+				prefabBuilders.Add(new KeyValuePair<string, Action<GameObject, string>>(prefix, build));
+				cache.Clear();
+			}
+		}
 
 		/// <summary>The folder that stands for every Resources folder of the project.</summary>
 		internal static string Root
@@ -117,11 +132,11 @@ namespace UnityEngine
 				if (files.Count > 0)
 					return LoadText(PreferredTextFile(files), name);
 				// Untyped loads of files that are not there are prefabs in this game.
-				return GameObject.NewAsset(name);
+				return Prefab(key, name);
 			}
 
 			if (type == typeof(GameObject))
-				return GameObject.NewAsset(name);
+				return Prefab(key, name);
 
 			if (typeof(Component).IsAssignableFrom(type))
 			{
@@ -133,6 +148,20 @@ namespace UnityEngine
 			}
 
 			return Placeholder(type, name, 0);
+		}
+
+		static GameObject Prefab(string key, string name)
+		{
+			GameObject asset = GameObject.NewAsset(name);
+			foreach (KeyValuePair<string, Action<GameObject, string>> builder in prefabBuilders)
+			{
+				if (key.StartsWith(builder.Key, StringComparison.OrdinalIgnoreCase))
+				{
+					builder.Value(asset, key);
+					break;
+				}
+			}
+			return asset;
 		}
 
 		static Object LoadScriptable(string text, Type concrete, string name, string file, List<Object> assets)

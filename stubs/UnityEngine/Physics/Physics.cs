@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Physics, Collider, BoxCollider, RaycastHit): ray casts against the box
-// colliders of active objects, nearest first.
-using System;
+// Stand-in for the Unity engine (UnityEngine.Physics, RaycastHit): gravity for the simulation, and ray casts against
+// the box, sphere and capsule colliders of active objects, nearest first.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,54 +11,10 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 	}
 
-	public abstract class Collider : Component
-	{
-		[SerializeField] bool m_Enabled = true;
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
-
-		/// <summary>The distance along the ray to the collider's surface, or a negative value for a miss.</summary>
-		internal abstract float IntersectRay(Vector3 origin, Vector3 direction);
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-
-		/// <summary>The slab test in the box's own space, where the box is axis aligned.</summary>
-		internal override float IntersectRay(Vector3 origin, Vector3 direction)
-		{
-			Vector3 localOrigin = transform.InverseTransformPoint(origin) - center;
-			Vector3 localDirection = transform.InverseTransformPoint(origin + direction) - center - localOrigin;
-			float[] o = { localOrigin.x, localOrigin.y, localOrigin.z };
-			float[] d = { localDirection.x, localDirection.y, localDirection.z };
-			float[] half = { size.x * 0.5f, size.y * 0.5f, size.z * 0.5f };
-			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			for (int axis = 0; axis < 3; axis++)
-			{
-				if (Mathf.Abs(d[axis]) < 1e-8f)
-				{
-					if (Mathf.Abs(o[axis]) > half[axis])
-						return -1f;
-					continue;
-				}
-				float t1 = (-half[axis] - o[axis]) / d[axis], t2 = (half[axis] - o[axis]) / d[axis];
-				near = Math.Max(near, Math.Min(t1, t2));
-				far = Math.Min(far, Math.Max(t1, t2));
-			}
-			if (near > far || far < 0f)
-				return -1f;
-			return Math.Max(near, 0f);
-		}
-	}
-
 	public static class Physics
 	{
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			RaycastHit[] hits = RaycastAll(ray);

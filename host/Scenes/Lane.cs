@@ -1,0 +1,50 @@
+// Stand-in for the lane of the alley scenes: boards from behind the foul line to the end, a gutter with its wall on
+// each side, the pit with its back box and back panel, and the pin setter at the head pin's spot. Sizes are those of
+// LaneController's defaults.
+using UnityEngine;
+
+namespace Host.Scenes
+{
+	public static class Lane
+	{
+		public static LaneController Build(Transform parent, Vector3 position)
+		{
+			LaneController lane = Scenes.Build.Object<LaneController>("Lane", parent);
+			lane.transform.position = position;
+
+			LaneBoards boards = Box("Boards", lane.transform, new Vector3(0f, -0.05f, -1f), new Vector3(1.05f, 0.1f, 20f), 0.2f).AddComponent<LaneBoards>();
+			boards.ballToLaneSource = boards.gameObject.AddComponent<AudioSource>();
+			boards.pinToLaneSource = boards.gameObject.AddComponent<AudioSource>();
+			lane.laneBoards = boards;
+
+			foreach (float side in new[] { -1f, 1f })
+			{
+				GameObject gutter = Box("Gutters", lane.transform, new Vector3(side * 0.645f, -0.17f, -1f), new Vector3(0.24f, 0.1f, 20f), 0.2f);
+				gutter.AddComponent<AudioSource>();
+				gutter.AddComponent<LaneGutters>();
+				Box("GutterWall", lane.transform, new Vector3(side * 0.79f, 0.05f, -1f), new Vector3(0.05f, 0.4f, 20f), 0.2f);
+			}
+
+			Box("Pit", lane.transform, new Vector3(0f, -0.65f, 10f), new Vector3(1.6f, 0.1f, 2f), 0.5f);
+			Box("BackBox", lane.transform, new Vector3(0f, -0.2f, 10.9f), new Vector3(1.6f, 1f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			lane.transform.Find("BackBox").gameObject.AddComponent<LaneBackBox>();
+			Box("BackPanel", lane.transform, new Vector3(0f, 0.5f, 10.9f), new Vector3(1.6f, 0.4f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			lane.transform.Find("BackPanel").gameObject.AddComponent<LaneBackPanel>();
+
+			PinSetter pinSetter = Scenes.Build.Object<PinSetter>("PinSetter", lane.transform);
+			pinSetter.transform.localPosition = new Vector3(0f, 0f, 7.9f);
+			return lane;
+		}
+
+		static GameObject Box(string name, Transform parent, Vector3 center, Vector3 size, float friction)
+		{
+			GameObject go = Scenes.Build.Object(name, parent);
+			go.tag = name;
+			go.transform.localPosition = center;
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.size = size;
+			box.sharedMaterial = new PhysicMaterial { dynamicFriction = friction, staticFriction = friction };
+			return go;
+		}
+	}
+}
