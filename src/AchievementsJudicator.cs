@@ -293,15 +293,15 @@ public static class AchievementsJudicator
                 case Strike.eTournament.MiniGame_Spares:
                     // The level is added to the L1 value, so each cleared level maps to its own
                     // achievement; level 2 gives L1 plus 2.
-                    achievement = Strike.eAchievement.SparesL1Cleared + (int)matchState.level;
+                    achievement = Strike.eAchievement.SparesEasy + (int)matchState.level;
                     break;
                     
                 case Strike.eTournament.MiniGame_Splits:
-                    achievement = Strike.eAchievement.SplitsL1Cleared + (int)matchState.level;
+                    achievement = Strike.eAchievement.SplitsEasy + (int)matchState.level;
                     break;
                     
                 case Strike.eTournament.MiniGame_KingPin:
-                    achievement = Strike.eAchievement.KingpinL1Cleared + (int)matchState.level;
+                    achievement = Strike.eAchievement.KingPinEasy + (int)matchState.level;
                     break;
 
                 case Strike.eTournament.MiniGame_MegaLane:

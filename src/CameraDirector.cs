@@ -107,7 +107,7 @@ public class CameraDirector : MonoBehaviour
 		MatchState state = TournamentController.instance.CurrentMatchState();
 		
 		// Intro UI
-		if(state.introUIScene != Strike.eSceneID.None)
+		if(state.introUIScene != Strike.eSceneID.NOT_USED)
 		{
 			// A panel is requested only when the match state names a scene for it; otherwise the
 			// field stays null for the whole match.
@@ -121,7 +121,7 @@ public class CameraDirector : MonoBehaviour
 		}
 
 		// Results UI
-		if(state.resultsUIScene != Strike.eSceneID.None)
+		if(state.resultsUIScene != Strike.eSceneID.NOT_USED)
 		{
 			QUAVITO.DataIO.AuxObjectLoader.LoadObject(state.resultsUIScene.GetStringValue(), 
 			(GameObject loadedObject) =>
@@ -133,7 +133,7 @@ public class CameraDirector : MonoBehaviour
 		}
 		
 		// Game UI
-		if(state.gameUIScene != Strike.eSceneID.None)
+		if(state.gameUIScene != Strike.eSceneID.NOT_USED)
 		{
 			QUAVITO.DataIO.AuxObjectLoader.LoadObject(state.gameUIScene.GetStringValue(), 
 			(GameObject loadedObject) =>
@@ -148,7 +148,7 @@ public class CameraDirector : MonoBehaviour
 		}
 		
 		// Pause UI
-		if(state.pauseUIScene != Strike.eSceneID.None)
+		if(state.pauseUIScene != Strike.eSceneID.NOT_USED)
 		{
 			QUAVITO.DataIO.AuxObjectLoader.LoadObject(state.pauseUIScene.GetStringValue(), 
 			(GameObject loadedObject) =>
@@ -188,25 +188,25 @@ public class CameraDirector : MonoBehaviour
 		MatchState state = TournamentController.instance.CurrentMatchState();
 		
 		// Intro UI
-		if(state.introUIScene != Strike.eSceneID.None && introUI == null)
+		if(state.introUIScene != Strike.eSceneID.NOT_USED && introUI == null)
 		{
 			return false;
 		}
 
 		// Results UI
-		if(state.resultsUIScene != Strike.eSceneID.None && resultsUI == null)
+		if(state.resultsUIScene != Strike.eSceneID.NOT_USED && resultsUI == null)
 		{
 			return false;
 		}
 		
 		// Game UI
-		if(state.gameUIScene != Strike.eSceneID.None && gameUI == null)
+		if(state.gameUIScene != Strike.eSceneID.NOT_USED && gameUI == null)
 		{
 			return false;
 		}
 		
 		// Pause UI
-		if(state.pauseUIScene != Strike.eSceneID.None && pauseUI == null)
+		if(state.pauseUIScene != Strike.eSceneID.NOT_USED && pauseUI == null)
 		{
 			return false;
 		}

@@ -98,6 +98,23 @@ public class CarouselController : MonoBehaviour
 		}
 
 		SceneFader.FadeIn();
+
+		// A match autosaved when the game last stopped is offered when the lobby opens from the title.
+		if (SceneFader.PreviousSceneName() == eSceneID.Title.GetStringValue() && AutoSave.Instance.SavedTournament() != eTournament.INVALID)
+		{
+			StandardAlertBox.ShowResumeAutoSavedGame((alertBox, buttonIndex) =>
+			{
+				if (buttonIndex == 1)
+				{
+					TournamentController.CreateInstance(AutoSave.Instance.SavedTournament().LoadConfig());
+					TournamentController.instance.LaunchSavedTournament(AutoSave.Instance.SavedTournamentState());
+				}
+				else
+				{
+					AutoSave.Instance.Clear();
+				}
+			});
+		}
 	}
 	
 	private void OnEnable()

@@ -58,6 +58,14 @@ public class GameCarouselItemPanel : CarouselItemPanel
 
 	private void GameButtonPushed(TournamentConfig config, int matchIndex)
 	{
+		// A tournament left with Save & Exit goes on where it was left.
+		if (SaveGames.HasSaveStateForTournament(config.identifier))
+		{
+			TournamentController.CreateInstance(Instantiate(config));
+			TournamentController.instance.LaunchSavedTournament(SaveGames.GetSaveStateForTournament(config.identifier));
+			return;
+		}
+
 		TournamentConfig chosenConfig = Instantiate(config);
 		chosenConfig.matchConfigs = config.matchConfigs.Skip(matchIndex).ToArray();
 		TournamentController.CreateInstance(chosenConfig);

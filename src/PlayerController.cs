@@ -32,6 +32,7 @@ public class PlayerController : Photon.MonoBehaviour
 	public int playerNumber = 1;
 	public PlayerMatchInfo matchInfo;
 	public LaneController laneController;
+	public CameraDirector camDirector;
 
 	public AudioSource audioSource;
 	public AudioClip grabSFXClip;
@@ -53,6 +54,15 @@ public class PlayerController : Photon.MonoBehaviour
 	private void OnDisable()
 	{
 		LaneGutters.BallLandedInGutter -= OnBallLandedInGutter;
+	}
+
+	/// <summary>
+	/// The bowler holds a ball of the given kind, made from its asset's model.
+	/// </summary>
+	public void UseBall(Strike.eBallID ballID)
+	{
+		_ball = Instantiate(Strike.eBallIDExtension.LoadConfig(ballID).model).GetComponent<BallController>();
+		_ball.transform.SetParent(transform, false);
 	}
 
 	public void AssignLane(LaneController lane)

@@ -1,3 +1,4 @@
+using Strike;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,7 +32,7 @@ public class TournamentTrophyController : MonoBehaviour
     {
         // This tests the static field rather than the argument; both are the same value when
         // called from Start.
-        if (trophy == Strike.eTrophy.None)
+        if (trophy == Strike.eTrophy.NoTrophy)
             return;
         
         TrophyConfig config = newTrophy.LoadConfig();

@@ -91,7 +91,7 @@ namespace Tests
 
 				run.Tap("SelectBallButton");
 				run.Wait(2f);
-				Assert.Contains(Engine.Output, line => line.Contains("'Standard_Alley'"));
+				Assert.Equal("Standard_Alley", run.ActiveScene);
 				Assert.Equal(eBallID.BlueHouseBall, ProfileManager.mainProfile.ballIDs[0]);
 			}
 		}

@@ -14,6 +14,9 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
 			SceneManager.RegisterSceneBuilder("Bowling_Test", BowlingTestScene.Build);
 			SceneManager.RegisterSceneBuilder("PinLayoutIndicator_Test", PinLayoutIndicatorTestScene.Build);
+			foreach (string alley in new[] { "Standard_Alley", "Brick_Alley", "Retro_Alley", "DuckPin_Alley", "RubberBand_DuckPin_Alley", "CandlePin_Alley" })
+				SceneManager.RegisterSceneBuilder(alley, AlleyScene.Build);
+			GameUIScenes.RegisterAll();
 			Prefabs.RegisterAll();
 		}
 	}

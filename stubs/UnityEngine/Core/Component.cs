@@ -160,6 +160,11 @@ namespace UnityEngine
 			Coroutines.Stop(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Coroutines.StopAll(this);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Engine.ScheduleInvoke(this, methodName, time);

@@ -324,6 +324,7 @@ namespace UnityEngine.StandIn
 					Messages.Send(mb, "Start", null);
 				}
 			}
+			SceneManager.CompleteLoads();
 			RunPosted();
 			ForEachBehaviour("Update");
 			RunInvokes();

@@ -220,7 +220,18 @@ namespace UnityEngine.SceneManagement
 				LoadingScene = null;
 				Engine.EndDeferred();
 			}
-			load.operation.Complete();
+			loaded.Add(load.operation);
+		}
+
+		static readonly List<AsyncOperation> loaded = new List<AsyncOperation>();
+
+		/// <summary>A load's completed event comes on the next frame, once the loaded objects have started.</summary>
+		internal static void CompleteLoads()
+		{
+			AsyncOperation[] operations = loaded.ToArray();
+			loaded.Clear();
+			foreach (AsyncOperation operation in operations)
+				operation.Complete();
 		}
 
 		static void Unload(SceneData scene)
@@ -236,6 +247,7 @@ namespace UnityEngine.SceneManagement
 		internal static void Reset()
 		{
 			pending.Clear();
+			loaded.Clear();
 			loadedScenes.Clear();
 			active = new SceneData("Untitled");
 		}

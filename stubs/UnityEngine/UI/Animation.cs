@@ -111,6 +111,13 @@ namespace UnityEngine
 			return m_Playing != null && m_Playing.stateName == name;
 		}
 
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			m_Clips.Add(clip);
+			m_ClipNames.Add(newName);
+			m_States = null;
+		}
+
 		/// <summary>Starts the named clip; one that is already playing goes on without rewinding, as in Unity.</summary>
 		public bool Play(string animation, PlayMode mode)
 		{
