@@ -124,6 +124,12 @@ public class GameController : MonoBehaviour
 		camDirector.ShowPauseUI();
 	}
 
+	// A match restarted or left from the pause menu leaves the paused scene behind; time runs again.
+	private void OnDestroy()
+	{
+		UnPauseGame();
+	}
+
 	public void UnPauseGame()
 	{
 		if (!isPaused)

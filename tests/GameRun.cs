@@ -26,14 +26,28 @@ namespace Tests
 			Host.Commands.Start(scene);
 		}
 
-		/// <summary>What a new process starts without: the profiles, the lobby's saved navigation, the online services.</summary>
+		/// <summary>What a new process starts without: the profiles, the lobby's saved navigation, the autosave and time
+		/// freeze as loaded, the queued alert boxes, the online services.</summary>
 		static void ResetGameStatics()
 		{
 			const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
 			typeof(ProfileManager).GetField("_mainProfile", flags).SetValue(null, null);
 			typeof(ProfileManager).GetField("_offlineMainProfile", flags).SetValue(null, null);
 			typeof(CarouselController).GetField("_navStackState", flags).SetValue(null, new Stack<NavStackCarouselState>());
+			typeof(AutoSave).GetField("instance", flags).SetValue(null, null);
+			typeof(TimeScaleController).GetField("instance", flags).SetValue(null, null);
+			typeof(AlertBoxQueue).GetField("queue", flags).SetValue(null, new System.Collections.ArrayList());
+			typeof(AlertBoxQueue).GetField("achievements", flags).SetValue(null, new List<Strike.eAchievement>());
+			typeof(AlertBoxQueue).GetField("isShowingAlertBox", flags).SetValue(null, false);
 			PlayFab.StandIn.PlayFabStandIn.Reset();
+		}
+
+		/// <summary>The game started again on the same device, as after the app was closed.</summary>
+		public void Restart(string scene)
+		{
+			Engine.Reset();
+			ResetGameStatics();
+			Host.Commands.Start(scene);
 		}
 
 		public void Wait(float seconds)
