@@ -22,7 +22,7 @@ public abstract class BaseUmpire : MonoBehaviour
 	public abstract void ResumeExistingGame();
 
 	/// <summary>
-	/// The lane's oil as the match asks for it, and every bowler back to waiting with the ball in hand.
+	/// The lane's oil as the match asks for it.
 	/// </summary>
 	protected void PrepareLaneForNewGame()
 	{
@@ -30,11 +30,6 @@ public abstract class BaseUmpire : MonoBehaviour
 		if (matchState.isLaneConditionsEnabled)
 		{
 			laneController.SetLaneWetness(matchState.laneWetness);
-		}
-
-		foreach (PlayerController bowler in bowlers)
-		{
-			bowler.FinishTurn();
 		}
 	}
 }

@@ -24,6 +24,11 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 		gameController.mc.NewGame();
 		actionReplayController.NewGame();
 
+		// Only the bowler whose turn it is holds a ball.
+		foreach (PlayerController player in bowlers)
+		{
+			player.FinishTurn();
+		}
 		ActiveBowler = bowlers[0];
 		ActiveBowler.NewFrame();
 		ActiveBowler.StartTurn();
@@ -54,6 +59,10 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 		PrepareLaneForNewGame();
 		gameController.mc.NewGame();
 		actionReplayController.NewGame();
+		foreach (PlayerController player in bowlers)
+		{
+			player.FinishTurn();
+		}
 
 		ActiveBowler = bowlers.Find(player => player.matchInfo.LastFrame != null && !GameRulesJudicator.IsFrameFinished(player.matchInfo));
 		if (ActiveBowler != null)

@@ -78,6 +78,10 @@ public class GameController : MonoBehaviour
 			case eGameRules.RubberBandDuckPin:
 			case eGameRules.CandlePin:
 				return gameObject.AddComponent<ClassicTenPinUmpire>();
+			case eGameRules.MiniGame:
+				return gameObject.AddComponent<MiniGameUmpire>();
+			case eGameRules.MegaLane:
+				return gameObject.AddComponent<MegaLaneUmpire>();
 		}
 		Debug.LogError("GameController: no umpire for " + gameRules);
 		return null;

@@ -1261,11 +1261,17 @@ public class GameRulesJudicator
 	#region MiniGame
 
 	/// <summary>
-	/// A throw fails the frame if it knocks down a KingPin, or leaves a Glass pin standing.
+	/// A throw fails the frame if it knocks down a KingPin, or leaves a Glass pin standing. On Mega Lane, whose racks
+	/// are all standard pins, every pin must fall.
 	/// </summary>
 	public static bool MiniGame_IsFrameClear ( PlayerGameInfo gameInfo, PlayerThrowInfo throwInfo )
 
 	{
+
+		if ( gameInfo.gameRules == Strike.eGameRules.MegaLane )
+
+			return throwInfo.RemainingPinLayout.TotalPins == 0;
+
 
 		// Check if front pin was knocked down
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
 using GoogleMobileAds.Api; // for rewarded video ad
 
 public class MiniGameUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, StrikeActionReplayControllerObserver

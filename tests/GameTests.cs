@@ -10,18 +10,18 @@ namespace Tests
 	/// <summary>Games played from the lobby with touch swipes, as a player plays them.</summary>
 	public class GameTests
 	{
-		static CarouselNavController Nav
+		internal static CarouselNavController Nav
 		{
 			get { return GameObject.FindGameObjectWithTag("CarouselController").GetComponent<CarouselNavController>(); }
 		}
 
-		static GameController Game
+		internal static GameController Game
 		{
 			get { return Object.FindObjectOfType<GameController>(); }
 		}
 
 		/// <summary>From the title into the lobby's Games folder, to the item, its level button and the first ball.</summary>
-		static void StartFromLobby(GameRun run, eCarouselItemID item, string levelButton = "GameButton(Clone)")
+		internal static void StartFromLobby(GameRun run, eCarouselItemID item, string levelButton = "GameButton(Clone)")
 		{
 			run.Wait(2f);
 			run.Tap("StartButton");
@@ -45,7 +45,7 @@ namespace Tests
 		}
 
 		/// <summary>Touches the ball and swipes it up the screen, as a player throws.</summary>
-		static void Bowl()
+		internal static void Bowl()
 		{
 			// The camera that has just been switched on takes its place on its first frame.
 			Engine.RunFrames(2);
@@ -63,25 +63,31 @@ namespace Tests
 			Assert.Equal(ePlayerState.LaunchedBall, bowler.state);
 		}
 
-		static bool WaitForTurnOrEnd()
+		internal static bool WaitForTurnOrEnd()
 		{
 			return Engine.RunUntil(() => Game.localUmpire.ActiveBowler == null || Game.localUmpire.ActiveBowler.state == ePlayerState.Look, 60f);
 		}
 
 		/// <summary>Presses the buttons of the alert boxes that the end of a match brings up (achievements, rank, trophy)
 		/// until the scene has changed.</summary>
-		static void LeaveFor(GameRun run, string scene)
+		internal static void LeaveFor(GameRun run, string scene)
 		{
-			for (int i = 0; i < 30 && run.ActiveScene != scene; i++)
+			LeaveFor(run, () => run.ActiveScene == scene);
+			Assert.Equal(scene, run.ActiveScene);
+		}
+
+		internal static void LeaveFor(GameRun run, System.Func<bool> arrived)
+		{
+			for (int i = 0; i < 30 && !arrived(); i++)
 			{
+				run.Wait(1f);
 				foreach (string button in new[] { "AchievementsDoneButton", "RankingOKButton", "IconDismissButton" })
 				{
 					if (GameObject.Find(button) != null)
 						run.Tap(button);
 				}
-				run.Wait(1f);
 			}
-			Assert.Equal(scene, run.ActiveScene);
+			Assert.True(arrived());
 		}
 
 		/// <summary>Bowls until the game is over and its results are shown.</summary>
@@ -94,7 +100,7 @@ namespace Tests
 			Assert.True(Engine.RunUntil(() => Game.camDirector.cameraAngle == CameraDirector.eCameraAngle.Results, 10f));
 		}
 
-		static MatchState Match
+		internal static MatchState Match
 		{
 			get { return TournamentController.instance.CurrentMatchState(); }
 		}

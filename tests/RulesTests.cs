@@ -70,11 +70,16 @@ namespace Tests
 		}
 
 		[Fact]
-		public void MiniGameFrameFailsOnAKingPinOrAStandingGlassPin()
+		public void MiniGameFrameFailsOnAKingPinOrAStandingGlassPinAndMegaLaneOnAnyStandingPin()
 		{
-			Assert.True(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("1,2,3", "2,3")));
-			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("k1,2,3", "k1,2,3")));
-			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(null, Throw("g1,2,3", "2,3")));
+			PlayerGameInfo miniGame = new PlayerGameInfo(eGameRules.MiniGame, 10, eLevel.Easy);
+			Assert.True(GameRulesJudicator.MiniGame_IsFrameClear(miniGame, Throw("1,2,3", "2,3")));
+			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(miniGame, Throw("k1,2,3", "k1,2,3")));
+			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(miniGame, Throw("g1,2,3", "2,3")));
+
+			PlayerGameInfo megaLane = new PlayerGameInfo(eGameRules.MegaLane, 10, eLevel.NA);
+			Assert.False(GameRulesJudicator.MiniGame_IsFrameClear(megaLane, Throw("1,2,3", "2,3")));
+			Assert.True(GameRulesJudicator.MiniGame_IsFrameClear(megaLane, Throw("1,2,3", "1,2,3")));
 		}
 
 		[Fact]

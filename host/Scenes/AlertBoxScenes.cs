@@ -129,6 +129,23 @@ namespace Host.Scenes
 			box.buttonLabel = Label(box.button);
 		}
 
+		/// <summary>UIObject_BallRewardOfferAlertBox: the offer of more balls when a mini-game runs out (ShowBallOffer):
+		/// the amount, the last-chance note, and the buttons; index 1 accepts the offer (its yes button), index 0
+		/// declines it.</summary>
+		public static void BuildBallRewardOffer()
+		{
+			GameObject root = Build.Canvas("BallRewardOfferAlertBox");
+			RewardOfferAlertBox box = root.AddComponent<RewardOfferAlertBox>();
+			box.background = Build.Object("Background", root.transform);
+			box.background.AddComponent<CanvasGroup>();
+			box.contents = Build.Object("Contents", root.transform);
+			box.titleLabel = Build.Text("TitleLabel", box.contents.transform, "Out of Balls!");
+			box.amountText = Build.Text("AmountText", box.contents.transform);
+			box.lastChanceText = Build.Text("LastChanceText", box.contents.transform, "Last chance!");
+			Build.Button("RewardOfferDeclineButton", box.contents.transform, box, "ButtonPushed", "No Thanks", 0);
+			box.yesButton = Build.Button("RewardOfferAcceptButton", box.contents.transform, box, "ButtonPushed", "Get Balls", 1).GetComponent<Button>();
+		}
+
 		static StandardAlertBox Standard(string rootName, string buttonPrefix, bool body, bool warning)
 		{
 			GameObject root = Build.Canvas(rootName);

@@ -9,10 +9,16 @@ namespace Host.Scenes
 	{
 		public static void Build()
 		{
-			Build(1);
+			Build(1, 1.05f);
 		}
 
-		public static void Build(int totalLanes)
+		/// <summary>MegaLane_Alley: one lane wide enough for the 55-pin rack.</summary>
+		public static void BuildMegaLane()
+		{
+			Build(1, 3.6f);
+		}
+
+		public static void Build(int totalLanes, float laneWidth)
 		{
 			Scenes.Build.EventSystem();
 			GameObject root = Scenes.Build.Object("GameController");
@@ -22,7 +28,7 @@ namespace Host.Scenes
 			controller.lanes = new LaneController[totalLanes];
 			for (int index = 0; index < totalLanes; index++)
 			{
-				controller.lanes[index] = Lane.Build(root.transform, new Vector3(index * 3f, 0f, 0f));
+				controller.lanes[index] = Lane.Build(root.transform, new Vector3(index * 3f, 0f, 0f), laneWidth);
 				Scenes.Build.Object<Camera>("LaneTVCamera", controller.lanes[index].transform).gameObject.AddComponent<LaneTVCamera>();
 			}
 

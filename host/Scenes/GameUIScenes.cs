@@ -3,8 +3,11 @@
 // the action replay UI, the alert boxes of AlertBoxScenes, and the TournamentTrophy scene. Each root holds its
 // controller script with the labels, images and buttons that the script reads; a button calls the method that it
 // presses. The copies a script makes (scorecard marks, pin icons) come from templates kept under an inactive
-// "Prefabs" holder inside the root, so that they travel with it. Art is blank.
+// "Prefabs" holder inside the root, so that they travel with it. Art is blank. RegisterMiniGames adds the intros, game
+// UIs and results of the mini-games and Mega Lane, the ball reward offer, and the game's Scorecards_Test, ResultsUI_Test
+// and AchievementsCard_Test scenes.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -54,17 +57,45 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("TournamentTrophy", BuildTournamentTrophy);
 		}
 
+		/// <summary>The mini-game scenes: the intros, game UIs and results of the mini-games and Mega Lane, the ball
+		/// reward offer, and the game's own test scenes for the scorecards, the results UIs and the achievements
+		/// card.</summary>
+		public static void RegisterMiniGames()
+		{
+			SceneManager.RegisterSceneBuilder("UIObject_Intro_MiniGame", () => BuildMiniGameIntro("Intro_MiniGame", "Clear the pins of each frame before your balls run out."));
+			SceneManager.RegisterSceneBuilder("UIObject_Intro_MiniGame_KingPin", () => BuildMiniGameIntro("Intro_MiniGame_KingPin", "Knock down every glass pin without toppling a king pin."));
+
+			SceneManager.RegisterSceneBuilder("Mobile_UIObject_GameUI_MiniGame", () => BuildMiniGameUI("GameUI_MiniGame", false));
+			SceneManager.RegisterSceneBuilder("Mobile_UIObject_GameUI_MegaLane", () => BuildMiniGameUI("GameUI_MegaLane", true));
+
+			SceneManager.RegisterSceneBuilder("UIObject_Results_MiniGame", () => BuildMiniGameResults("Results_MiniGame", new[] { 0 }, false, true));
+			SceneManager.RegisterSceneBuilder("UIObject_Results_MiniGame_Expert", () => BuildMiniGameResults("Results_MiniGame_Expert", new[] { 1, 11, 21 }, false, false));
+			SceneManager.RegisterSceneBuilder("UIObject_Results_MegaLane", () => BuildMiniGameResults("Results_MegaLane", new[] { 0 }, true, false));
+
+			SceneManager.RegisterSceneBuilder("UIObject_BallRewardOfferAlertBox", AlertBoxScenes.BuildBallRewardOffer);
+
+			SceneManager.RegisterSceneBuilder("Scorecards_Test", BuildScorecardsTest);
+			SceneManager.RegisterSceneBuilder("ResultsUI_Test", BuildResultsUITest);
+			SceneManager.RegisterSceneBuilder("AchievementsCard_Test", AchievementsCardTestScene.Build);
+		}
+
 		// Intro
 
 		static void BuildSinglePlayerIntro()
 		{
-			GameObject root = Build.Canvas("Intro");
+			SinglePlayerIntro("Intro");
+		}
+
+		static SinglePlayerIntroUIController SinglePlayerIntro(string name)
+		{
+			GameObject root = Build.Canvas(name);
 			SinglePlayerIntroUIController intro = root.AddComponent<SinglePlayerIntroUIController>();
 			intro.titleLabel = Build.Text("TitleLabel", root.transform);
 			intro.playerNameLabel = Build.Text("PlayerNameLabel", root.transform);
 			intro.bestScoreTitleLabel = Build.Text("BestScoreTitleLabel", root.transform, "Best Score");
 			intro.bestScoreDescLabel = Build.Text("BestScoreDescLabel", root.transform);
 			intro.medalImage = Build.Object<Image>("MedalImage", root.transform);
+			return intro;
 		}
 
 		static void BuildVersusIntro()
@@ -213,7 +244,7 @@ namespace Host.Scenes
 
 		/// <summary>One slot per player: scorecard, name, ball and result. The ball icon's parent is the slot, which
 		/// the script hides when there are fewer players than slots.</summary>
-		static void BuildMultiPlayerResults(string name, int players, Type scorecardType)
+		static MultiPlayerResultsUIController BuildMultiPlayerResults(string name, int players, Type scorecardType)
 		{
 			GameObject root = Build.Canvas(name);
 			MultiPlayerResultsUIController results = root.AddComponent<MultiPlayerResultsUIController>();
@@ -238,6 +269,7 @@ namespace Host.Scenes
 			GameObject playAgain = Build.Button("PlayAgainButton", root.transform, exit, "PlayAgainButtonPushed", "Play Again");
 			Build.Button("FinishButton", root.transform, exit, "FinishGameButtonPushed", "Finish");
 			results.defaultButton = playAgain;
+			return results;
 		}
 
 		static BaseScorecard[] Scorecards(Templates templates, string name, int count, Transform parent, Type scorecardType)
@@ -307,6 +339,130 @@ namespace Host.Scenes
 			controller.doneButton = Build.Button("TrophyDoneButton", canvas, controller, "DoneButtonPushed", "Done");
 		}
 
+		// Mini-games
+
+		/// <summary>The intro of a mini-game: the single-player intro (title, name, best score, medal) and the rules
+		/// panel. No script configures the rules panel (GameRules.Configure has no caller), so it carries its own
+		/// texts: the rules (the general intro also serves Taster, Spares, Splits and Mega Lane; King Pin has its own)
+		/// and the 5 balls that every mini-game gives.</summary>
+		static void BuildMiniGameIntro(string name, string rules)
+		{
+			GameObject root = SinglePlayerIntro(name).gameObject;
+
+			GameRules gameRules = Build.Object<GameRules>("GameRules", root.transform);
+			gameRules.gameRulesLabel = Build.Text("GameRulesLabel", gameRules.transform, rules);
+			gameRules.attemptsRemainingIndicator = AttemptsRemaining(gameRules.transform, "5");
+		}
+
+		/// <summary>The game UI of a mini-game or of Mega Lane: the pause button, the player's name, ball and
+		/// scorecard, the pin layout of the frame, the balls left and the frame number; Mega Lane also shows how many
+		/// pins the frame has, and its pin layout holds up to 10 rows (55 pins) without numbers.</summary>
+		static void BuildMiniGameUI(string name, bool megaLane)
+		{
+			GameObject root = Build.Canvas(name);
+			MiniGameUIController ui = root.AddComponent<MiniGameUIController>();
+			MiniGameTemplates templates = MiniGameTemplates.In(root.transform);
+			PauseButton(ui, root.transform);
+
+			ui.nameLabel = Build.Text("NameLabel", root.transform);
+			ui.ballIcon = Build.Object<Image>("BallIcon", root.transform).gameObject.AddComponent<BallIcon>();
+			ui.scoreCard = megaLane ? templates.MegaLaneScorecard("Scorecard", root.transform) : (BaseScorecard)templates.Scorecard("Scorecard", root.transform, 0);
+			ui.pinLayout = megaLane ? templates.PinLayoutIndicator(root.transform, 10, false) : templates.PinLayoutIndicator(root.transform, 4, true);
+			ui.attemptsRemaining = AttemptsRemaining(root.transform, "");
+			ui.frameNumberLabel = Build.Text("FrameNumberLabel", root.transform);
+			if (megaLane)
+				ui.totalPinsLabel = Build.Text("TotalPinsLabel", root.transform);
+		}
+
+		/// <summary>The results of a mini-game: a scorecard for each block of ten frames that the game shows (0 picks
+		/// the block from the frames played; Expert shows frames 1, 11 and 21 on three cards), and the buttons. Only the
+		/// levels before Expert unlock a next level, so only their results hold the level buttons.</summary>
+		static void BuildMiniGameResults(string name, int[] firstFrameNumbers, bool megaLane, bool levelButtons)
+		{
+			GameObject root = Build.Canvas(name);
+			SinglePlayerResultsUIController results = root.AddComponent<SinglePlayerResultsUIController>();
+			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
+			MiniGameTemplates templates = MiniGameTemplates.In(root.transform);
+
+			results.subTitleLabel = Build.Text("SubTitleLabel", root.transform);
+			results.playerNameLabel = Build.Text("PlayerNameLabel", root.transform);
+			results.scoreCards = new BaseScorecard[firstFrameNumbers.Length];
+			for (int index = 0; index < firstFrameNumbers.Length; index++)
+			{
+				string card = "Scorecard" + (firstFrameNumbers.Length > 1 ? (index + 1).ToString() : "");
+				results.scoreCards[index] = megaLane ? templates.MegaLaneScorecard(card, root.transform) : (BaseScorecard)templates.Scorecard(card, root.transform, firstFrameNumbers[index]);
+			}
+			results.scoreTitleLabel = Build.Text("ScoreTitleLabel", root.transform, "Score");
+			results.recordLabel = Build.Text("RecordLabel", root.transform, "New Record!");
+			results.scoreDescLabel = Build.Text("ScoreDescLabel", root.transform);
+			results.bestScoreTitleLabel = Build.Text("BestScoreTitleLabel", root.transform, "Best Score");
+			results.bestScoreDescLabel = Build.Text("BestScoreDescLabel", root.transform);
+
+			results.playAgainButton = Build.Button("PlayAgainButton", root.transform, exit, "PlayAgainButtonPushed", "Play Again").GetComponent<Button>();
+			if (levelButtons)
+			{
+				results.newLevelUnlockedLabel = Build.Text("NewLevelUnlockedLabel", root.transform, "New Level Unlocked!");
+				results.mediumLevelButton = Build.Button("MediumLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Medium").GetComponent<Button>();
+				results.hardLevelButton = Build.Button("HardLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Hard").GetComponent<Button>();
+				results.expertLevelButton = Build.Button("ExpertLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Expert").GetComponent<Button>();
+			}
+			Build.Button("FinishButton", root.transform, exit, "FinishGameButtonPushed", "Finish");
+			results.defaultButton = results.playAgainButton.gameObject;
+		}
+
+		/// <summary>The balls-left indicator: its number label.</summary>
+		static AttemptsRemainingIndicator AttemptsRemaining(Transform parent, string total)
+		{
+			AttemptsRemainingIndicator indicator = Build.Object<AttemptsRemainingIndicator>("AttemptsRemaining", parent);
+			indicator.totalLabel = Build.Text("AttemptsRemainingLabel", indicator.transform, total);
+			return indicator;
+		}
+
+		// Test scenes
+
+		/// <summary>Stand-in for the Scorecards_Test scene: a card of each kind that the script names (three for the
+		/// Expert mini-game, one for each block of ten frames); its Start does nothing more.</summary>
+		static void BuildScorecardsTest()
+		{
+			Transform canvas = Build.Canvas("Canvas").transform;
+			Templates templates = new Templates(canvas);
+			MiniGameTemplates miniGameTemplates = new MiniGameTemplates(canvas.Find("Prefabs"));
+
+			Scorecards_Test test = Build.Object<Scorecards_Test>("Scorecards_Test", canvas);
+			test.classicTenPinScorecards = new[] { (ClassicScorecard)templates.Scorecard("ClassicTenPinScorecard", canvas, typeof(ClassicScorecard)) };
+			test.tenPinTasterScorecards = new[] { (ClassicTasterScorecard)templates.Scorecard("TenPinTasterScorecard", canvas, typeof(ClassicTasterScorecard)) };
+			test.miniGameScorecards = new[] { miniGameTemplates.Scorecard("MiniGameScorecard", canvas, 0) };
+			test.miniGameExpertScorecards = new[]
+			{
+				miniGameTemplates.Scorecard("MiniGameExpertScorecard1", canvas, 1),
+				miniGameTemplates.Scorecard("MiniGameExpertScorecard2", canvas, 11),
+				miniGameTemplates.Scorecard("MiniGameExpertScorecard3", canvas, 21),
+			};
+			test.megaLaneScorecards = new[] { miniGameTemplates.MegaLaneScorecard("MegaLaneScorecard", canvas) };
+			test.duckPinScoreCards = new[] { (DuckPinScorecard)templates.Scorecard("DuckPinScorecard", canvas, typeof(DuckPinScorecard)) };
+		}
+
+		/// <summary>Stand-in for the ResultsUI_Test scene: four bowlers and the two- and four-player results UIs that
+		/// the script names; its Start does nothing more.</summary>
+		static void BuildResultsUITest()
+		{
+			ResultsUI_Test test = Build.Object<ResultsUI_Test>("ResultsUI_Test");
+			test.players = new List<PlayerController>();
+			for (int number = 1; number <= 4; number++)
+			{
+				GameObject bowler = Build.Object("Player" + number);
+				bowler.AddComponent<PhotonView>();
+				PlayerController player = bowler.AddComponent<PlayerController>();
+				player.playerNumber = number;
+				test.players.Add(player);
+			}
+			test.multiPlayerResults = new[]
+			{
+				BuildMultiPlayerResults("Results_Classic_VS", 2, typeof(ClassicScorecard)),
+				BuildMultiPlayerResults("Results_Classic_VS34", 4, typeof(ClassicScorecard)),
+			};
+		}
+
 		/// <summary>The templates that scorecards and pin layout indicators copy, under an inactive holder in the root:
 		/// the frame number, throw and frame score labels (a Text each), the strike, spare and split icons (an Image
 		/// each), and the pin icon (an Image with its number Text).</summary>
@@ -352,6 +508,81 @@ namespace Host.Scenes
 				PinLayoutIndicator indicator = Build.Object<Image>("PinLayoutIndicator", parent).gameObject.AddComponent<PinLayoutIndicator>();
 				indicator.pinIconPrefab = pinIcon;
 				return indicator;
+			}
+		}
+
+		/// <summary>The templates that the mini-game and Mega Lane scorecards and the pin layout indicator copy, made
+		/// on first use under an inactive holder (or taken from it when it has one of that name already): the frame
+		/// number and attempts labels (a Text each), the tick and cross (an Image each); for a mini-game card the
+		/// frame's pin layout box (a plain rect holding the pins) and its small pin icon (an Image); for a Mega Lane card
+		/// the frame's pins icon (an Image) and pin count label (a Text); and the pin icon of the pin layout indicator
+		/// (an Image with its number Text).</summary>
+		class MiniGameTemplates
+		{
+			readonly Transform holder;
+
+			public MiniGameTemplates(Transform holder)
+			{
+				this.holder = holder;
+			}
+
+			/// <summary>Templates under a new inactive "Prefabs" holder in the root.</summary>
+			public static MiniGameTemplates In(Transform root)
+			{
+				GameObject holder = Build.Object("Prefabs", root);
+				holder.SetActive(false);
+				return new MiniGameTemplates(holder.transform);
+			}
+
+			public MiniGameScorecard Scorecard(string name, Transform parent, int firstFrameNumber)
+			{
+				Image card = Build.Object<Image>(name, parent);
+				MiniGameScorecard scorecard = card.gameObject.AddComponent<MiniGameScorecard>();
+				scorecard.backgroundImage = card;
+				scorecard.frameNumberLabelPrefab = Template<Text>("FrameNumberLabel");
+				scorecard.framePinLayoutPrefab = Template("FramePinLayout");
+				scorecard.frameAttemptsLabelPrefab = Template<Text>("FrameAttemptsLabel");
+				scorecard.smallPinIconPrefab = Template<Image>("SmallPinIcon");
+				scorecard.tickPrefab = Template<Image>("Tick");
+				scorecard.crossPrefab = Template<Image>("Cross");
+				scorecard.firstFrameNumber = firstFrameNumber;
+				return scorecard;
+			}
+
+			public MegaLaneMiniGameScorecard MegaLaneScorecard(string name, Transform parent)
+			{
+				MegaLaneMiniGameScorecard scorecard = Build.Object<Image>(name, parent).gameObject.AddComponent<MegaLaneMiniGameScorecard>();
+				scorecard.frameNumberLabelPrefab = Template<Text>("FrameNumberLabel");
+				scorecard.frameAttemptsLabelPrefab = Template<Text>("FrameAttemptsLabel");
+				scorecard.pinLayoutLabelPrefab = Template<Text>("PinLayoutLabel");
+				scorecard.framePinsIconPrefab = Template<Image>("FramePinsIcon");
+				scorecard.tickPrefab = Template<Image>("Tick");
+				scorecard.crossPrefab = Template<Image>("Cross");
+				return scorecard;
+			}
+
+			public PinLayoutIndicator PinLayoutIndicator(Transform parent, int rows, bool numbers)
+			{
+				PinLayoutIndicator indicator = Build.Object<Image>("PinLayoutIndicator", parent).gameObject.AddComponent<PinLayoutIndicator>();
+				GameObject pinIcon = Template<Image>("PinIcon");
+				if (pinIcon.GetComponentInChildren<Text>(true) == null)
+					Build.Text("Number", pinIcon.transform);
+				indicator.pinIconPrefab = pinIcon;
+				indicator.maxVisibleRowsWithinRect = rows;
+				indicator.drawNumbers = numbers;
+				return indicator;
+			}
+
+			GameObject Template(string name)
+			{
+				Transform template = holder.Find(name);
+				return template != null ? template.gameObject : Build.Object(name, holder);
+			}
+
+			GameObject Template<T>(string name) where T : Component
+			{
+				Transform template = holder.Find(name);
+				return template != null ? template.gameObject : Build.Object<T>(name, holder).gameObject;
 			}
 		}
 	}

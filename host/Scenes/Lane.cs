@@ -7,32 +7,36 @@ namespace Host.Scenes
 {
 	public static class Lane
 	{
-		public static LaneController Build(Transform parent, Vector3 position)
+		/// <summary>A lane of the given width (Mega Lane's is wide enough for its biggest rack); the head pin stands
+		/// further up a wide lane so that every row fits before the end.</summary>
+		public static LaneController Build(Transform parent, Vector3 position, float width = 1.05f)
 		{
 			LaneController lane = Scenes.Build.Object<LaneController>("Lane", parent);
 			lane.transform.position = position;
+			JsonUtility.FromJsonOverwrite("{\"width\": " + width.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}", lane);
+			float side = width * 0.5f + 0.12f;
 
-			LaneBoards boards = Box("Boards", lane.transform, new Vector3(0f, -0.05f, -1f), new Vector3(1.05f, 0.1f, 20f), 0.2f).AddComponent<LaneBoards>();
+			LaneBoards boards = Box("Boards", lane.transform, new Vector3(0f, -0.05f, -1f), new Vector3(width, 0.1f, 20f), 0.2f).AddComponent<LaneBoards>();
 			boards.ballToLaneSource = boards.gameObject.AddComponent<AudioSource>();
 			boards.pinToLaneSource = boards.gameObject.AddComponent<AudioSource>();
 			lane.laneBoards = boards;
 
-			foreach (float side in new[] { -1f, 1f })
+			foreach (float direction in new[] { -1f, 1f })
 			{
-				GameObject gutter = Box("Gutters", lane.transform, new Vector3(side * 0.645f, -0.17f, -1f), new Vector3(0.24f, 0.1f, 20f), 0.2f);
+				GameObject gutter = Box("Gutters", lane.transform, new Vector3(direction * side, -0.17f, -1f), new Vector3(0.24f, 0.1f, 20f), 0.2f);
 				gutter.AddComponent<AudioSource>();
 				gutter.AddComponent<LaneGutters>();
-				Box("GutterWall", lane.transform, new Vector3(side * 0.79f, 0.05f, -1f), new Vector3(0.05f, 0.4f, 20f), 0.2f);
+				Box("GutterWall", lane.transform, new Vector3(direction * (side + 0.145f), 0.05f, -1f), new Vector3(0.05f, 0.4f, 20f), 0.2f);
 			}
 
-			Box("Pit", lane.transform, new Vector3(0f, -0.65f, 10f), new Vector3(1.6f, 0.1f, 2f), 0.5f);
-			Box("BackBox", lane.transform, new Vector3(0f, -0.2f, 10.9f), new Vector3(1.6f, 1f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			Box("Pit", lane.transform, new Vector3(0f, -0.65f, 10f), new Vector3(width + 0.6f, 0.1f, 2f), 0.5f);
+			Box("BackBox", lane.transform, new Vector3(0f, -0.2f, 10.9f), new Vector3(width + 0.6f, 1f, 0.2f), 0.5f).AddComponent<AudioSource>();
 			lane.transform.Find("BackBox").gameObject.AddComponent<LaneBackBox>();
-			Box("BackPanel", lane.transform, new Vector3(0f, 0.5f, 10.9f), new Vector3(1.6f, 0.4f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			Box("BackPanel", lane.transform, new Vector3(0f, 0.5f, 10.9f), new Vector3(width + 0.6f, 0.4f, 0.2f), 0.5f).AddComponent<AudioSource>();
 			lane.transform.Find("BackPanel").gameObject.AddComponent<LaneBackPanel>();
 
 			PinSetter pinSetter = Scenes.Build.Object<PinSetter>("PinSetter", lane.transform);
-			pinSetter.transform.localPosition = new Vector3(0f, 0f, 7.9f);
+			pinSetter.transform.localPosition = new Vector3(0f, 0f, width > 2f ? 6f : 7.9f);
 			return lane;
 		}
 

@@ -16,7 +16,9 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("PinLayoutIndicator_Test", PinLayoutIndicatorTestScene.Build);
 			foreach (string alley in new[] { "Standard_Alley", "Brick_Alley", "Retro_Alley", "DuckPin_Alley", "RubberBand_DuckPin_Alley", "CandlePin_Alley" })
 				SceneManager.RegisterSceneBuilder(alley, AlleyScene.Build);
+			SceneManager.RegisterSceneBuilder("MegaLane_Alley", AlleyScene.BuildMegaLane);
 			GameUIScenes.RegisterAll();
+			GameUIScenes.RegisterMiniGames();
 			Prefabs.RegisterAll();
 		}
 	}

@@ -1,6 +1,7 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api.RewardBasedVideoAd): no video is fetched or played.
-// A load succeeds on a later frame; Show logs that a rewarded video would play, uses up the loaded video, then raises
-// OnAdOpening, OnAdStarted, OnAdRewarded (Type "reward", Amount 1) and OnAdClosed, each on a later frame.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api.RewardBasedVideoAd): no video is fetched or shown.
+// A load succeeds on a later frame; Show uses up the loaded video, raises OnAdOpening and OnAdStarted, "plays" it for
+// its length (STRIKE_AD_VIDEO_SECONDS, default 5), then raises OnAdRewarded with the ad unit's reward (Type "balls",
+// Amount from STRIKE_AD_REWARD_AMOUNT, default 5) and OnAdClosed, each on a later frame.
 using System;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -42,6 +43,12 @@ namespace GoogleMobileAds.Api
 			});
 		}
 
+		static int Setting(string name, int byDefault)
+		{
+			int value;
+			return int.TryParse(Environment.GetEnvironmentVariable(name), out value) ? value : byDefault;
+		}
+
 		public bool IsLoaded()
 		{
 			return loaded;
@@ -64,9 +71,9 @@ namespace GoogleMobileAds.Api
 					OnAdStarted?.Invoke(this, EventArgs.Empty);
 					Engine.Post(() =>
 					{
-						OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+						OnAdRewarded?.Invoke(this, new Reward { Type = "balls", Amount = Setting("STRIKE_AD_REWARD_AMOUNT", 5) });
 						Engine.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
-					});
+					}, Setting("STRIKE_AD_VIDEO_SECONDS", 5));
 				});
 			});
 		}
