@@ -27,8 +27,11 @@ namespace Host
 					case "--script":
 						script = args[++i];
 						break;
+					case "--identifier":
+						Application.identifier = args[++i];
+						break;
 					default:
-						Console.Error.WriteLine("usage: Host [--scene NAME] [--platform Android|tvOS] [--script FILE]");
+						Console.Error.WriteLine("usage: Host [--scene NAME] [--platform Android|tvOS] [--script FILE] [--identifier APP_ID]");
 						return 2;
 				}
 			}

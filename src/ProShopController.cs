@@ -1,3 +1,4 @@
+using Strike;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -61,6 +62,22 @@ public class ProShopController : MonoBehaviour
     {
         InAppPurchaseManager.productsUpdated -= OnProductsUpdated;
         InAppPurchaseManager.productPurchased -= OnProductPurchased;
+    }
+
+    void Update()
+    {
+        // The shop has a single carousel, so the carousel UI's back never leaves it; Android Back
+        // returns to the lobby as the back button does.
+        if (Input.GetButtonUp("Android Back"))
+            BackButtonPushed();
+    }
+
+    /// <summary>
+    /// Returns to the lobby.
+    /// </summary>
+    public void BackButtonPushed()
+    {
+        SceneFader.FadeOutAndLoadScene(eSceneID.Carousel);
     }
 
     /// <summary>

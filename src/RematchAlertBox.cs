@@ -9,7 +9,6 @@ using PlayFab;
 using PlayFab.ClientModels;
 
 using QUAVITO.DataIO;
-using QUAVITO.UI;
 
 /// <summary>
 /// Shows each online player's ball, name and whether they have agreed to a rematch.

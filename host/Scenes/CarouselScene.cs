@@ -32,17 +32,8 @@ namespace Host.Scenes
 			root.AddComponent<MainProfileValidator>();
 
 			controller.background = Scenes.Build.Object<TiledBackground>("Background", canvas);
-			controller.title = Scenes.Build.Object<CarouselTitle>("CarouselTitle", canvas);
-			controller.title.titleLabel = Scenes.Build.Text("TitleLabel", controller.title.transform);
-			controller.title.subTitleLabel = Scenes.Build.Text("SubTitleLabel", controller.title.transform);
-			controller.title.descriptionLabel = Scenes.Build.Text("DescriptionLabel", controller.title.transform);
-
-			CarouselUI carouselUI = Scenes.Build.Object<CarouselUI>("CarouselUI", canvas);
-			carouselUI.navController = nav;
-			Scenes.Build.Button("PrevButton", carouselUI.transform, carouselUI, "PrevButtonPushed", "<");
-			Scenes.Build.Button("NextButton", carouselUI.transform, carouselUI, "NextButtonPushed", ">");
-			carouselUI.backButton = Scenes.Build.Button("BackButton", carouselUI.transform, carouselUI, "BackButtonPushed", "Back");
-			controller.carouselUI = carouselUI;
+			controller.title = Title(canvas);
+			controller.carouselUI = Navigation(canvas, nav, "BackButton");
 
 			MusicToggleButton music = Scenes.Build.Object<Button>("MusicToggle", canvas).gameObject.AddComponent<MusicToggleButton>();
 			music.onButton = Scenes.Build.Button("MusicOnButton", music.transform, music, "ButtonPushed", "Music On");
@@ -63,6 +54,27 @@ namespace Host.Scenes
 			BuildLocations(nav.carousels[(int)eCarouselStageID.Locations]);
 			BuildBalls(nav.carousels[(int)eCarouselStageID.Balls]);
 			BuildTrophies(nav.carousels[(int)eCarouselStageID.Trophies]);
+		}
+
+		/// <summary>The title, subtitle and description of the selected item (the lobby's and the pro shop's).</summary>
+		internal static CarouselTitle Title(Transform canvas)
+		{
+			CarouselTitle title = Scenes.Build.Object<CarouselTitle>("CarouselTitle", canvas);
+			title.titleLabel = Scenes.Build.Text("TitleLabel", title.transform);
+			title.subTitleLabel = Scenes.Build.Text("SubTitleLabel", title.transform);
+			title.descriptionLabel = Scenes.Build.Text("DescriptionLabel", title.transform);
+			return title;
+		}
+
+		/// <summary>The previous, next and back-out-of-a-folder buttons.</summary>
+		internal static CarouselUI Navigation(Transform canvas, CarouselNavController nav, string backButtonName)
+		{
+			CarouselUI carouselUI = Scenes.Build.Object<CarouselUI>("CarouselUI", canvas);
+			carouselUI.navController = nav;
+			Scenes.Build.Button("PrevButton", carouselUI.transform, carouselUI, "PrevButtonPushed", "<");
+			Scenes.Build.Button("NextButton", carouselUI.transform, carouselUI, "NextButtonPushed", ">");
+			carouselUI.backButton = Scenes.Build.Button(backButtonName, carouselUI.transform, carouselUI, "BackButtonPushed", "Back");
+			return carouselUI;
 		}
 
 		static Carousel Carousel(string name)

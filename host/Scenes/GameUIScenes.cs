@@ -109,8 +109,15 @@ namespace Host.Scenes
 
 		static void BuildClassicGameUI(string name, int players, Type scorecardType)
 		{
+			BuildClassicGameUI<ClassicTenPinGameUIController>(name, players, scorecardType);
+		}
+
+		/// <summary>The ten-pin game UI with a controller of the given kind (the eSports game UIs use the Skillz one,
+		/// which reads more labels); returns the controller.</summary>
+		internal static T BuildClassicGameUI<T>(string name, int players, Type scorecardType) where T : ClassicTenPinGameUIController
+		{
 			GameObject root = Build.Canvas(name);
-			ClassicTenPinGameUIController ui = root.AddComponent<ClassicTenPinGameUIController>();
+			T ui = root.AddComponent<T>();
 			Templates templates = new Templates(root.transform);
 			PauseButton(ui, root.transform);
 
@@ -124,6 +131,7 @@ namespace Host.Scenes
 			}
 			ui.pinLayoutIndicator = templates.PinLayoutIndicator(root.transform);
 			CameraModeButton(root.transform);
+			return ui;
 		}
 
 		static void BuildSeriesGameUI()

@@ -11,6 +11,7 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("LoadingApp", LoadingScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_Title", TitleScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_Carousel", CarouselScene.Build);
+			SceneManager.RegisterSceneBuilder("Mobile_ProShop", ProShopScene.Build);
 			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
 			SceneManager.RegisterSceneBuilder("Bowling_Test", BowlingTestScene.Build);
 			SceneManager.RegisterSceneBuilder("PinLayoutIndicator_Test", PinLayoutIndicatorTestScene.Build);
@@ -20,6 +21,8 @@ namespace Host.Scenes
 			GameUIScenes.RegisterAll();
 			GameUIScenes.RegisterMiniGames();
 			Prefabs.RegisterAll();
+			ESportsScenes.RegisterAll();
+			AlertBoxesTestScene.RegisterAll();
 		}
 	}
 }

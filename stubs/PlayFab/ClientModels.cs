@@ -109,6 +109,8 @@ namespace PlayFab.ClientModels
 	{
 		public string ItemId;
 		public string DisplayName;
+		// The item's prices, by virtual currency code.
+		public Dictionary<string, uint> VirtualCurrencyPrices;
 	}
 
 	// Statistics
@@ -206,5 +208,23 @@ namespace PlayFab.ClientModels
 	public class GetCatalogItemsResult
 	{
 		public List<CatalogItem> Catalog;
+	}
+
+	// Purchase
+
+	public class PurchaseItemRequest
+	{
+		// Null buys from the title's primary catalog.
+		public string CatalogVersion;
+		public string ItemId;
+		public string VirtualCurrency;
+		// Must be the item's catalog price in VirtualCurrency.
+		public int Price;
+	}
+
+	public class PurchaseItemResult
+	{
+		// The items granted to the player's inventory.
+		public List<ItemInstance> Items;
 	}
 }

@@ -145,6 +145,20 @@ namespace PlayFab
 				resultCallback, errorCallback);
 		}
 
+		// Purchase
+
+		// Buys a catalog item with the player's virtual currency: the price must be the item's catalog price in that
+		// currency, and the player must have at least that much.
+		public static void PurchaseItem(PurchaseItemRequest request, Action<PurchaseItemResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
+			string catalogVersion = request.CatalogVersion;
+			string itemId = request.ItemId;
+			string virtualCurrency = request.VirtualCurrency;
+			int price = request.Price;
+			Send(true, account => new PurchaseItemResult { Items = PlayFabService.PurchaseItem(account, catalogVersion, itemId, virtualCurrency, price) },
+				resultCallback, errorCallback);
+		}
+
 		static GetPlayerCombinedInfoRequestParams Copy(GetPlayerCombinedInfoRequestParams p)
 		{
 			if (p == null)

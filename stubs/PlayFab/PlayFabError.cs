@@ -12,7 +12,11 @@ namespace PlayFab
 		UsernameNotAvailable,
 		NameNotAvailable,
 		InvalidTicket,
-		NotAuthenticated
+		NotAuthenticated,
+		ItemNotFound,
+		WrongVirtualCurrency,
+		WrongPrice,
+		InsufficientFunds
 	}
 
 	public class PlayFabError

@@ -1,8 +1,10 @@
 // Stand-in for the PlayFab SDK: the PlayFab service itself, in memory for the run (a single title). It keeps an account
 // per Android device id (display name, avatar URL, first and last login, user data, statistics, virtual currency and
 // inventory), the session tickets and Photon tokens it issued, and the title's data, catalogs and currencies (the title has "CO",
-// starting at 0). PlayFabClientAPI calls it when a request "arrives", on a later frame; errors are thrown as
-// ServiceException and handed to the error callback. PlayFabStandIn resets and seeds it.
+// starting at 0). The game uploads no catalog and grants no currency from the client: those are the title's server side
+// (Game Manager, CloudScript), which PlayFabStandIn stands for (AddCatalogItem, AddVirtualCurrency), so catalogs start
+// empty and balances at the currency's starting amount. PlayFabClientAPI calls it when a request "arrives", on a later
+// frame; errors are thrown as ServiceException and handed to the error callback. PlayFabStandIn resets and seeds it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -276,7 +278,74 @@ namespace PlayFab.StandIn
 			List<CatalogItem> items;
 			if (!catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items))
 				return new List<CatalogItem>();
-			return items.Select(i => new CatalogItem { ItemId = i.ItemId, DisplayName = i.DisplayName }).ToList();
+			return items.Select(Copy).ToList();
+		}
+
+		static CatalogItem Copy(CatalogItem item)
+		{
+			return new CatalogItem
+			{
+				ItemId = item.ItemId,
+				DisplayName = item.DisplayName,
+				VirtualCurrencyPrices = item.VirtualCurrencyPrices == null ? null : new Dictionary<string, uint>(item.VirtualCurrencyPrices)
+			};
+		}
+
+		// A null catalog version is the primary catalog; an item added again replaces the earlier one.
+		internal static void AddCatalogItem(string catalogVersion, string itemId, string displayName, string currencyCode, uint price)
+		{
+			if (string.IsNullOrEmpty(itemId))
+				throw new ArgumentException("PlayFab stand-in: a catalog item needs an id");
+			if (currencyCode == null || !currencies.ContainsKey(currencyCode))
+				throw new ArgumentException("PlayFab stand-in: the title has no currency " + currencyCode);
+			string version = catalogVersion ?? PrimaryCatalog;
+			List<CatalogItem> items;
+			if (!catalogs.TryGetValue(version, out items))
+				catalogs[version] = items = new List<CatalogItem>();
+			items.RemoveAll(i => i.ItemId == itemId);
+			items.Add(new CatalogItem { ItemId = itemId, DisplayName = displayName, VirtualCurrencyPrices = new Dictionary<string, uint> { { currencyCode, price } } });
+		}
+
+		// Currency
+
+		internal static void AddVirtualCurrency(string playFabId, string currencyCode, int amount)
+		{
+			Account account = AccountById(playFabId);
+			if (currencyCode == null || !currencies.ContainsKey(currencyCode))
+				throw new ArgumentException("PlayFab stand-in: the title has no currency " + currencyCode);
+			account.VirtualCurrency[currencyCode] += amount;
+		}
+
+		// Purchase
+
+		// The item must be in the catalog with a price in that currency equal to the one sent; the price is taken from the
+		// player's balance, which must cover it, and the item goes to the player's inventory.
+		internal static List<ItemInstance> PurchaseItem(Account account, string catalogVersion, string itemId, string currencyCode, int price)
+		{
+			if (string.IsNullOrEmpty(itemId))
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "ItemId", "The ItemId field is required.");
+			if (string.IsNullOrEmpty(currencyCode))
+				throw BadRequest(PlayFabErrorCode.InvalidParams, "Invalid input parameters", "VirtualCurrency", "The VirtualCurrency field is required.");
+
+			List<CatalogItem> items;
+			CatalogItem item = null;
+			if (catalogs.TryGetValue(catalogVersion ?? PrimaryCatalog, out items))
+				item = items.FirstOrDefault(i => i.ItemId == itemId);
+			if (item == null)
+				throw BadRequest(PlayFabErrorCode.ItemNotFound, "Item not found");
+			uint listedPrice;
+			if (item.VirtualCurrencyPrices == null || !item.VirtualCurrencyPrices.TryGetValue(currencyCode, out listedPrice))
+				throw BadRequest(PlayFabErrorCode.WrongVirtualCurrency, "Wrong virtual currency");
+			if (price < 0 || (uint)price != listedPrice)
+				throw BadRequest(PlayFabErrorCode.WrongPrice, "Wrong price");
+			int balance;
+			account.VirtualCurrency.TryGetValue(currencyCode, out balance);
+			if (balance < price)
+				throw BadRequest(PlayFabErrorCode.InsufficientFunds, "Insufficient funds");
+
+			account.VirtualCurrency[currencyCode] = balance - price;
+			account.Inventory.Add(itemId);
+			return new List<ItemInstance> { new ItemInstance { ItemId = itemId } };
 		}
 	}
 }
