@@ -1,4 +1,4 @@
-// The host's typed commands: wait, tap, touch, button, show, quit. The tests drive the game through the same calls.
+// The host's typed commands: wait, tap, touch, button, remote, show, quit. The tests drive the game through the same calls.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -53,6 +53,9 @@ namespace Host
 					Input.SimulateButton(string.Join(" ", words.Skip(1)));
 					Engine.RunFrames(2);
 					break;
+				case "remote":
+					Remote(words.Skip(1).ToArray());
+					break;
 				case "show":
 					Console.WriteLine(Show());
 					break;
@@ -98,6 +101,73 @@ namespace Host
 			ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 			Engine.RunFrames(1);
 			return true;
+		}
+
+		/// <summary>The Apple TV remote, as the TV input module and the TV bowler read it: <c>swipe up|down|left|right</c>
+		/// (a touch moved across the pad, with the pad axes), <c>select</c> (a pad click), <c>menu</c>, <c>playpause</c>,
+		/// and <c>swing SPEED</c> (the pad held down while the remote swings, pointing down at the release, at that
+		/// acceleration, then let go). Runs the frames that the input takes.</summary>
+		public static void Remote(string[] args)
+		{
+			switch (args.Length > 0 ? args[0] : "")
+			{
+				case "swipe":
+					Vector2 direction = ParseDirection(args.Length > 1 ? args[1] : "");
+					// The vertical pad axis is positive downwards; touch positions are positive upwards.
+					Vector2 position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+					Input.SetAxis("tvOS Pad Horizontal", 0f);
+					Input.SetAxis("tvOS Pad Vertical", 0f);
+					Input.SimulateTouch(TouchPhase.Began, position);
+					Engine.RunFrames(1);
+					Input.SetAxis("tvOS Pad Horizontal", direction.x * 0.5f);
+					Input.SetAxis("tvOS Pad Vertical", -direction.y * 0.5f);
+					for (int step = 1; step <= 4; step++)
+					{
+						Input.SimulateTouch(TouchPhase.Moved, position + direction * (100f * step));
+						Engine.RunFrames(1);
+					}
+					Input.SimulateTouch(TouchPhase.Ended, position + direction * 400f);
+					Engine.RunFrames(1);
+					Input.SetAxis("tvOS Pad Horizontal", 0f);
+					Input.SetAxis("tvOS Pad Vertical", 0f);
+					break;
+				case "select":
+					Input.SimulateButton("tvOS Pad Click");
+					Engine.RunFrames(2);
+					break;
+				case "menu":
+					Input.SimulateButton("tvOS Menu");
+					Engine.RunFrames(2);
+					break;
+				case "playpause":
+					Input.SimulateButton("tvOS PlayPause");
+					Engine.RunFrames(2);
+					break;
+				case "swing":
+					float speed = args.Length > 1 ? Number(args[1]) : 7f;
+					Input.gyro.gravity = new Vector3(0f, 1f, 0f);
+					Input.gyro.userAcceleration = new Vector3(0f, speed, 0f);
+					Input.SimulateButton("tvOS Pad Click");
+					Engine.RunFrames(2);
+					Input.gyro.userAcceleration = Vector3.zero;
+					Input.gyro.gravity = new Vector3(0f, -1f, 0f);
+					break;
+				default:
+					Console.WriteLine("remote swipe up|down|left|right | select | menu | playpause | swing SPEED");
+					break;
+			}
+		}
+
+		static Vector2 ParseDirection(string word)
+		{
+			switch (word)
+			{
+				case "up": return new Vector2(0f, 1f);
+				case "down": return new Vector2(0f, -1f);
+				case "left": return new Vector2(-1f, 0f);
+				case "right": return new Vector2(1f, 0f);
+				default: throw new ArgumentException("remote swipe up|down|left|right");
+			}
 		}
 
 		/// <summary>The active scene and the text of every active Text and input field.</summary>

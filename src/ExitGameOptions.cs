@@ -249,7 +249,9 @@ public class ExitGameOptions : MonoBehaviour
 
 	private void AdvertBreak(Action completionHandler)
     {
-		if (AdmobController.Instance.IsInterstitialAdsEnabled &&
+		if (StrikeDevice.IsTV && TVAdvertController.IsTimeToShowTVAdvert())
+			TVAdvertController.ShowAdvert(completionHandler);
+		else if (AdmobController.Instance.IsInterstitialAdsEnabled &&
 		    AdmobController.Instance.IsReadyToShowInterstitialAdvert())
         {
 			// Hides the banner so it does not sit on top of the interstitial.

@@ -24,7 +24,7 @@ public class TV_InputModule : BaseInputModule
 
     public override bool IsModuleSupported()
     {
-        return false;
+        return StrikeDevice.IsTV;
     }
 
     public override void ActivateModule()

@@ -20,7 +20,7 @@ namespace Host.Scenes
 
 		public static void Build(int totalLanes, float laneWidth)
 		{
-			Scenes.Build.EventSystem();
+			Scenes.Build.InputEventSystem();
 			GameObject root = Scenes.Build.Object("GameController");
 			root.tag = "GameController";
 			GameController controller = root.AddComponent<GameController>();
@@ -37,12 +37,24 @@ namespace Host.Scenes
 			GameObject bowler = Scenes.Build.Object("Bowler", bowlers.transform);
 			bowler.transform.localPosition = new Vector3(0f, 0.0935f, -9.5f);
 			bowler.AddComponent<PhotonView>();
-			TouchPlayerController touchPlayer = bowler.AddComponent<TouchPlayerController>();
-			touchPlayer.inputGuide = Scenes.Build.Object("InputGuide", bowler.transform);
-			touchPlayer.audioSource = bowler.AddComponent<AudioSource>();
-			touchPlayer.grabSFXClip = AudioClip.Create("grab", 44100, 1, 44100, false);
-			touchPlayer.throwSFXClip = AudioClip.Create("throw", 44100, 1, 44100, false);
-			controller.bowlerPrefab = touchPlayer;
+			// The TV build's alleys hold the remote's bowler; the others the touch bowler.
+			PlayerController player;
+			if (Application.platform == RuntimePlatform.tvOS)
+			{
+				TVPlayerController tvPlayer = bowler.AddComponent<TVPlayerController>();
+				tvPlayer.inputGuide = Scenes.Build.Object("InputGuide", bowler.transform);
+				player = tvPlayer;
+			}
+			else
+			{
+				TouchPlayerController touchPlayer = bowler.AddComponent<TouchPlayerController>();
+				touchPlayer.inputGuide = Scenes.Build.Object("InputGuide", bowler.transform);
+				player = touchPlayer;
+			}
+			player.audioSource = bowler.AddComponent<AudioSource>();
+			player.grabSFXClip = AudioClip.Create("grab", 44100, 1, 44100, false);
+			player.throwSFXClip = AudioClip.Create("throw", 44100, 1, 44100, false);
+			controller.bowlerPrefab = player;
 
 			controller.camDirector = CameraDirector();
 			controller.actionReplayController = Scenes.Build.Object<StrikeActionReplayController>("ActionReplayController");

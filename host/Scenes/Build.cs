@@ -33,6 +33,17 @@ namespace Host.Scenes
 			return Object<EventSystem>("EventSystem");
 		}
 
+		/// <summary>An event system with the input modules of the scenes that take the TV remote: the standalone and
+		/// TV modules, and the selector that keeps the one that fits the device.</summary>
+		public static EventSystem InputEventSystem()
+		{
+			EventSystem eventSystem = EventSystem();
+			eventSystem.gameObject.AddComponent<StandaloneInputModule>();
+			eventSystem.gameObject.AddComponent<TV_InputModule>();
+			eventSystem.gameObject.AddComponent<InputModuleSelector>();
+			return eventSystem;
+		}
+
 		public static Text Text(string name, Transform parent, string text = "")
 		{
 			Text label = Object<Text>(name, parent);

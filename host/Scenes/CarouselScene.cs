@@ -19,7 +19,7 @@ namespace Host.Scenes
 
 		public static void Build()
 		{
-			Scenes.Build.EventSystem();
+			Scenes.Build.InputEventSystem();
 			canvas = Scenes.Build.Canvas("Canvas").transform;
 			canvas.gameObject.AddComponent<CanvasScaler>();
 			canvas.gameObject.AddComponent<CanvasScaleAdjuster>();

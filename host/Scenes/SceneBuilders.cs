@@ -23,6 +23,7 @@ namespace Host.Scenes
 			Prefabs.RegisterAll();
 			ESportsScenes.RegisterAll();
 			AlertBoxesTestScene.RegisterAll();
+			TVScenes.RegisterAll();
 		}
 	}
 }

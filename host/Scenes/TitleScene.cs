@@ -7,7 +7,7 @@ namespace Host.Scenes
 	{
 		public static void Build()
 		{
-			Scenes.Build.EventSystem();
+			Scenes.Build.InputEventSystem();
 			Transform canvas = Scenes.Build.Canvas("Canvas").transform;
 
 			TitleController title = Scenes.Build.Object<TitleController>("TitleController", canvas);
