@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Strike;
 using PlayFab;
-using StrikeUI;
 
 /// <summary>
 /// Test scene that logs in to PlayFab if needed, connects to Photon and sets up two-player rooms

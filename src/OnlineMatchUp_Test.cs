@@ -1,5 +1,4 @@
 using PlayFab;
-using StrikeUI;
 using UnityEngine;
 using UnityEngine.UI;
 

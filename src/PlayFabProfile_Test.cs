@@ -1,6 +1,5 @@
 using PlayFab;
 using PlayFab.ClientModels;
-using StrikeUI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
