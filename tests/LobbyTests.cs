@@ -12,7 +12,7 @@ namespace Tests
 {
 	public class LobbyTests
 	{
-		static GameRun Lobby(RuntimePlatform platform = RuntimePlatform.Android)
+		internal static GameRun Lobby(RuntimePlatform platform = RuntimePlatform.Android)
 		{
 			GameRun run = new GameRun("LoadingApp", platform);
 			run.Wait(2f);

@@ -24,6 +24,7 @@ namespace Host.Scenes
 			ESportsScenes.RegisterAll();
 			AlertBoxesTestScene.RegisterAll();
 			TVScenes.RegisterAll();
+			ProfileScenes.RegisterAll();
 		}
 	}
 }
