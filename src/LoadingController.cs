@@ -12,6 +12,7 @@ public class LoadingController : MonoBehaviour
 	{
 		ProfileManager.mainProfile = ProfileManager.offlineMainProfile;
 		PlayFabLoginManager.Init(titleID);
+		PlayFabCoinsValidator.Init();
 		SceneFader.FadeOutAndLoadScene(eSceneID.Title);
 	}
 }

@@ -27,7 +27,7 @@ namespace Tests
 		}
 
 		/// <summary>What a new process starts without: the profiles, the lobby's saved navigation, the autosave and time
-		/// freeze as loaded, the queued alert boxes, the online services.</summary>
+		/// freeze as loaded, the queued alert boxes, the coins validator, the online services.</summary>
 		static void ResetGameStatics()
 		{
 			const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
@@ -39,6 +39,7 @@ namespace Tests
 			typeof(AlertBoxQueue).GetField("queue", flags).SetValue(null, new System.Collections.ArrayList());
 			typeof(AlertBoxQueue).GetField("achievements", flags).SetValue(null, new List<Strike.eAchievement>());
 			typeof(AlertBoxQueue).GetField("isShowingAlertBox", flags).SetValue(null, false);
+			typeof(PlayFabCoinsValidator).GetField("instance", flags).SetValue(null, null);
 			PlayFab.StandIn.PlayFabStandIn.Reset();
 		}
 

@@ -227,4 +227,47 @@ namespace PlayFab.ClientModels
 		// The items granted to the player's inventory.
 		public List<ItemInstance> Items;
 	}
+
+	// CloudScript
+
+	public enum CloudScriptRevisionOption
+	{
+		Live,
+		Latest
+	}
+
+	public class ExecuteCloudScriptRequest
+	{
+		public string FunctionName;
+		// Sent to the function as JSON, as the SDK serializes it.
+		public object FunctionParameter;
+		public bool? GeneratePlayStreamEvent;
+		public CloudScriptRevisionOption? RevisionSelection;
+	}
+
+	public class ExecuteCloudScriptResult
+	{
+		// The customData handed to the call.
+		public object CustomData;
+		public string FunctionName;
+		// The function's return value read from JSON: an object is a PlayFab.Json.JsonObject, an array a List<object>.
+		public object FunctionResult;
+		// Set when the function failed or was not found; the call itself still succeeds.
+		public ScriptExecutionError Error;
+		public List<LogStatement> Logs;
+	}
+
+	public class ScriptExecutionError
+	{
+		public string Error;
+		public string Message;
+		public string StackTrace;
+	}
+
+	public class LogStatement
+	{
+		public string Level;
+		public string Message;
+		public object Data;
+	}
 }

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using PlayFab.ClientModels;
 using PlayFab.Internal;
+using PlayFab.Json;
 using PlayFab.StandIn;
 using UnityEngine.StandIn;
 
@@ -14,7 +15,7 @@ namespace PlayFab
 {
 	public static class PlayFabClientAPI
 	{
-		static void Send<TResult>(bool needsSession, Func<Account, TResult> handle, Action<TResult> resultCallback, Action<PlayFabError> errorCallback)
+		static void Send<TResult>(bool needsSession, Func<Account, TResult> handle, Action<TResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
 		{
 			string ticket = PlayFabHttp.AuthKey;
 			int generation = PlayFabService.Generation;
@@ -31,6 +32,7 @@ namespace PlayFab
 				}
 				catch (ServiceException e)
 				{
+					e.Error.CustomData = customData;
 					if (errorCallback != null)
 						errorCallback(e.Error);
 					return;
@@ -157,6 +159,23 @@ namespace PlayFab
 			int price = request.Price;
 			Send(true, account => new PurchaseItemResult { Items = PlayFabService.PurchaseItem(account, catalogVersion, itemId, virtualCurrency, price) },
 				resultCallback, errorCallback);
+		}
+
+		// CloudScript
+
+		// Runs one of the title's CloudScript functions (PlayFabCloudScript) for the logged-in player, with the request's
+		// FunctionParameter sent as JSON. A function that fails or is not found still answers through resultCallback, with
+		// the result's Error set, as PlayFab does; a request with no FunctionName fails as InvalidParams (400).
+		public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
+		{
+			string functionName = request.FunctionName;
+			string parameter = request.FunctionParameter == null ? null : JsonWrapper.SerializeObject(request.FunctionParameter);
+			Send(true, account =>
+			{
+				ExecuteCloudScriptResult result = PlayFabCloudScript.Execute(account, functionName, parameter);
+				result.CustomData = customData;
+				return result;
+			}, resultCallback, errorCallback, customData);
 		}
 
 		static GetPlayerCombinedInfoRequestParams Copy(GetPlayerCombinedInfoRequestParams p)

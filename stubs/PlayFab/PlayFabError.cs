@@ -16,7 +16,8 @@ namespace PlayFab
 		ItemNotFound,
 		WrongVirtualCurrency,
 		WrongPrice,
-		InsufficientFunds
+		InsufficientFunds,
+		ReceiptAlreadyUsed
 	}
 
 	public class PlayFabError
@@ -26,6 +27,8 @@ namespace PlayFab
 		public PlayFabErrorCode Error;
 		public string ErrorMessage;
 		public Dictionary<string, List<string>> ErrorDetails;
+		// The customData handed to the call.
+		public object CustomData;
 
 		public string GenerateErrorReport()
 		{

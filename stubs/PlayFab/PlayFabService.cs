@@ -23,6 +23,9 @@ namespace PlayFab.StandIn
 		public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
 		public readonly Dictionary<string, int> VirtualCurrency = new Dictionary<string, int>();
 		public readonly List<string> Inventory = new List<string>();
+		// The finished games the title's CloudScript has counted for the player, behind the "Bowling Average" statistic.
+		public int ScoredGames;
+		public long ScoreTotal;
 	}
 
 	internal sealed class ServiceException : Exception
@@ -73,6 +76,7 @@ namespace PlayFab.StandIn
 			currencies.Clear();
 			currencies["CO"] = 0;
 			random = new Random(20170601);
+			PlayFabCloudScript.Reset();
 			Generation++;
 		}
 
@@ -92,7 +96,7 @@ namespace PlayFab.StandIn
 			return new ServiceException(error);
 		}
 
-		static ServiceException BadRequest(PlayFabErrorCode code, string message, string field = null, string detail = null)
+		internal static ServiceException BadRequest(PlayFabErrorCode code, string message, string field = null, string detail = null)
 		{
 			return Failure(400, "BadRequest", code, message, field, detail);
 		}
@@ -164,6 +168,20 @@ namespace PlayFab.StandIn
 			if (playFabId == null || !accounts.TryGetValue(playFabId, out account))
 				throw new ArgumentException("PlayFab stand-in: no account " + playFabId);
 			return account;
+		}
+
+		// Null when no account has that PlayFab id.
+		internal static Account FindAccount(string playFabId)
+		{
+			Account account;
+			if (playFabId == null || !accounts.TryGetValue(playFabId, out account))
+				return null;
+			return account;
+		}
+
+		internal static bool HasCurrency(string currencyCode)
+		{
+			return currencyCode != null && currencies.ContainsKey(currencyCode);
 		}
 
 		// Photon
