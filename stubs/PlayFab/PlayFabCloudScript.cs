@@ -175,56 +175,38 @@ namespace PlayFab.StandIn
 
 		static JToken MatchResultsWinLose(Account caller, JObject args)
 		{
-			string matchID = ReadString(args, "matchID");
-			Account winner = ReadPlayer(args, "winnerGameID");
-			int winnerScore = ReadInt(args, "winnerScore");
-			Account loser = ReadPlayer(args, "loserGameID");
-			int loserScore = ReadInt(args, "loserScore");
-			if (winner == loser)
-				throw new ScriptException("A match needs two players");
-
-			if (countedMatches.Add(matchID))
-			{
-				Count(winner, WinsKey, winnerScore);
-				Count(loser, LossesKey, loserScore);
-			}
-			return new JObject { ["WinnerStats"] = Statistics(winner), ["LoserStats"] = Statistics(loser) };
+			return MatchResults(args, "matchID", "winnerGameID", "winnerScore", WinsKey, "WinnerStats", "loserGameID", "loserScore", LossesKey, "LoserStats");
 		}
 
 		static JToken MatchResultsDraw(Account caller, JObject args)
 		{
-			string matchID = ReadString(args, "matchID");
-			Account player1 = ReadPlayer(args, "gameID1");
-			int score1 = ReadInt(args, "score1");
-			Account player2 = ReadPlayer(args, "gameID2");
-			int score2 = ReadInt(args, "score2");
+			return MatchResults(args, "matchID", "gameID1", "score1", DrawsKey, "Draws1", "gameID2", "score2", DrawsKey, "Draws2");
+		}
+
+		static JToken MatchResultsForfeit(Account caller, JObject args)
+		{
+			return MatchResults(args, "matchID", "forfeitingGameID", "forfeitingScore", ForfeitsKey, "Forfeits", "otherGameID", "otherMatchScore", WinsKey, "Wins");
+		}
+
+		/// <summary>Counts a two-player match once, under each player's result, and answers both players' statistics
+		/// under the keys the client reads.</summary>
+		static JToken MatchResults(JObject args, string matchKey, string player1Key, string score1Key, string result1Key, string stats1Key,
+			string player2Key, string score2Key, string result2Key, string stats2Key)
+		{
+			string matchID = ReadString(args, matchKey);
+			Account player1 = ReadPlayer(args, player1Key);
+			int score1 = ReadInt(args, score1Key);
+			Account player2 = ReadPlayer(args, player2Key);
+			int score2 = ReadInt(args, score2Key);
 			if (player1 == player2)
 				throw new ScriptException("A match needs two players");
 
 			if (countedMatches.Add(matchID))
 			{
-				Count(player1, DrawsKey, score1);
-				Count(player2, DrawsKey, score2);
+				Count(player1, result1Key, score1);
+				Count(player2, result2Key, score2);
 			}
-			return new JObject { ["Draws1"] = Statistics(player1), ["Draws2"] = Statistics(player2) };
-		}
-
-		static JToken MatchResultsForfeit(Account caller, JObject args)
-		{
-			string matchID = ReadString(args, "matchID");
-			Account forfeiting = ReadPlayer(args, "forfeitingGameID");
-			int forfeitingScore = ReadInt(args, "forfeitingScore");
-			Account other = ReadPlayer(args, "otherGameID");
-			int otherScore = ReadInt(args, "otherMatchScore");
-			if (forfeiting == other)
-				throw new ScriptException("A match needs two players");
-
-			if (countedMatches.Add(matchID))
-			{
-				Count(forfeiting, ForfeitsKey, forfeitingScore);
-				Count(other, WinsKey, otherScore);
-			}
-			return new JObject { ["Forfeits"] = Statistics(forfeiting), ["Wins"] = Statistics(other) };
+			return new JObject { [stats1Key] = Statistics(player1), [stats2Key] = Statistics(player2) };
 		}
 
 		// One more match under the result's statistic; a finished game (score 0 or more) also counts for the player's
