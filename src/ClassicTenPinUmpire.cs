@@ -20,15 +20,7 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 			player.NewGame(new PlayerGameInfo(mts.gameRules, mts.TotalFrames, mts.level));
 		}
 
-		PrepareLaneForNewGame();
-		gameController.mc.NewGame();
-		actionReplayController.NewGame();
-
-		// Only the bowler whose turn it is holds a ball.
-		foreach (PlayerController player in bowlers)
-		{
-			player.FinishTurn();
-		}
+		PrepareLane();
 		ActiveBowler = bowlers[0];
 		ActiveBowler.NewFrame();
 		ActiveBowler.StartTurn();
@@ -56,13 +48,7 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 	public override void ResumeExistingGame()
 	{
 		MatchState mts = TournamentController.instance.CurrentMatchState();
-		PrepareLaneForNewGame();
-		gameController.mc.NewGame();
-		actionReplayController.NewGame();
-		foreach (PlayerController player in bowlers)
-		{
-			player.FinishTurn();
-		}
+		PrepareLane();
 
 		ActiveBowler = bowlers.Find(player => player.matchInfo.LastFrame != null && !GameRulesJudicator.IsFrameFinished(player.matchInfo));
 		if (ActiveBowler != null)
@@ -84,22 +70,37 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 		StartTurn();
 	}
 
+	/// <summary>
+	/// The lane, the commentator and the replays ready for a game; no bowler holds a ball until a turn starts.
+	/// </summary>
+	private void PrepareLane()
+	{
+		PrepareLaneForNewGame();
+		gameController.mc.NewGame();
+		actionReplayController.NewGame();
+		foreach (PlayerController player in bowlers)
+		{
+			player.FinishTurn();
+		}
+	}
+
 	private void NewThrow()
 	{
 		PinLayout pinLayout = GameRulesJudicator.StartingPinLayout(ActiveBowler.matchInfo);
-		if (pinLayout == null)
+		if (pinLayout != null)
 		{
+			pinSetter.ArrangePins(pinLayout);
+		}
+		else
+		{
+			// Candle-pin deadwood stays where it fell: the throw starts from the pins still standing.
 			pinLayout = pinSetter.RemainingPinLayout;
-		}
-		if (pinLayout == null)
-		{
-			// A resumed candle-pin frame: the pins left standing are set again, without their deadwood.
-			pinLayout = new PinLayout(ActiveBowler.matchInfo.LastThrow.RemainingPinLayout);
-			pinSetter.ArrangePins(pinLayout);
-		}
-		else if (GameRulesJudicator.StartingPinLayout(ActiveBowler.matchInfo) != null)
-		{
-			pinSetter.ArrangePins(pinLayout);
+			if (pinLayout == null)
+			{
+				// A resumed candle-pin frame: the pins left standing are set again, without their deadwood.
+				pinLayout = new PinLayout(ActiveBowler.matchInfo.LastThrow.RemainingPinLayout);
+				pinSetter.ArrangePins(pinLayout);
+			}
 		}
 
 		ActiveBowler.NewThrow(pinLayout);

@@ -13,8 +13,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("PrivacyPolicyAlertBox");
 			StandardAlertBox box = root.AddComponent<StandardAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.bodyLabel = Build.Text("BodyLabel", box.contents.transform);
 			box.cancelButton = Build.Button("OKButton", box.contents.transform, box, "ButtonPushed", "OK", 0);
@@ -68,8 +67,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("AchievementsAlertBox");
 			CardAlertBox box = root.AddComponent<CardAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.titleLabel = Build.Text("TitleLabel", box.contents.transform, "Achievements");
 
@@ -94,8 +92,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("IconAlertBox");
 			IconAlertBox box = root.AddComponent<IconAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.titleLabel = Build.Text("TitleLabel", box.contents.transform);
 			box.bodyLabel = Build.Text("BodyLabel", box.contents.transform);
@@ -113,8 +110,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("RankingAlertBox");
 			RankingAlertBox box = root.AddComponent<RankingAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.titleLabel = Build.Text("TitleLabel", box.contents.transform);
 			box.bodyLabel = Build.Text("BodyLabel", box.contents.transform);
@@ -136,8 +132,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("BallRewardOfferAlertBox");
 			RewardOfferAlertBox box = root.AddComponent<RewardOfferAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.titleLabel = Build.Text("TitleLabel", box.contents.transform, "Out of Balls!");
 			box.amountText = Build.Text("AmountText", box.contents.transform);
@@ -166,8 +161,7 @@ namespace Host.Scenes
 
 		static void Frame(StandardAlertBox box, GameObject root)
 		{
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 		}
 

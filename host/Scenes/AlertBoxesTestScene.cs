@@ -81,7 +81,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("RateGameAlertBox");
 			RateTheGameAlertBox box = root.AddComponent<RateTheGameAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			Scenes.Build.Text("TitleLabel", box.contents.transform, "Enjoying Strike?");
 			Scenes.Build.Text("BodyLabel", box.contents.transform, "Please take a moment to rate the game.");
@@ -95,7 +95,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("BusyAlertBox");
 			StandardAlertBox box = root.AddComponent<StandardAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			box.titleLabel = Scenes.Build.Text("BusyTitleLabel", box.contents.transform);
 		}
@@ -106,7 +106,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("NewsAlertBox");
 			CardAlertBox box = root.AddComponent<CardAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			box.titleLabel = Scenes.Build.Text("TitleLabel", box.contents.transform, "News Flash");
 
@@ -124,7 +124,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("GameCenterAlertBox");
 			GameCenterAlertBox box = root.AddComponent<GameCenterAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			Scenes.Build.Text("TitleLabel", box.contents.transform, "Import Game Center Data?");
 			box.authenticatingView = Scenes.Build.Object("AuthenticatingView", box.contents.transform);
@@ -140,7 +140,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("OnlineMatchUpAlertBox");
 			OnlineMatchUpAlertBox box = root.AddComponent<OnlineMatchUpAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			box.statusText = Scenes.Build.Text("MatchUpStatusText", box.contents.transform);
 			box.cancelButton = Scenes.Build.Button("MatchUpCancelButton", box.contents.transform, box, "CancelButtonPushed", "Cancel").GetComponent<Button>();
@@ -152,7 +152,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Scenes.Build.Canvas("PlayFabConnectionAlertBox");
 			PlayFabConnectionAlertBox box = root.AddComponent<PlayFabConnectionAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			Scenes.Build.Text("TitleLabel", box.contents.transform, "Failed to connect to the game server");
 			box.loginView = Scenes.Build.Object("LoginView", box.contents.transform);
@@ -168,7 +168,7 @@ namespace Host.Scenes
 			const int players = 2;
 			GameObject root = Scenes.Build.Canvas("RematchAlertBox");
 			RematchAlertBox box = root.AddComponent<RematchAlertBox>();
-			box.background = Background(root);
+			box.background = Scenes.Build.AlertBoxBackground(root);
 			box.contents = Scenes.Build.Object("Contents", root.transform);
 			Scenes.Build.Text("TitleLabel", box.contents.transform, "Waiting for Rematch...");
 			box.ballIcons = new BallIcon[players];
@@ -184,13 +184,6 @@ namespace Host.Scenes
 				box.ticks[index] = Scenes.Build.Object<Image>("RematchTick" + (index + 1), slot).gameObject;
 			}
 			box.cancelButton = Scenes.Build.Button("RematchCancelButton", box.contents.transform, box, "CancelButtonPushed", "Cancel").GetComponent<Button>();
-		}
-
-		static GameObject Background(GameObject root)
-		{
-			GameObject background = Scenes.Build.Object("Background", root.transform);
-			background.AddComponent<CanvasGroup>();
-			return background;
 		}
 	}
 }

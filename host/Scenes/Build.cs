@@ -28,6 +28,14 @@ namespace Host.Scenes
 			return go;
 		}
 
+		/// <summary>An alert box's background: the part that AlertBoxAnimator fades.</summary>
+		public static GameObject AlertBoxBackground(GameObject root)
+		{
+			GameObject background = Object("Background", root.transform);
+			background.AddComponent<CanvasGroup>();
+			return background;
+		}
+
 		public static EventSystem EventSystem()
 		{
 			return Object<EventSystem>("EventSystem");

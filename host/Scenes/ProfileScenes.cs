@@ -21,8 +21,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("ProfileNameAlertBox");
 			ProfileNameAlertBox box = root.AddComponent<ProfileNameAlertBox>();
-			box.background = Build.Object("Background", root.transform);
-			box.background.AddComponent<CanvasGroup>();
+			box.background = Build.AlertBoxBackground(root);
 			box.contents = Build.Object("Contents", root.transform);
 			box.titleLabel = Build.Text("ProfileNameTitleLabel", box.contents.transform, "Enter Player Name");
 			box.subTitleLabel = Build.Text("ProfileNameSubTitleLabel", box.contents.transform, "Touch to edit");
