@@ -20,6 +20,24 @@ namespace Host
 			Engine.RunFrames(1);
 		}
 
+		/// <summary>Runs the frames of the time; while connected to the Photon relay they keep to the wall clock, so that
+		/// two hosts play together.</summary>
+		static void Wait(float seconds)
+		{
+			DateTime start = DateTime.UtcNow;
+			float startTime = Time.unscaledTime;
+			while (Time.unscaledTime - startTime < seconds - 1e-4f && !Engine.QuitRequested)
+			{
+				Engine.Step();
+				if (PhotonNetwork.connected || PhotonNetwork.connecting)
+				{
+					TimeSpan ahead = TimeSpan.FromSeconds(Time.unscaledTime - startTime) - (DateTime.UtcNow - start);
+					if (ahead > TimeSpan.Zero)
+						System.Threading.Thread.Sleep(ahead);
+				}
+			}
+		}
+
 		public static RuntimePlatform ParsePlatform(string name)
 		{
 			switch (name.ToLowerInvariant())
@@ -40,7 +58,7 @@ namespace Host
 			switch (words[0])
 			{
 				case "wait":
-					Engine.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+					Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 					break;
 				case "tap":
 					Tap(string.Join(" ", words.Skip(1)));

@@ -30,8 +30,14 @@ namespace Host
 					case "--identifier":
 						Application.identifier = args[++i];
 						break;
+					case "--photon-server":
+						var endpoint = Photon.StandIn.PhotonWire.Endpoint();
+						new Photon.StandIn.PhotonRelayServer(endpoint.host, endpoint.port).Start();
+						Console.WriteLine("Photon relay listening on {0}:{1}", endpoint.host, endpoint.port);
+						System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+						return 0;
 					default:
-						Console.Error.WriteLine("usage: Host [--scene NAME] [--platform Android|tvOS] [--script FILE] [--identifier APP_ID]");
+						Console.Error.WriteLine("usage: Host [--scene NAME] [--platform Android|tvOS] [--script FILE] [--identifier APP_ID] | --photon-server");
 						return 2;
 				}
 			}

@@ -22,9 +22,22 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 
 		PrepareLane();
 		ActiveBowler = bowlers[0];
-		ActiveBowler.NewFrame();
+		TakeLaneOfActiveBowler();
+		if (ActiveBowler.photonView.isMine)
+		{
+			ActiveBowler.NewFrame();
+		}
 		ActiveBowler.StartTurn();
 		NewThrow();
+	}
+
+	/// <summary>
+	/// Online each bowler has a lane of its own.
+	/// </summary>
+	private void TakeLaneOfActiveBowler()
+	{
+		laneController = ActiveBowler.laneController;
+		pinSetter = laneController.GetComponentInChildren<PinSetter>();
 	}
 
 	public override void StartGame()
@@ -86,6 +99,11 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 
 	private void NewThrow()
 	{
+		if (!ActiveBowler.photonView.isMine)
+		{
+			return;
+		}
+
 		PinLayout pinLayout = GameRulesJudicator.StartingPinLayout(ActiveBowler.matchInfo);
 		if (pinLayout != null)
 		{
@@ -112,6 +130,13 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 	{
 		MatchState mts = TournamentController.instance.CurrentMatchState();
 
+		if (!ActiveBowler.photonView.isMine)
+		{
+			camDirector.StartThrow(ActiveBowler);
+			StartCoroutine(WaitForRemoteFrame());
+			return;
+		}
+
 		ActiveBowler.StartThrow();
 		gameController.mc.StartThrow(mts, ActiveBowler);
 		camDirector.StartThrow(ActiveBowler);
@@ -121,6 +146,22 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 			throwTimer = StartCoroutine(ThrowTimer());
 		}
 		StartCoroutine(ProcessToEndOfThrow());
+	}
+
+	/// <summary>
+	/// The other player of an online match bowls the frame on its own lane; its match info comes with its bowler's view.
+	/// </summary>
+	private IEnumerator WaitForRemoteFrame()
+	{
+		PlayerController localBowler = bowlers.Find(player => player.photonView.isMine);
+		int frameNumber = localBowler.matchInfo.LastGame.frames.Count + (bowlers.IndexOf(ActiveBowler) < bowlers.IndexOf(localBowler) ? 1 : 0);
+		while (ActiveBowler.matchInfo.LastGame == null || ActiveBowler.matchInfo.LastGame.frames.Count != frameNumber || !GameRulesJudicator.IsFrameFinished(ActiveBowler.matchInfo))
+		{
+			yield return new WaitForSeconds(0.1f);
+		}
+
+		camDirector.GameUI.Configure(TournamentController.instance.CurrentMatchState(), ActiveBowler.playerNumber);
+		Invoke("CalcNextThrow", 2.0f);
 	}
 
 	/// <summary>
@@ -257,7 +298,11 @@ public class ClassicTenPinUmpire : BaseUmpire, StrikeActionReplayControllerObser
 	private void StartTurn()
 	{
 		gameController.mc.StartFrame();
-		ActiveBowler.NewFrame();
+		TakeLaneOfActiveBowler();
+		if (ActiveBowler.photonView.isMine)
+		{
+			ActiveBowler.NewFrame();
+		}
 		ActiveBowler.StartTurn();
 		camDirector.StartFrame(ActiveBowler);
 		NewThrow();

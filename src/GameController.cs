@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using QUAVITO.DataIO;
 using Strike;
 using UnityEngine;
@@ -6,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Runs the alley scene: puts a bowler on the lane for each profile of the current match, picks the umpire for the
 /// match's rules, plays the intro and starts (or resumes) the game, and shows the results, the pause and the next
-/// game when asked.
+/// game when asked. Online each player bowls on a lane of its own; the other player's lane is that player's, and
+/// when the other player leaves before the end the match is theirs forfeited.
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -19,6 +21,7 @@ public class GameController : MonoBehaviour
 	public BaseUmpire localUmpire;
 
 	private bool isPaused;
+	private RematchAlertBox rematchAlertBox;
 
 	private IEnumerator Start()
 	{
@@ -40,17 +43,22 @@ public class GameController : MonoBehaviour
 
 		for (int index = 0; index < matchState.profiles.Count; index++)
 		{
+			LaneController bowlerLane = matchState.TotalLanes > 1 ? lanes[index] : lane;
 			PlayerController bowler = Instantiate(bowlerPrefab);
 			bowler.name = matchState.profiles[index].displayName;
-			bowler.transform.SetParent(lane.transform, false);
+			bowler.transform.SetParent(bowlerLane.transform, false);
 			bowler.playerNumber = index + 1;
 			bowler.matchInfo = matchState.matchInfos[index];
 			bowler.camDirector = camDirector;
-			bowler.AssignLane(lane);
+			bowler.AssignLane(bowlerLane);
 			bowler.UseBall(matchState.profiles[index].ballIDs[0]);
 			localUmpire.bowlers.Add(bowler);
 		}
 		camDirector.SetTargetLane(lane);
+		if (matchState.gameType == eGameType.MultiPlayer_Online)
+		{
+			StartOnline(matchState);
+		}
 
 		while (mc == null || !camDirector.IsReady())
 		{
@@ -66,6 +74,35 @@ public class GameController : MonoBehaviour
 		else
 		{
 			camDirector.GameIntro(localUmpire.ResumeExistingGame);
+		}
+		// The match-up paused Photon's messages until the game was ready for them.
+		PhotonNetwork.isMessageQueueRunning = true;
+	}
+
+	/// <summary>
+	/// Each lane's views belong to the player who bowls there: view IDs by lane, the same for both players.
+	/// </summary>
+	private void StartOnline(MatchState matchState)
+	{
+		PhotonNetwork.OnEventCall = PhotonSFXCommunicator.EventReceived;
+		if (matchState.guid == null)
+		{
+			matchState.guid = PhotonNetwork.room.Name;
+		}
+
+		PhotonPlayer[] players = StrikePhotonHelper.SortedPlayers();
+		for (int index = 0; index < lanes.Length && index < players.Length; index++)
+		{
+			int viewNumber = 0;
+			foreach (PhotonView view in lanes[index].GetComponentsInChildren<PhotonView>(true))
+			{
+				view.viewID = (index + 1) * 1000 + (++viewNumber) * 100;
+				view.TransferOwnership(players[index]);
+			}
+			if (index != matchState.localLaneNumber - 1)
+			{
+				lanes[index].GetComponentInChildren<PinSetter>().ArrangePins(GameRulesJudicator.DefaultPinLayout(matchState.gameRules));
+			}
 		}
 	}
 
@@ -98,11 +135,15 @@ public class GameController : MonoBehaviour
 	private void ShowResults()
 	{
 		MatchState matchState = TournamentController.instance.CurrentMatchState();
-		if (GameRulesJudicator.IsMatchFinished(matchState))
+		if (GameRulesJudicator.IsMatchFinished(matchState) || GameRulesJudicator.IsMatchForfeited(matchState))
 		{
 			GameRulesJudicator.CalcMatchResults(matchState);
 			BestScoreJudicator.FinishMatch(matchState);
 			AchievementsJudicator.FinishMatch(TournamentController.instance.config, matchState);
+			if (matchState.gameType == eGameType.MultiPlayer_Online)
+			{
+				CloudScript.MatchResults(matchState, success => camDirector.PlayerStatsUpdated());
+			}
 		}
 		mc.ShowResults();
 		camDirector.GameResults();
@@ -143,5 +184,71 @@ public class GameController : MonoBehaviour
 		isPaused = false;
 		camDirector.HidePauseUI();
 		TimeScaleController.Instance.DecrementFreezeCount();
+	}
+
+	private void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
+	{
+		MatchState matchState = TournamentController.instance.CurrentMatchState();
+		if (GameRulesJudicator.IsMatchFinished(matchState) || GameRulesJudicator.IsMatchForfeited(matchState))
+		{
+			DismissRematchAlertBox();
+			camDirector.RematchCancelled();
+			return;
+		}
+
+		matchState.matchInfos[matchState.profiles.IndexOf(otherPlayer.TagObject as iProfile)].result = ePlayResult.Forfeited;
+		localUmpire.StopGame();
+		UnPauseGame();
+		FinishedPlayingGame(0f);
+	}
+
+	/// <summary>
+	/// After an online match: the rematch box shows while the local player wants a rematch, and the match is played
+	/// again once every player wants it.
+	/// </summary>
+	private void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps)
+	{
+		MatchState matchState = TournamentController.instance.CurrentMatchState();
+		if (!GameRulesJudicator.IsMatchFinished(matchState) && !GameRulesJudicator.IsMatchForfeited(matchState))
+		{
+			return;
+		}
+
+		PhotonPlayer[] players = PhotonNetwork.playerList;
+		if (players.Length == matchState.profiles.Count && players.All(OnlineRematchHandler.WantsRematch))
+		{
+			DismissRematchAlertBox();
+			OnlineRematchHandler.SetWantsRematch(PhotonNetwork.player, false);
+			matchState.guid += "+";
+			TournamentController.instance.RestartCurrentMatch();
+			return;
+		}
+
+		camDirector.RematchRequested();
+		if (!OnlineRematchHandler.WantsRematch(PhotonNetwork.player))
+		{
+			DismissRematchAlertBox();
+		}
+		else if (rematchAlertBox != null)
+		{
+			rematchAlertBox.Configure();
+		}
+		else
+		{
+			RematchAlertBox.ShowRematch(alertBox => rematchAlertBox = alertBox, alertBox =>
+			{
+				rematchAlertBox = null;
+				OnlineRematchHandler.SetWantsRematch(PhotonNetwork.player, false);
+			});
+		}
+	}
+
+	private void DismissRematchAlertBox()
+	{
+		if (rematchAlertBox != null)
+		{
+			rematchAlertBox.Dismiss();
+			rematchAlertBox = null;
+		}
 	}
 }

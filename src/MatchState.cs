@@ -105,6 +105,7 @@ public class MatchState : Serializable
                 if (photonPlayer.IsLocal)
                 {
                     Debug.Log ("Local profile is player number " + (int) profiles.Count);
+                    localLaneNumber = profiles.Count;
                 }
                 else
                 {

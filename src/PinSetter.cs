@@ -39,6 +39,13 @@ public class PinSetter : MonoBehaviour
 				}
 				pin = Instantiate(pinNumber.type.LoadConfig().model).GetComponent<PinController>();
 				pin.transform.SetParent(transform, false);
+				// Online, the pins belong to the player of the lane.
+				PhotonView view = GetComponent<PhotonView>();
+				if (view != null)
+				{
+					pin.photonView.viewID = view.viewID + pinNumber.number;
+					pin.photonView.ownerId = view.ownerId;
+				}
 				pins[pinNumber.number] = pin;
 				pinTypes[pinNumber.number] = pinNumber.type;
 			}

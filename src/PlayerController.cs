@@ -27,7 +27,7 @@ public class SwingInputSample
 /// A bowler on a lane: keeps its match info from game to throw, holds its ball between throws and launches it.
 /// Subclasses read the input that aims and swings the ball.
 /// </summary>
-public class PlayerController : Photon.MonoBehaviour
+public class PlayerController : Photon.MonoBehaviour, IPunObservable
 {
 	public int playerNumber = 1;
 	public PlayerMatchInfo matchInfo;
@@ -133,6 +133,25 @@ public class PlayerController : Photon.MonoBehaviour
 		if (state == ePlayerState.LaunchedBall && ((LaneGutters)sender).laneController == laneController)
 		{
 			matchInfo.LastThrow.ballLandedInGutter = true;
+		}
+	}
+
+	/// <summary>
+	/// Online, the bowler's match info goes to the other player's copy of this bowler, while the match is being played.
+	/// </summary>
+	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	{
+		if (stream.isWriting)
+		{
+			stream.SendNext(matchInfo);
+			return;
+		}
+
+		PlayerMatchInfo received = (PlayerMatchInfo)stream.ReceiveNext();
+		if (matchInfo.result == Strike.ePlayResult.StillPlaying && received.result == Strike.ePlayResult.StillPlaying)
+		{
+			matchInfo = received;
+			TournamentController.instance.CurrentMatchState().matchInfos[playerNumber - 1] = received;
 		}
 	}
 }

@@ -26,6 +26,7 @@ public static class SceneFader
 		FadeOutWithCompletion(() =>
 		{
 			previousSceneName = SceneManager.GetActiveScene().name;
+			TimeScaleController.Instance.ReleaseAll();
 			SceneManager.LoadScene(sceneName);
 		});
 	}

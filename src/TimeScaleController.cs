@@ -37,4 +37,16 @@ public class TimeScaleController
 		if (--freezeCount == 0)
 			Time.timeScale = savedTimeScale;
 	}
+
+	/// <summary>
+	/// A scene loaded in place of the others starts with time running: what held a freeze went with the scene left.
+	/// </summary>
+	public void ReleaseAll()
+	{
+		if (freezeCount > 0)
+		{
+			freezeCount = 0;
+			Time.timeScale = savedTimeScale;
+		}
+	}
 }

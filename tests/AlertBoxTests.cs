@@ -1,7 +1,9 @@
 // The alert boxes as the AlertBoxes_Test scene opens them (each one shown, then closed by its own button), and the
 // rules of the rate-the-game prompt: when it is due, and what rate and maybe-later do.
 using System;
+using System.IO;
 using System.Linq;
+using PlayFab.StandIn;
 using Strike;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -137,6 +139,44 @@ namespace Tests
 
 				Open(run, "RateTheGameButtonPushedButton", "RateGameAlertBox");
 				Close(run, "MaybeLaterButton", "RateGameAlertBox");
+			}
+		}
+
+		[Fact]
+		public void TheConnectionBoxRetriesTheLoginUntilPlayFabCanBeReached()
+		{
+			string unreachable = Path.Combine(Path.GetTempPath(), "strike-unreachable-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("STRIKE_PLAYFAB_UNREACHABLE", unreachable);
+			try
+			{
+				using (GameRun run = new GameRun("AlertBoxes_Test"))
+				{
+					ProfileManager.mainProfile = ProfileManager.offlineMainProfile;
+					PlayFabLoginManager.Init("TEST");
+					PlayFabStandIn.Unreachable = true;
+					Open(run, "PlayFabConnectionButton", "PlayFabConnectionAlertBox");
+					Assert.Null(GameObject.Find("LoginView"));
+
+					// Still unreachable while the setting's file exists.
+					PlayFabStandIn.Unreachable = false;
+					File.WriteAllText(unreachable, "");
+					run.Tap("PlayFabRetryButton");
+					run.Wait(1f);
+					Assert.Null(GameObject.Find("LoginView"));
+					Assert.Same(ProfileManager.offlineMainProfile, ProfileManager.mainProfile);
+
+					File.Delete(unreachable);
+					run.Tap("PlayFabRetryButton");
+					run.Wait(1f);
+					Assert.Null(GameObject.Find("PlayFabConnectionAlertBox"));
+					Assert.IsType<PlayFabMainProfile>(ProfileManager.mainProfile);
+					Assert.Equal("PlayFab Connection Successful", Label("TitleLabel"));
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("STRIKE_PLAYFAB_UNREACHABLE", null);
+				File.Delete(unreachable);
 			}
 		}
 

@@ -41,6 +41,7 @@ namespace Tests
 			typeof(AlertBoxQueue).GetField("isShowingAlertBox", flags).SetValue(null, false);
 			typeof(PlayFabCoinsValidator).GetField("instance", flags).SetValue(null, null);
 			PlayFab.StandIn.PlayFabStandIn.Reset();
+			Photon.StandIn.PhotonStandIn.Reset();
 		}
 
 		/// <summary>The game started again on the same device, as after the app was closed.</summary>

@@ -23,12 +23,20 @@ namespace Tests
 		/// <summary>From the title into the lobby's Games folder, to the item, its level button and the first ball.</summary>
 		internal static void StartFromLobby(GameRun run, eCarouselItemID item, string levelButton = "GameButton(Clone)")
 		{
+			StartFromLobbyTo(run, item, levelButton);
+			Assert.True(Engine.RunUntil(() => Game != null && Game.localUmpire != null && Game.localUmpire.ActiveBowler != null
+				&& Game.localUmpire.ActiveBowler.state == ePlayerState.Look, 20f), "the game did not start");
+		}
+
+		/// <summary>From the title to the game's level button pressed and its ball chosen.</summary>
+		internal static void StartFromLobbyTo(GameRun run, eCarouselItemID item, string levelButton = "GameButton(Clone)")
+		{
 			run.Wait(2f);
 			run.Tap("StartButton");
 			run.Wait(2f);
 			run.Tap("OpenFolderButton");
 			run.Wait(1f);
-			for (int i = 0; i < 12 && (Nav.SelectedItem == null || Nav.SelectedItem.ItemID != item); i++)
+			for (int i = 0; i < 20 && (Nav.SelectedItem == null || Nav.SelectedItem.ItemID != item); i++)
 			{
 				run.Tap("NextButton");
 				run.Wait(1f);
@@ -38,10 +46,9 @@ namespace Tests
 			run.Wait(1f);
 			if (run.ActiveScene == "Mobile_Carousel" && Nav.TopCarouselID == eCarouselStageID.Balls)
 			{
+				Engine.RunUntil(() => Nav.SelectedItem is BallCarouselItem, 2f);
 				run.Tap("SelectBallButton");
 			}
-			Assert.True(Engine.RunUntil(() => Game != null && Game.localUmpire != null && Game.localUmpire.ActiveBowler != null
-				&& Game.localUmpire.ActiveBowler.state == ePlayerState.Look, 20f), "the game did not start");
 		}
 
 		/// <summary>Touches the ball and swipes it up the screen, as a player throws.</summary>

@@ -188,7 +188,7 @@ namespace Host.Scenes
 			pause.seriesScoreDescLabel = Build.Text("SeriesScoreDescLabel", pause.seriesScoreObject.transform);
 		}
 
-		static void PauseButtons(PauseUIController pause, GameObject root)
+		internal static void PauseButtons(PauseUIController pause, GameObject root)
 		{
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			pause.subTitleLabel = Build.Text("SubTitleLabel", root.transform);
@@ -474,7 +474,7 @@ namespace Host.Scenes
 		/// <summary>The templates that scorecards and pin layout indicators copy, under an inactive holder in the root:
 		/// the frame number, throw and frame score labels (a Text each), the strike, spare and split icons (an Image
 		/// each), and the pin icon (an Image with its number Text).</summary>
-		class Templates
+		internal class Templates
 		{
 			readonly GameObject frameNumberLabel;
 			readonly GameObject strikeIcon;

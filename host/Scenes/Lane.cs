@@ -9,6 +9,14 @@ namespace Host.Scenes
 	{
 		/// <summary>A lane of the given width (Mega Lane's is wide enough for its biggest rack); the head pin stands
 		/// further up a wide lane so that every row fits before the end.</summary>
+		// A blank clip: the sound's name is all that the sounds sent online go by.
+		static AudioSource Sound(GameObject go, string clip)
+		{
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = AudioClip.Create(clip, 44100, 1, 44100, false);
+			return source;
+		}
+
 		public static LaneController Build(Transform parent, Vector3 position, float width = 1.05f)
 		{
 			LaneController lane = Scenes.Build.Object<LaneController>("Lane", parent);
@@ -17,25 +25,26 @@ namespace Host.Scenes
 			float side = width * 0.5f + 0.12f;
 
 			LaneBoards boards = Box("Boards", lane.transform, new Vector3(0f, -0.05f, -1f), new Vector3(width, 0.1f, 20f), 0.2f).AddComponent<LaneBoards>();
-			boards.ballToLaneSource = boards.gameObject.AddComponent<AudioSource>();
-			boards.pinToLaneSource = boards.gameObject.AddComponent<AudioSource>();
+			boards.ballToLaneSource = Sound(boards.gameObject, "ball_to_lane");
+			boards.pinToLaneSource = Sound(boards.gameObject, "pin_to_lane");
 			lane.laneBoards = boards;
 
 			foreach (float direction in new[] { -1f, 1f })
 			{
 				GameObject gutter = Box("Gutters", lane.transform, new Vector3(direction * side, -0.17f, -1f), new Vector3(0.24f, 0.1f, 20f), 0.2f);
-				gutter.AddComponent<AudioSource>();
+				Sound(gutter, "gutter");
 				gutter.AddComponent<LaneGutters>();
 				Box("GutterWall", lane.transform, new Vector3(direction * (side + 0.145f), 0.05f, -1f), new Vector3(0.05f, 0.4f, 20f), 0.2f);
 			}
 
 			Box("Pit", lane.transform, new Vector3(0f, -0.65f, 10f), new Vector3(width + 0.6f, 0.1f, 2f), 0.5f);
-			Box("BackBox", lane.transform, new Vector3(0f, -0.2f, 10.9f), new Vector3(width + 0.6f, 1f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			Sound(Box("BackBox", lane.transform, new Vector3(0f, -0.2f, 10.9f), new Vector3(width + 0.6f, 1f, 0.2f), 0.5f), "back_box");
 			lane.transform.Find("BackBox").gameObject.AddComponent<LaneBackBox>();
-			Box("BackPanel", lane.transform, new Vector3(0f, 0.5f, 10.9f), new Vector3(width + 0.6f, 0.4f, 0.2f), 0.5f).AddComponent<AudioSource>();
+			Sound(Box("BackPanel", lane.transform, new Vector3(0f, 0.5f, 10.9f), new Vector3(width + 0.6f, 0.4f, 0.2f), 0.5f), "back_panel");
 			lane.transform.Find("BackPanel").gameObject.AddComponent<LaneBackPanel>();
 
 			PinSetter pinSetter = Scenes.Build.Object<PinSetter>("PinSetter", lane.transform);
+			pinSetter.gameObject.AddComponent<PhotonView>();
 			pinSetter.transform.localPosition = new Vector3(0f, 0f, width > 2f ? 6f : 7.9f);
 			return lane;
 		}

@@ -26,6 +26,7 @@ namespace Host.Scenes
 			collider.sharedMaterial = new PhysicMaterial { dynamicFriction = 0.3f, staticFriction = 0.3f, bounciness = 0.5f };
 			ball.AddComponent<AudioSource>().clip = AudioClip.Create("ball_rolling", 44100, 1, 44100, false);
 			ball.AddComponent<PhotonView>();
+			ball.AddComponent<StrikePhotonTransformView>();
 			ball.AddComponent<BallController>();
 			ball.AddComponent<ActionReplayTransform>();
 		}
@@ -45,6 +46,7 @@ namespace Host.Scenes
 				pin.AddComponent<AudioSource>().clip = AudioClip.Create(clip, 44100, 1, 44100, false);
 			pin.AddComponent<MeshRenderer>();
 			pin.AddComponent<PhotonView>();
+			pin.AddComponent<StrikePhotonTransformView>();
 			pin.AddComponent<PinController>().height = collider.height;
 			pin.AddComponent<ActionReplayTransform>();
 		}

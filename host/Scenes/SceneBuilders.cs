@@ -25,6 +25,7 @@ namespace Host.Scenes
 			AlertBoxesTestScene.RegisterAll();
 			TVScenes.RegisterAll();
 			ProfileScenes.RegisterAll();
+			OnlineScenes.RegisterAll();
 		}
 	}
 }

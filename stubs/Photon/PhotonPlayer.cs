@@ -1,26 +1,21 @@
 // Stand-in for Photon PUN (classic) PhotonPlayer: a player of a room, held in memory. Custom properties are merged
-// in place (string keys only; a null value removes its key); nothing is sent to a server.
+// in place (string keys only; a null value removes its key).
 using ExitGames.Client.Photon;
 
 public class PhotonPlayer
 {
-	readonly int actorID;
-
 	// Anything the game hangs on the player (Strike keeps its iProfile here).
 	public object TagObject;
 
 	public PhotonPlayer(bool isLocal, int actorID, string name)
 	{
 		IsLocal = isLocal;
-		this.actorID = actorID;
+		ID = actorID;
 		NickName = name;
 		CustomProperties = new Hashtable();
 	}
 
-	public int ID
-	{
-		get { return actorID; }
-	}
+	public int ID { get; internal set; }
 
 	public bool IsLocal { get; private set; }
 
@@ -30,10 +25,18 @@ public class PhotonPlayer
 
 	public Hashtable CustomProperties { get; private set; }
 
+	// In a room the change goes to the other players, and OnPhotonPlayerPropertiesChanged follows here too.
 	public void SetCustomProperties(Hashtable propertiesToSet)
 	{
 		if (propertiesToSet == null)
 			return;
+		MergeProperties(propertiesToSet);
+		if (PhotonNetwork.inRoom)
+			PhotonNetwork.SendProperties(this, propertiesToSet);
+	}
+
+	internal void MergeProperties(Hashtable propertiesToSet)
+	{
 		foreach (var pair in propertiesToSet)
 		{
 			if (!(pair.Key is string))

@@ -2,9 +2,11 @@
 // PlayFabService. A call takes its request and the client's session ticket at once, as the real SDK sends them; the
 // service handles it on a later frame (UnityEngine.StandIn.Engine.Post) and the result or the error goes to the
 // callback then. Every call but the login needs a session: with none it fails as NotAuthenticated (401), with a
-// ticket the service never issued as InvalidTicket (401).
+// ticket the service never issued as InvalidTicket (401). While the service is unreachable (PlayFabStandIn.Unreachable,
+// or the file named by the setting STRIKE_PLAYFAB_UNREACHABLE exists) every call fails as ServiceUnavailable (503).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using PlayFab.ClientModels;
 using PlayFab.Internal;
 using PlayFab.Json;
@@ -27,8 +29,9 @@ namespace PlayFab
 				TResult result;
 				try
 				{
-					Account account = needsSession ? PlayFabService.Authenticate(ticket) : null;
-					result = handle(account);
+					if (PlayFabStandIn.Unreachable || File.Exists(Environment.GetEnvironmentVariable("STRIKE_PLAYFAB_UNREACHABLE")))
+						throw PlayFabService.Unavailable();
+					result = PlayFabService.Shared(() => handle(needsSession ? PlayFabService.Authenticate(ticket) : null));
 				}
 				catch (ServiceException e)
 				{

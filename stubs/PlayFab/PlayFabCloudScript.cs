@@ -48,8 +48,8 @@ namespace PlayFab.StandIn
 			{ "MatchResults_Forfeit", MatchResultsForfeit }
 		};
 
-		// The match ids already counted in this run.
-		static readonly HashSet<string> countedMatches = new HashSet<string>();
+		// The match ids already counted (in the store file too when the service is shared).
+		internal static readonly HashSet<string> countedMatches = new HashSet<string>();
 
 		internal static void Reset()
 		{

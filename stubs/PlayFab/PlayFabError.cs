@@ -17,7 +17,8 @@ namespace PlayFab
 		WrongVirtualCurrency,
 		WrongPrice,
 		InsufficientFunds,
-		ReceiptAlreadyUsed
+		ReceiptAlreadyUsed,
+		ServiceUnavailable
 	}
 
 	public class PlayFabError

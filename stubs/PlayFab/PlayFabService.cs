@@ -5,9 +5,16 @@
 // (Game Manager, CloudScript), which PlayFabStandIn stands for (AddCatalogItem, AddVirtualCurrency), so catalogs start
 // empty and balances at the currency's starting amount. PlayFabClientAPI calls it when a request "arrives", on a later
 // frame; errors are thrown as ServiceException and handed to the error callback. PlayFabStandIn resets and seeds it.
+// With the setting STRIKE_PLAYFAB_STORE naming a file, games running on one machine share the state through that JSON
+// file: it is read before each call is handled and written after it, locked the while (no file, or an empty one, is a
+// service just reset). Reset clears the memory only.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
 using PlayFab.ClientModels;
 
 namespace PlayFab.StandIn
@@ -67,6 +74,13 @@ namespace PlayFab.StandIn
 
 		internal static void Reset()
 		{
+			Clear();
+			random = new Random(20170601);
+			Generation++;
+		}
+
+		static void Clear()
+		{
 			accounts.Clear();
 			accountsByDevice.Clear();
 			sessions.Clear();
@@ -75,9 +89,62 @@ namespace PlayFab.StandIn
 			catalogs.Clear();
 			currencies.Clear();
 			currencies["CO"] = 0;
-			random = new Random(20170601);
 			PlayFabCloudScript.Reset();
-			Generation++;
+		}
+
+		// The whole state as the store file holds it; reading the file fills the service's own collections.
+		sealed class Store
+		{
+			public Dictionary<string, Account> Accounts => accounts;
+			public Dictionary<string, Account> AccountsByDevice => accountsByDevice;
+			public Dictionary<string, Account> Sessions => sessions;
+			public Dictionary<string, (Account account, string applicationId)> PhotonTokens => photonTokens;
+			public Dictionary<string, string> TitleData => titleData;
+			public Dictionary<string, List<CatalogItem>> Catalogs => catalogs;
+			public Dictionary<string, int> Currencies => currencies;
+			public HashSet<string> CountedMatches => PlayFabCloudScript.countedMatches;
+		}
+
+		static readonly JsonSerializerSettings storeSettings = new JsonSerializerSettings { PreserveReferencesHandling = PreserveReferencesHandling.Objects };
+
+		internal static T Shared<T>(Func<T> handle)
+		{
+			string path = Environment.GetEnvironmentVariable("STRIKE_PLAYFAB_STORE");
+			if (string.IsNullOrEmpty(path))
+				return handle();
+			using (FileStream file = Lock(path))
+			{
+				byte[] bytes = new byte[file.Length];
+				file.ReadExactly(bytes);
+				Clear();
+				if (bytes.Length > 0)
+					JsonConvert.PopulateObject(Encoding.UTF8.GetString(bytes), new Store(), storeSettings);
+				try
+				{
+					return handle();
+				}
+				finally
+				{
+					file.SetLength(0);
+					file.Write(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new Store(), storeSettings)));
+				}
+			}
+		}
+
+		// Waits while another game holds the file.
+		static FileStream Lock(string path)
+		{
+			while (true)
+			{
+				try
+				{
+					return new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+				}
+				catch (IOException e) when (e.GetType() == typeof(IOException))
+				{
+					Thread.Sleep(10);
+				}
+			}
 		}
 
 		// Errors
@@ -94,6 +161,12 @@ namespace PlayFab.StandIn
 			if (field != null)
 				error.ErrorDetails = new Dictionary<string, List<string>> { { field, new List<string> { detail } } };
 			return new ServiceException(error);
+		}
+
+		// What the SDK reports when the service cannot be reached.
+		internal static ServiceException Unavailable()
+		{
+			return Failure(503, "ServiceUnavailable", PlayFabErrorCode.ServiceUnavailable, "Cannot resolve destination host", null, null);
 		}
 
 		internal static ServiceException BadRequest(PlayFabErrorCode code, string message, string field = null, string detail = null)

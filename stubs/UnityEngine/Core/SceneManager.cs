@@ -73,6 +73,12 @@ namespace UnityEngine.SceneManagement
 			get { return data?.name; }
 		}
 
+		// The scene's place among the registered scene builders, as in the build settings' list; -1 for none.
+		public int buildIndex
+		{
+			get { return SceneManager.builders.Keys.ToList().IndexOf(name); }
+		}
+
 		public int handle
 		{
 			get { return data?.handle ?? 0; }
@@ -113,7 +119,7 @@ namespace UnityEngine.SceneManagement
 			public AsyncOperation operation;
 		}
 
-		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<SceneData> loadedScenes = new List<SceneData>();
 		static readonly List<PendingLoad> pending = new List<PendingLoad>();
 		static SceneData active = new SceneData("Untitled");

@@ -1,0 +1,189 @@
+// Online versus through the Photon relay stand-in: the game is one player, and the test is the other device, a client
+// that speaks the relay's protocol (one JSON line per message) and sends its bowler's match info as the game's
+// registered custom type.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Photon.StandIn;
+using PlayFab;
+using PlayFab.ClientModels;
+using Strike;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	public class OnlineTests
+	{
+		sealed class OtherDevice : IDisposable
+		{
+			readonly TcpClient tcp;
+			readonly StreamWriter writer;
+			readonly BlockingCollection<JObject> received = new BlockingCollection<JObject>();
+			public readonly PlayerMatchInfo matchInfo = new PlayerMatchInfo();
+
+			public OtherDevice(int port)
+			{
+				tcp = new TcpClient("localhost", port);
+				writer = new StreamWriter(tcp.GetStream()) { AutoFlush = true };
+				StreamReader reader = new StreamReader(tcp.GetStream());
+				new Thread(() =>
+				{
+					try
+					{
+						string line;
+						while ((line = reader.ReadLine()) != null)
+							received.Add(JObject.Parse(line));
+					}
+					catch (IOException)
+					{
+					}
+				}) { IsBackground = true }.Start();
+			}
+
+			public void Send(JObject message)
+			{
+				writer.WriteLine(message.ToString(Formatting.None));
+			}
+
+			public JObject Expect(string op)
+			{
+				JObject message;
+				while (received.TryTake(out message, 5000))
+				{
+					if ((string)message["op"] == op)
+						return message;
+				}
+				throw new TimeoutException("no " + op);
+			}
+
+			// Its bowler is player 1 on lane 1: the lane's views are the pin setter's (1100), the bowler's and the ball's.
+			public void BowlGutterFrame()
+			{
+				if (matchInfo.LastGame == null)
+					matchInfo.AddGame(new PlayerGameInfo(eGameRules.ClassicTenPin, 10));
+				matchInfo.LastGame.AddFrame();
+				for (int i = 0; i < 2; i++)
+				{
+					matchInfo.LastFrame.AddThrow(GameRulesJudicator.DefaultPinLayout(eGameRules.ClassicTenPin));
+					matchInfo.LastThrow.ToppledPinLayout = new PinLayout();
+					matchInfo.LastThrow.ballLandedInGutter = true;
+				}
+				Send(new JObject { ["op"] = "view", ["id"] = 1200, ["ts"] = 0.0, ["data"] = PhotonWire.WriteAll(new object[] { matchInfo }) });
+			}
+
+			public void Dispose()
+			{
+				tcp.Close();
+			}
+		}
+
+		static string Login(string device, string displayName)
+		{
+			string playFabId = null;
+			PlayFabClientAPI.LoginWithAndroidDeviceID(new LoginWithAndroidDeviceIDRequest { TitleId = "STRIKE", AndroidDeviceId = device, CreateAccount = true },
+				result => playFabId = result.PlayFabId, error => { });
+			Engine.RunUntil(() => playFabId != null, 2f);
+			PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = displayName }, result => { }, error => { });
+			Engine.RunFrames(2);
+			PlayFabClientAPI.ForgetClientCredentials();
+			return playFabId;
+		}
+
+		// Frames run with the wall clock's pace, so that the relay's messages arrive in between.
+		static bool RunUntil(Func<bool> condition, float seconds)
+		{
+			for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
+			{
+				Engine.Step();
+				Thread.Sleep(1);
+			}
+			return condition();
+		}
+
+		static MatchState Match
+		{
+			get { return GameTests.Match; }
+		}
+
+		/// <summary>The game matches up with the other device in its room and plays as player 2, each bowler in turn on its
+		/// own lane, up to the results.</summary>
+		static OtherDevice MatchUp(GameRun run, PhotonRelayServer relay)
+		{
+			OtherDevice other = new OtherDevice(relay.Port);
+			other.Send(new JObject { ["op"] = "auth", ["user"] = Login("other-device", "Other"), ["nick"] = "Other" });
+			other.Expect("master");
+			other.Send(new JObject { ["op"] = "create", ["max"] = 2, ["publishUserId"] = true, ["props"] = new JObject { ["BallID"] = PhotonWire.Write(((int)eBallID.BlueHouseBall).ToString()) } });
+			other.Expect("joined");
+
+			GameTests.StartFromLobbyTo(run, eCarouselItemID.OnlineVersus);
+			Assert.True(RunUntil(() => PhotonNetwork.inRoom, 30f), "the match-up did not join the room");
+			other.Expect("entered");
+			Assert.True(RunUntil(() => GameTests.Game != null && GameTests.Game.localUmpire != null && GameTests.Game.localUmpire.ActiveBowler != null, 30f), "the online game did not start");
+			Assert.Equal("Online_Alley", run.ActiveScene);
+			Assert.Equal(2, Match.localLaneNumber);
+			return other;
+		}
+
+		static PlayerController ActiveBowler
+		{
+			get { return GameTests.Game.localUmpire.ActiveBowler; }
+		}
+
+		/// <summary>The other device's frame (gutter balls) comes first, then the game's player bowls the frame.</summary>
+		static void PlayFrame(OtherDevice other, int frame)
+		{
+			other.BowlGutterFrame();
+			do
+			{
+				Assert.True(RunUntil(() => ActiveBowler != null && ActiveBowler.photonView.isMine && ActiveBowler.state == ePlayerState.Look, 30f), "no turn in frame " + frame);
+				GameTests.Bowl();
+				RunUntil(() => ActiveBowler == null || !ActiveBowler.photonView.isMine || ActiveBowler.state == ePlayerState.Look, 30f);
+			}
+			while (ActiveBowler != null && ActiveBowler.photonView.isMine);
+			Assert.Equal(frame, Match.matchInfos[1].LastGame.frames.Count);
+		}
+
+		[Fact]
+		public void OnlineVersusFromTheMatchUpToTheResultsAndARematch()
+		{
+			PhotonRelayServer relay = new PhotonRelayServer("localhost", 0);
+			relay.Start();
+			Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", "localhost:" + relay.Port);
+			try
+			{
+				using (GameRun run = new GameRun("LoadingApp"))
+				using (OtherDevice other = MatchUp(run, relay))
+				{
+					for (int frame = 1; frame <= 10; frame++)
+						PlayFrame(other, frame);
+					Assert.True(RunUntil(() => Match.matchInfos[1].result != ePlayResult.StillPlaying, 30f));
+
+					// The other device sees the game's throws through its bowler's view.
+					JObject view = other.Expect("view");
+					Assert.Equal(ePlayResult.Winner, Match.matchInfos[1].result);
+					Assert.Equal(ePlayResult.Loser, Match.matchInfos[0].result);
+					Assert.True(RunUntil(() => ((iOnlineProfile)ProfileManager.mainProfile).stats._matchWins == 1, 10f), "the stats were not updated");
+
+					// The other player asks for a rematch; the game's player accepts.
+					other.Send(new JObject { ["op"] = "props", ["actor"] = 1, ["props"] = new JObject { ["WantsRematch"] = PhotonWire.Write(true) } });
+					Assert.True(RunUntil(() => GameObject.Find("RematchMsgLabel") != null && GameObject.Find("RematchMsgLabel").GetComponent<Text>().text == "Wants a rematch", 10f));
+					run.Tap("RematchButton");
+					Assert.True(RunUntil(() => Match.matchInfos[1].games.Count == 1 && Match.matchInfos[1].LastGame.frames.Count <= 1 && GameTests.Game.localUmpire.ActiveBowler != null, 30f), "no rematch");
+				}
+			}
+			finally
+			{
+				relay.Stop();
+				Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", null);
+			}
+		}
+	}
+}
