@@ -1,4 +1,4 @@
-// The host's typed commands: wait, tap, touch, button, remote, show, quit. The tests drive the game through the same calls.
+// The host's typed commands: wait, tap, touch, button, app, remote, show, quit. The tests drive the game through the same calls.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -70,6 +70,10 @@ namespace Host
 				case "button":
 					Input.SimulateButton(string.Join(" ", words.Skip(1)));
 					Engine.RunFrames(2);
+					break;
+				case "app":
+					Engine.ApplicationPause(words[1] == "pause");
+					Engine.RunFrames(1);
 					break;
 				case "remote":
 					Remote(words.Skip(1).ToArray());

@@ -79,6 +79,12 @@ namespace Tests
 				Send(new JObject { ["op"] = "view", ["id"] = 1200, ["ts"] = 0.0, ["data"] = PhotonWire.WriteAll(new object[] { matchInfo }) });
 			}
 
+			// The last match info that came with the view of that ID.
+			public PlayerMatchInfo ReceivedMatchInfo(int viewID)
+			{
+				return received.Where(m => (string)m["op"] == "view" && (int)m["id"] == viewID).Select(m => (PlayerMatchInfo)PhotonWire.Read(m["data"][0])).Last();
+			}
+
 			public void Dispose()
 			{
 				tcp.Close();
@@ -151,13 +157,26 @@ namespace Tests
 			Assert.Equal(frame, Match.matchInfos[1].LastGame.frames.Count);
 		}
 
-		[Fact]
-		public void OnlineVersusFromTheMatchUpToTheResultsAndARematch()
+		static void WithRelay(Action<PhotonRelayServer> test)
 		{
 			PhotonRelayServer relay = new PhotonRelayServer("localhost", 0);
 			relay.Start();
 			Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", "localhost:" + relay.Port);
 			try
+			{
+				test(relay);
+			}
+			finally
+			{
+				relay.Stop();
+				Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", null);
+			}
+		}
+
+		[Fact]
+		public void OnlineVersusFromTheMatchUpToTheResultsAndARematch()
+		{
+			WithRelay(relay =>
 			{
 				using (GameRun run = new GameRun("LoadingApp"))
 				using (OtherDevice other = MatchUp(run, relay))
@@ -165,12 +184,12 @@ namespace Tests
 					for (int frame = 1; frame <= 10; frame++)
 						PlayFrame(other, frame);
 					Assert.True(RunUntil(() => Match.matchInfos[1].result != ePlayResult.StillPlaying, 30f));
-
-					// The other device sees the game's throws through its bowler's view.
-					JObject view = other.Expect("view");
 					Assert.Equal(ePlayResult.Winner, Match.matchInfos[1].result);
 					Assert.Equal(ePlayResult.Loser, Match.matchInfos[0].result);
 					Assert.True(RunUntil(() => ((iOnlineProfile)ProfileManager.mainProfile).stats._matchWins == 1, 10f), "the stats were not updated");
+
+					// The other device saw the game's ten frames through the game's bowler's view (lane 2).
+					Assert.Equal(10, other.ReceivedMatchInfo(2200).LastGame.frames.Count);
 
 					// The other player asks for a rematch; the game's player accepts.
 					other.Send(new JObject { ["op"] = "props", ["actor"] = 1, ["props"] = new JObject { ["WantsRematch"] = PhotonWire.Write(true) } });
@@ -178,10 +197,59 @@ namespace Tests
 					run.Tap("RematchButton");
 					Assert.True(RunUntil(() => Match.matchInfos[1].games.Count == 1 && Match.matchInfos[1].LastGame.frames.Count <= 1 && GameTests.Game.localUmpire.ActiveBowler != null, 30f), "no rematch");
 				}
+			});
+		}
+
+		[Fact]
+		public void TheOtherPlayerLeavingMidGameForfeitsTheMatchToTheGamesPlayer()
+		{
+			WithRelay(relay =>
+			{
+				using (GameRun run = new GameRun("LoadingApp"))
+				{
+					using (OtherDevice other = MatchUp(run, relay))
+					{
+						PlayFrame(other, 1);
+
+						// The sounds of the game's throw went to the other device, and the other device's sound plays on its lane.
+						Assert.Equal(StrikePhotonHelper.EventCode_SFX, (byte)(int)other.Expect("event")["code"]);
+						AudioSource rolling = GameTests.Game.lanes[0].GetComponentInChildren<BallController>().GetComponent<AudioSource>();
+						PhotonSFXPacket sound = PhotonSFXPacket.Create(rolling);
+						sound.pitch = 1.5f;
+						other.Send(new JObject { ["op"] = "event", ["code"] = StrikePhotonHelper.EventCode_SFX, ["content"] = PhotonWire.Write(sound) });
+						Assert.True(RunUntil(() => rolling.pitch == 1.5f && rolling.isPlaying, 5f));
+					}
+					Assert.True(RunUntil(() => GameTests.Game.camDirector.cameraAngle == CameraDirector.eCameraAngle.Results, 30f), "no results");
+					Assert.Equal(ePlayResult.Forfeited, Match.matchInfos[0].result);
+					Assert.Equal(ePlayResult.Winner, Match.matchInfos[1].result);
+					Assert.False(GameObject.Find("RematchButton").GetComponent<Button>().interactable);
+					Assert.True(RunUntil(() => ((iOnlineProfile)ProfileManager.mainProfile).stats._matchWins == 1, 10f), "the forfeit was not counted");
+				}
+			});
+		}
+
+		[Fact]
+		public void WithNoRelayTheMatchUpReportsTheFailedConnection()
+		{
+			PhotonRelayServer gone = new PhotonRelayServer("localhost", 0);
+			gone.Start();
+			gone.Stop();
+			Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", "localhost:" + gone.Port);
+			try
+			{
+				using (GameRun run = new GameRun("LoadingApp"))
+				{
+					GameTests.StartFromLobbyTo(run, eCarouselItemID.OnlineVersus);
+					Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(text => text.text == "Failed to Connect"), 15f));
+					Assert.False(PhotonNetwork.connected);
+					run.Tap("WarningCancelButton");
+					run.Wait(1f);
+					Assert.Null(UnityEngine.Object.FindObjectOfType<OnlineMatchUpAlertBox>());
+					Assert.Equal("Mobile_Carousel", run.ActiveScene);
+				}
 			}
 			finally
 			{
-				relay.Stop();
 				Environment.SetEnvironmentVariable("STRIKE_PHOTON_SERVER", null);
 			}
 		}

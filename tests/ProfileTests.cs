@@ -168,5 +168,28 @@ namespace Tests
 				Assert.Equal(90, imported.BestScoreForGame("classic"));
 			}
 		}
+	
+		[Fact]
+		public void TheLobbyDownloadsThePlayFabProfileAgainWhenTheAppComesBackAfterTheRefreshInterval()
+		{
+			using (GameRun run = LobbyTests.Lobby())
+			{
+				run.Wait(2f);
+				PlayFabMainProfile profile = Assert.IsType<PlayFabMainProfile>(ProfileManager.mainProfile);
+				int coins = profile.coins;
+				PlayFabStandIn.AddVirtualCurrency(profile.playFabID, "CO", 50);
+
+				Host.Commands.Execute("app pause");
+				Host.Commands.Execute("app resume");
+				run.Wait(1f);
+				Assert.Equal(coins, profile.coins);
+
+				// Two hours later.
+				UnityEngine.Object.FindObjectOfType<MainProfileValidator>().refreshIntervalSecs = 0;
+				Host.Commands.Execute("app resume");
+				run.Wait(1f);
+				Assert.Equal(coins + 50, profile.coins);
+			}
+		}
 	}
 }

@@ -337,6 +337,16 @@ namespace UnityEngine.StandIn
 			Input.EndFrame();
 		}
 
+		/// <summary>The app going to the background (true) or coming back (false): OnApplicationPause to every active script.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				if (mb.isActiveAndEnabled)
+					Messages.Send(mb, "OnApplicationPause", paused);
+			}
+		}
+
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
 			return LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
