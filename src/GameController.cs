@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Runs the alley scene: puts a bowler on the lane for each profile of the current match, picks the umpire for the
 /// match's rules, plays the intro and starts (or resumes) the game, and shows the results, the pause and the next
-/// game when asked. Online each player bowls on a lane of its own; the other player's lane is that player's, and
-/// when the other player leaves before the end the match is theirs forfeited.
+/// game when asked. Online each player bowls on a lane of their own, whose objects belong to that player; a player who
+/// leaves before the end forfeits the match.
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -219,6 +219,7 @@ public class GameController : MonoBehaviour
 		{
 			DismissRematchAlertBox();
 			OnlineRematchHandler.SetWantsRematch(PhotonNetwork.player, false);
+			// Both players' results go under the same id, one of its own for each match of the room.
 			matchState.guid += "+";
 			TournamentController.instance.RestartCurrentMatch();
 			return;

@@ -131,7 +131,8 @@ namespace Tests
 				Assert.Equal("No Internet Connection", Label("TitleLabel"));
 				Close(run, "WarningCancelButton", "WarningAlertBox");
 
-				// The scene alone sets no PlayFab title, so the login fails and the box offers retry and cancel.
+				// With PlayFab out of reach the login fails and the box offers retry and cancel.
+				PlayFabStandIn.Unreachable = true;
 				Open(run, "PlayFabConnectionButton", "PlayFabConnectionAlertBox");
 				Assert.Null(GameObject.Find("LoginView"));
 				Close(run, "PlayFabCancelButton", "PlayFabConnectionAlertBox");

@@ -343,8 +343,9 @@ public static class PhotonNetwork
 				break;
 			case "rooms":
 				roomList = message["rooms"].Select(r => new RoomInfo((string)r["name"], (int)r["players"], (byte)(int)r["max"], (bool)r["open"])).ToArray();
-				SendMonoMessage(isInLobby ? "OnReceivedRoomListUpdate" : "OnJoinedLobby", null);
+				string lobbyMessage = isInLobby ? "OnReceivedRoomListUpdate" : "OnJoinedLobby";
 				isInLobby = true;
+				SendMonoMessage(lobbyMessage, null);
 				break;
 			case "randomFailed":
 				SendMonoMessage("OnPhotonRandomJoinFailed", null);

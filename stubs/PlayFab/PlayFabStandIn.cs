@@ -15,7 +15,7 @@ namespace PlayFab.StandIn
 			PlayFabService.Reset();
 			Unreachable = false;
 			PlayFabHttp.AuthKey = null;
-			PlayFabSettings.TitleId = null;
+			PlayFabSettings.TitleId = PlayFabSettings.SharedSettingsTitleId();
 			PlayFabSettings.DisableAdvertising = false;
 		}
 
