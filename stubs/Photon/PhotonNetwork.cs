@@ -316,7 +316,7 @@ public static class PhotonNetwork
 			{
 				PhotonStream stream = new PhotonStream(true, null);
 				foreach (IPunObservable observed in view.GetComponents<MonoBehaviour>().OfType<IPunObservable>())
-					observed.OnPhotonSerializeView(stream, new PhotonMessageInfo(localPlayer, Time.time));
+					observed.OnPhotonSerializeView(stream, new PhotonMessageInfo(Time.time));
 				if (stream.Count > 0)
 					Send(new JObject { ["op"] = "view", ["id"] = view.viewID, ["ts"] = Time.time, ["data"] = PhotonWire.WriteAll(stream.Values) });
 			}
@@ -332,7 +332,6 @@ public static class PhotonNetwork
 
 	static void Dispatch(JObject message)
 	{
-		PhotonPlayer sender = message["sender"] == null ? null : roomPlayers.FirstOrDefault(p => p.ID == (int)message["sender"]);
 		switch ((string)message["op"])
 		{
 			case "master":
@@ -342,7 +341,7 @@ public static class PhotonNetwork
 				SendMonoMessage("OnConnectedToMaster", null);
 				break;
 			case "rooms":
-				roomList = message["rooms"].Select(r => new RoomInfo((string)r["name"], (int)r["players"], (byte)(int)r["max"], (bool)r["open"])).ToArray();
+				roomList = message["rooms"].Select(r => new RoomInfo((string)r["name"], (bool)r["open"])).ToArray();
 				string lobbyMessage = isInLobby ? "OnReceivedRoomListUpdate" : "OnJoinedLobby";
 				isInLobby = true;
 				SendMonoMessage(lobbyMessage, null);
@@ -362,7 +361,7 @@ public static class PhotonNetwork
 				foreach (JToken json in message["players"])
 					roomPlayers.Add((int)json["actor"] == actor ? localPlayer : ReadPlayer(json));
 				localPlayer.ID = actor;
-				currentRoom = new Room((string)message["name"], (bool)message["open"], (byte)(int)message["max"]);
+				currentRoom = new Room((string)message["name"], (bool)message["open"]);
 				isInRoom = true;
 				isInLobby = false;
 				SendMonoMessage("OnJoinedRoom", null);
@@ -398,7 +397,7 @@ public static class PhotonNetwork
 				{
 					PhotonStream stream = new PhotonStream(false, message["data"].Select(PhotonWire.Read).ToArray());
 					foreach (IPunObservable observed in view.GetComponents<MonoBehaviour>().OfType<IPunObservable>())
-						observed.OnPhotonSerializeView(stream, new PhotonMessageInfo(sender, (double)message["ts"]));
+						observed.OnPhotonSerializeView(stream, new PhotonMessageInfo((double)message["ts"]));
 				}
 				break;
 			case "closed":

@@ -193,7 +193,6 @@ namespace Photon.StandIn
 				["op"] = "joined",
 				["name"] = room.name,
 				["open"] = room.isOpen,
-				["max"] = room.maxPlayers,
 				["actor"] = client.actor,
 				["players"] = new JArray(room.players.Select(p => Describe(p, room)))
 			});
@@ -230,7 +229,7 @@ namespace Photon.StandIn
 			return new JObject
 			{
 				["op"] = "rooms",
-				["rooms"] = new JArray(rooms.Values.Select(r => new JObject { ["name"] = r.name, ["players"] = r.players.Count, ["max"] = r.maxPlayers, ["open"] = r.isOpen }))
+				["rooms"] = new JArray(rooms.Values.Select(r => new JObject { ["name"] = r.name, ["open"] = r.isOpen }))
 			};
 		}
 

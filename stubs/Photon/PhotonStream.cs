@@ -21,11 +21,6 @@ public class PhotonStream
 
 	public bool isWriting { get; private set; }
 
-	public bool isReading
-	{
-		get { return !isWriting; }
-	}
-
 	public int Count
 	{
 		get { return values.Count; }
@@ -47,14 +42,13 @@ public class PhotonStream
 	}
 }
 
+// The time the sender wrote the stream, by its clock.
 public struct PhotonMessageInfo
 {
-	public readonly PhotonPlayer sender;
 	public readonly double timestamp;
 
-	public PhotonMessageInfo(PhotonPlayer player, double time)
+	public PhotonMessageInfo(double time)
 	{
-		sender = player;
 		timestamp = time;
 	}
 }

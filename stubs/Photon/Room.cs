@@ -4,24 +4,18 @@ public class RoomInfo
 {
 	protected bool isOpen;
 
-	public RoomInfo(string name, int playerCount, byte maxPlayers, bool open)
+	public RoomInfo(string name, bool open)
 	{
 		Name = name;
-		PlayerCount = playerCount;
-		MaxPlayers = maxPlayers;
 		isOpen = open;
 	}
 
 	public string Name { get; private set; }
-
-	public int PlayerCount { get; private set; }
-
-	public byte MaxPlayers { get; private set; }
 }
 
 public class Room : RoomInfo
 {
-	public Room(string name, bool open, byte maxPlayers) : base(name, 0, maxPlayers, open)
+	public Room(string name, bool open) : base(name, open)
 	{
 	}
 
