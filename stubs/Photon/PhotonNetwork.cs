@@ -41,6 +41,8 @@ public static class PhotonNetwork
 	static StreamWriter writer;
 	static readonly ConcurrentQueue<(int attempt, JObject message)> incoming = new ConcurrentQueue<(int, JObject)>();
 	static float nextSerializeTime;
+	// The active views by ID, found once for the messages of a frame.
+	static Dictionary<int, PhotonView> viewsByID;
 
 	public static bool automaticallySyncScene { get; set; }
 
@@ -303,6 +305,7 @@ public static class PhotonNetwork
 	// Run each frame by the PhotonHandler.
 	internal static void Update()
 	{
+		viewsByID = null;
 		while (isMessageQueueRunning && incoming.TryDequeue(out var entry))
 		{
 			if (entry.attempt == connectAttempt)
@@ -392,8 +395,14 @@ public static class PhotonNetwork
 				OnEventCall?.Invoke((byte)(int)message["code"], PhotonWire.Read(message["content"]), (int)message["sender"]);
 				break;
 			case "view":
-				PhotonView view = UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == (int)message["id"]);
-				if (view != null && !view.isMine)
+				if (viewsByID == null)
+				{
+					viewsByID = new Dictionary<int, PhotonView>();
+					foreach (PhotonView active in UnityEngine.Object.FindObjectsOfType<PhotonView>())
+						viewsByID.TryAdd(active.viewID, active);
+				}
+				PhotonView view;
+				if (viewsByID.TryGetValue((int)message["id"], out view) && !view.isMine)
 				{
 					PhotonStream stream = new PhotonStream(false, message["data"].Select(PhotonWire.Read).ToArray());
 					foreach (IPunObservable observed in view.GetComponents<MonoBehaviour>().OfType<IPunObservable>())

@@ -1,8 +1,7 @@
 // Stand-in only, not part of Photon: the wire format between the PUN client stand-in and the relay server
 // (PhotonRelayServer). Each message is one line of JSON, an object with an "op". Values in properties, events and view
-// streams are written as [tag, value]: "s" string, "i" int, "b" bool, "f" float, "d" double, "v3" Vector3 [x,y,z],
-// "q" Quaternion [x,y,z,w], and "c" a custom type registered with PhotonPeer.RegisterType, as [code, base64 of the bytes
-// its serialize method wrote].
+// streams are written as [tag, value]: "s" string, "b" bool, "v3" Vector3 [x,y,z], "q" Quaternion [x,y,z,w], and "c" a
+// custom type registered with PhotonPeer.RegisterType, as [code, base64 of the bytes its serialize method wrote].
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,11 +29,7 @@ namespace Photon.StandIn
 			{
 				case null: return JValue.CreateNull();
 				case string s: return new JArray("s", s);
-				case int i: return new JArray("i", i);
-				case byte by: return new JArray("i", (int)by);
 				case bool b: return new JArray("b", b);
-				case float f: return new JArray("f", f);
-				case double d: return new JArray("d", d);
 				case Vector3 v: return new JArray("v3", new JArray(v.x, v.y, v.z));
 				case Quaternion q: return new JArray("q", new JArray(q.x, q.y, q.z, q.w));
 			}
@@ -57,10 +52,7 @@ namespace Photon.StandIn
 			switch ((string)token[0])
 			{
 				case "s": return (string)value;
-				case "i": return (int)value;
 				case "b": return (bool)value;
-				case "f": return (float)value;
-				case "d": return (double)value;
 				case "v3": return new Vector3((float)value[0], (float)value[1], (float)value[2]);
 				case "q": return new Quaternion((float)value[0], (float)value[1], (float)value[2], (float)value[3]);
 				case "c":
