@@ -224,6 +224,12 @@ public class CarouselController : MonoBehaviour
 					shopItem.ConfigureSoldStatus(sold);
 				}
 			}
+			else if(item is BallCarouselItem)
+			{
+				//	The free balls, and the balls of each pack bought.
+				BallCarouselItem ballItem = (BallCarouselItem)item;
+				ballItem.gameObject.SetActive(IsBallOwned(ballItem.ballConfig.ballID));
+			}
 			else if(item.ItemID != eCarouselItemID.UNKNOWN)
 			{
 				MonoBehaviour itemBehaviour = item as MonoBehaviour;
@@ -234,6 +240,23 @@ public class CarouselController : MonoBehaviour
 			}
 		}
 		carousel.ClearCachedChildren();
+	}
+
+	private static bool IsBallOwned(eBallID ballID)
+	{
+		if(eBallIDExtension.FreeBalls.Contains(ballID))
+		{
+			return true;
+		}
+		InAppPurchaseManager purchaseManager = InAppPurchaseManager.Instance;
+		foreach(BlisterPack pack in BallBlisterPacks.Instance.ballPacks)
+		{
+			if(pack.ContainsBall(ballID) && (purchaseManager.IsProductPurchased(pack.productID) || purchaseManager.IsProductPurchased(pack.oldProductID)))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	private void CarouselWillGainFocus(Carousel carousel)
@@ -252,6 +275,17 @@ public class CarouselController : MonoBehaviour
 			foreach(iCarouselItem item in carousel.GetComponentsInChildren<iCarouselItem>(true))
 			{
 				iCarouselItemMessages.ShowNewBadge(item, this.newItemIDCounter.IsNewItemID(item.ItemID));
+			}
+		}
+
+		//	A ball of a newly owned pack is new until it is selected.
+		NewBallIDCounter newBallIDCounter = carousel.GetComponent<NewBallIDCounter>();
+		if(newBallIDCounter != null)
+		{
+			newBallIDCounter.RefreshNewIDs();
+			foreach(BallCarouselItem item in carousel.GetComponentsInChildren<BallCarouselItem>(true))
+			{
+				iCarouselItemMessages.ShowNewBadge(item, newBallIDCounter.IsNewItemID(item.ballConfig.ballID));
 			}
 		}
 

@@ -155,6 +155,10 @@ public	class TournamentController : MonoBehaviour
 			matchState.RestoreNonSerialisedData(config, matchConfig);
 		}
 
+		// The chosen venue is not saved: such a tournament goes on in the standard alley.
+		if (config.location == Strike.eLocation.UserChooses)
+			config.location = Strike.eLocation.StandardAlley;
+
 		Strike.LocationConfig locationConfig = Strike.eLocationExtension.LoadConfig(config.location);
 		SceneFader.FadeOutAndLoadScene(locationConfig.scene);
 	}

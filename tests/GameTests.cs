@@ -28,7 +28,7 @@ namespace Tests
 				&& Game.localUmpire.ActiveBowler.state == ePlayerState.Look, 20f), "the game did not start");
 		}
 
-		/// <summary>From the title to the game's level button pressed and its ball chosen.</summary>
+		/// <summary>From the title to the game's level button pressed and its venue or ball chosen.</summary>
 		internal static void StartFromLobbyTo(GameRun run, eCarouselItemID item, string levelButton = "GameButton(Clone)")
 		{
 			run.Wait(2f);
@@ -44,6 +44,8 @@ namespace Tests
 			run.Tap("SelectGameButton");
 			run.Tap(levelButton);
 			run.Wait(1f);
+			if (run.ActiveScene == "Mobile_Carousel" && Nav.TopCarouselID == eCarouselStageID.Locations)
+				run.Tap("SelectLocationButton");
 			if (run.ActiveScene == "Mobile_Carousel" && Nav.TopCarouselID == eCarouselStageID.Balls)
 			{
 				Engine.RunUntil(() => Nav.SelectedItem is BallCarouselItem, 2f);

@@ -4,6 +4,7 @@ using System.Linq;
 using QUAVITO;
 using Strike;
 using UnityEngine;
+using UnityEngine.Purchasing.StandIn;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -87,12 +88,56 @@ namespace Tests
 				run.Tap("GameButton(Clone)");
 				run.Wait(1f);
 				Assert.Equal(eTournament.ClassicTenPin_Single, TournamentController.instance.config.identifier);
-				Assert.Equal(eCarouselStageID.Balls, Nav.TopCarouselID);
+				Assert.Equal(eCarouselStageID.Locations, Nav.TopCarouselID);
+				Assert.Equal("Standard Alley", Title);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				run.Tap("NextButton");
+				run.Wait(1f);
+				Assert.Equal("Brick Alley", Title);
 
-				run.Tap("SelectBallButton");
+				run.Tap("SelectLocationButton");
 				run.Wait(2f);
-				Assert.Equal("Standard_Alley", run.ActiveScene);
-				Assert.Equal(eBallID.BlueHouseBall, ProfileManager.mainProfile.ballIDs[0]);
+				Assert.Equal("Brick_Alley", run.ActiveScene);
+			}
+		}
+
+		[Fact]
+		public void TheBallCarouselOffersTheFreeBallsAndThoseOfEachPackBought()
+		{
+			StandInStore.Clear();
+			StandInStore.SetPurchased(ProductIDs.Pets_OldBallPack);
+			try
+			{
+				using (GameRun run = Lobby())
+				{
+					run.Tap("OpenFolderButton");
+					run.Wait(1f);
+					while (Nav.SelectedItem.ItemID != eCarouselItemID.MiniGameSpares)
+					{
+						run.Tap("NextButton");
+						run.Wait(1f);
+					}
+					run.Tap("SelectGameButton");
+					run.Tap("GameButton(Clone)");
+					run.Wait(1f);
+					Assert.Equal(eCarouselStageID.Balls, Nav.TopCarouselID);
+					Assert.Equal(new[] { "BlueHouseBall", "RedHouseBall", "GreenHouseBall", "YellowHouseBall", "Pets_Hamster", "Pets_ClownFish", "Pets_Gecko", "Pets_Turtle" },
+						Nav.carousels[(int)eCarouselStageID.Balls].Children.Select(item => item.name));
+					Assert.NotNull(GameObject.Find("Pets_HamsterNewBadge"));
+					Assert.Null(GameObject.Find("Pets_ClownFishNewBadge"));
+
+					while (((BallCarouselItem)Nav.SelectedItem).ballConfig.ballID != eBallID.Pets_Hamster)
+					{
+						run.Tap("NextButton");
+						run.Wait(1f);
+					}
+					Assert.Null(GameObject.Find("Pets_HamsterNewBadge"));
+				}
+			}
+			finally
+			{
+				StandInStore.Clear();
 			}
 		}
 

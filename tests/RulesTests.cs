@@ -124,7 +124,8 @@ namespace Tests
 					continue;
 				loaded++;
 				Assert.Equal(id, config.identifier);
-				Assert.EndsWith("_Alley", eLocationExtension.LoadConfig(config.location).scene.GetStringValue());
+				if (config.location != eLocation.UserChooses)
+					Assert.EndsWith("_Alley", eLocationExtension.LoadConfig(config.location).scene.GetStringValue());
 				foreach (MatchConfig matchConfig in config.matchConfigs)
 				{
 					MatchState match = new MatchState();

@@ -8,10 +8,11 @@ namespace Tests
 {
 	public class SaveTests
 	{
-		/// <summary>A series tournament launched as the lobby launches it, with the main profile playing.</summary>
+		/// <summary>A series tournament launched as the lobby launches it, in the venue chosen, with the main profile playing.</summary>
 		static TournamentController LaunchSeries()
 		{
 			TournamentController.CreateInstance(eTournament.ClassicTenPin_Series.LoadConfig());
+			TournamentController.instance.config.location = eLocation.StandardAlley;
 			TournamentController.instance.LaunchNewTournament();
 			return TournamentController.instance;
 		}

@@ -255,7 +255,7 @@ namespace Host.Scenes
 			foreach (eBallID ballID in Enum.GetValues(typeof(eBallID)))
 			{
 				BallConfig config = ballID.LoadConfig();
-				if (config == null || (ballID >= eBallID.BlueDuckPinBall && ballID < eBallID.Casino_Chip) || ballID >= eBallID.eSports_YellowTwister)
+				if (config == null)
 					continue;
 				BallCarouselItem item = Item<BallCarouselItem>(carousel.transform, ballID.ToString(), eCarouselItemID.UNKNOWN, config.title, panel);
 				item.ballConfig = config;

@@ -12,6 +12,7 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder("Mobile_Title", TitleScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_Carousel", CarouselScene.Build);
 			SceneManager.RegisterSceneBuilder("Mobile_ProShop", ProShopScene.Build);
+			SceneManager.RegisterSceneBuilder("Mobile_HowToPlay", HowToPlayScene.Build);
 			SceneManager.RegisterSceneBuilder("UIObject_PrivacyPolicyAlertBox", AlertBoxScenes.BuildPrivacyPolicy);
 			SceneManager.RegisterSceneBuilder("Bowling_Test", BowlingTestScene.Build);
 			SceneManager.RegisterSceneBuilder("PinLayoutIndicator_Test", PinLayoutIndicatorTestScene.Build);
