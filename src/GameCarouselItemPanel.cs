@@ -1,14 +1,17 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Strike;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// The levels of a game item: one button per match of its single-player tournament, then of its versus tournament.
-/// A press starts that tournament from that match and opens the carousel that launches it.
+/// A press starts that tournament from that match and opens the carousel that launches it. Selected for controller
+/// input, it hands the selection on to its first button.
 /// </summary>
-public class GameCarouselItemPanel : CarouselItemPanel
+public class GameCarouselItemPanel : CarouselItemPanel, ISelectHandler
 {
 	public CarouselNavController navController;
 	public CarouselGameButton gameButtonTemplate;
@@ -54,6 +57,18 @@ public class GameCarouselItemPanel : CarouselItemPanel
 			button.GetComponent<Button>().onClick.AddListener(() => GameButtonPushed(config, matchIndex));
 			gameButtons.Add(button);
 		}
+	}
+
+	public void OnSelect(BaseEventData eventData)
+	{
+		StartCoroutine(SelectFirstGameButton());
+	}
+
+	private IEnumerator SelectFirstGameButton()
+	{
+		// A selection cannot change while it is being made, so it moves on the next frame.
+		yield return null;
+		EventSystem.current.SetSelectedGameObject(gameButtons[0].gameObject);
 	}
 
 	private void GameButtonPushed(TournamentConfig config, int matchIndex)

@@ -8,6 +8,43 @@ namespace Tests
 	/// <summary>The Apple TV build played with the remote.</summary>
 	public class TVTests
 	{
+		/// <summary>The lobby with the remote only: a swipe moves to the next or previous item, select presses the shown
+		/// item's button (the game, its level, a ball), menu backs out of the balls, and the chosen ball's game starts.</summary>
+		[Fact]
+		public void ATVRemoteDrivesTheLobbyToAGame()
+		{
+			using (GameRun run = new GameRun("LoadingApp", RuntimePlatform.tvOS))
+			{
+				run.Wait(2f);
+				Remote(run, "select");
+				Remote(run, "swipe", "right");
+				Assert.IsType<GetTVPackItem>(GameTests.Nav.SelectedItem);
+				Remote(run, "swipe", "left");
+				Assert.Equal(eCarouselItemID.MiniGameTaster, GameTests.Nav.SelectedItem.ItemID);
+
+				Remote(run, "select");
+				Remote(run, "select");
+				Assert.Equal(eCarouselStageID.Balls, GameTests.Nav.TopCarouselID);
+				Remote(run, "menu");
+				Assert.Equal(eCarouselStageID.TVDemo, GameTests.Nav.TopCarouselID);
+
+				Remote(run, "select");
+				Remote(run, "select");
+				Remote(run, "swipe", "right");
+				BallCarouselItem ball = (BallCarouselItem)GameTests.Nav.SelectedItem;
+				Assert.NotEqual(GameTests.Nav.NavStack.TopCarousel.Children[0], ball.gameObject);
+				Remote(run, "select");
+				Assert.True(Engine.RunUntil(() => GameTests.Game != null && GameTests.Game.localUmpire != null && GameTests.Game.localUmpire.ActiveBowler != null, 20f), "the game did not start");
+				Assert.Equal(ball.ballConfig.ballID, ProfileManager.mainProfile.ballIDs[0]);
+			}
+		}
+
+		static void Remote(GameRun run, params string[] args)
+		{
+			Host.Commands.Remote(args);
+			run.Wait(1.5f);
+		}
+
 		[Fact]
 		public void ATVRemoteThrowIsLaunchedAndScored()
 		{

@@ -89,12 +89,13 @@ namespace Host.Scenes
 			return go.AddComponent<Carousel>();
 		}
 
-		/// <summary>A panel of the canvas with one button per handler of the carousel controller.</summary>
+		/// <summary>A panel of the canvas with one button per handler of the carousel controller; its button is the one
+		/// that the remote's select presses.</summary>
 		static CarouselItemPanel Panel(string name, params string[] handlers)
 		{
 			CarouselItemPanel panel = Scenes.Build.Object<CarouselItemPanel>(name, canvas);
 			foreach (string handler in handlers)
-				Scenes.Build.Button(handler.Replace("Pushed", ""), panel.transform, controller, handler);
+				panel.defaultButton = Scenes.Build.Button(handler.Replace("Pushed", ""), panel.transform, controller, handler);
 			return panel;
 		}
 
@@ -132,7 +133,8 @@ namespace Host.Scenes
 			Item<WebLinkCarouselItem>(main, "WebSite", eCarouselItemID.UNKNOWN, "Web Site", Panel("WebLinkPanel", "WebLinkButtonPushed")).webLink = "http://www.telnolix.example";
 
 			AppLinkCarouselItemPanel appPanel = Scenes.Build.Object<AppLinkCarouselItemPanel>("AppLinkPanel", canvas);
-			appPanel.buttonLabel = Scenes.Build.Text("LaunchAppButtonLabel", Scenes.Build.Button("LaunchAppButton", appPanel.transform, appPanel, "LaunchAppButtonPushed").transform);
+			appPanel.defaultButton = Scenes.Build.Button("LaunchAppButton", appPanel.transform, appPanel, "LaunchAppButtonPushed");
+			appPanel.buttonLabel = Scenes.Build.Text("LaunchAppButtonLabel", appPanel.defaultButton.transform);
 			AppLinkCarouselItem esports = Item<AppLinkCarouselItem>(main, "eSportsApp", eCarouselItemID.StrikeESportsApp, "eSports", appPanel);
 			esports.bundleID = BundleIDs.esports_bundleID;
 			esports.appLink = "https://play.google.com/store/apps/details?id=" + BundleIDs.esports_bundleID;
@@ -178,6 +180,7 @@ namespace Host.Scenes
 			shopItem.soldPanel = Panel("SoldPanel");
 			shopItem.purchaseItemPanel = Scenes.Build.Object<PurchaseCarouselItemPanel>("PurchasePanel", canvas);
 			Button button = Scenes.Build.Object<Button>("PurchaseButton", shopItem.purchaseItemPanel.transform);
+			shopItem.purchaseItemPanel.defaultButton = button.gameObject;
 			shopItem.purchaseItemPanel.purchaseButton = button.gameObject.AddComponent<CarouselPurchaseButton>();
 			shopItem.purchaseItemPanel.purchaseButton.priceLabel = Scenes.Build.Text("PriceLabel", button.transform);
 			button.onClick.AddPersistentListener(shopItem.purchaseItemPanel.purchaseButton, "PurchaseButtonPushed");

@@ -1,5 +1,6 @@
 // Stand-ins for the ball and pin prefabs that the ball and pin assets name (Models/Balls/..., Models/Pins/...): the
-// rigid body, collider, sounds and scripts of each, sized as the kind of ball or pin; no art.
+// rigid body, collider, sounds and scripts of each, sized as the kind of ball or pin; no art. The selection marker that
+// a button shows when a controller selects it (Prefabs/Selection Marker) is a UI rect.
 using QUAVITO.ActionReplay;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ namespace Host.Scenes
 		{
 			Resources.RegisterPrefab("Models/Balls", Ball);
 			Resources.RegisterPrefab("Models/Pins", Pin);
+			Resources.RegisterPrefab("Prefabs", (marker, path) => marker.AddComponent<RectTransform>());
 		}
 
 		static void Ball(GameObject ball, string path)

@@ -28,7 +28,7 @@ namespace Host.Scenes
 
 		public static void Build()
 		{
-			Scenes.Build.EventSystem();
+			Scenes.Build.InputEventSystem();
 			Transform canvas = Scenes.Build.Canvas("Canvas").transform;
 			canvas.gameObject.AddComponent<CanvasScaler>();
 			canvas.gameObject.AddComponent<CanvasScaleAdjuster>();
@@ -79,6 +79,7 @@ namespace Host.Scenes
 
 			item.purchaseItemPanel = Scenes.Build.Object<PurchaseCarouselItemPanel>(name + "PurchasePanel", canvas);
 			Button button = Scenes.Build.Object<Button>(name + "PurchaseButton", item.purchaseItemPanel.transform);
+			item.purchaseItemPanel.defaultButton = button.gameObject;
 			CarouselPurchaseButton purchase = button.gameObject.AddComponent<CarouselPurchaseButton>();
 			purchase.priceLabel = Scenes.Build.Text(name + "PriceLabel", button.transform);
 			button.onClick.AddPersistentListener(purchase, "PurchaseButtonPushed");

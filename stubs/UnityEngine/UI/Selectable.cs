@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.UI.Selectable): interactable state, no visual transitions.
+// Stand-in for the Unity engine (UnityEngine.UI.Selectable): interactable state and automatic navigation, no visual
+// transitions.
 using System;
 using UnityEngine.EventSystems;
 
@@ -23,7 +24,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Selectable : UIBehaviour
+	public class Selectable : UIBehaviour, IMoveHandler
 	{
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] AnimationTriggers m_AnimationTriggers = new AnimationTriggers();
@@ -50,6 +51,25 @@ namespace UnityEngine.UI
 				if (m_AnimationTriggers == null)
 					m_AnimationTriggers = new AnimationTriggers();
 				return m_AnimationTriggers;
+			}
+		}
+
+		/// <summary>Automatic navigation with no layout: the sibling selectables stand in a row in their order, so a move
+		/// left or up selects the previous active, interactable one and a move right or down the next.</summary>
+		public virtual void OnMove(AxisEventData eventData)
+		{
+			if (eventData.moveDir == MoveDirection.None || transform.parent == null)
+				return;
+			int step = eventData.moveDir == MoveDirection.Left || eventData.moveDir == MoveDirection.Up ? -1 : 1;
+			Transform row = transform.parent;
+			for (int index = row.children.IndexOf(transform) + step; index >= 0 && index < row.childCount; index += step)
+			{
+				Selectable next = row.GetChild(index).GetComponent<Selectable>();
+				if (next != null && next.isActiveAndEnabled && next.IsInteractable())
+				{
+					EventSystem.current.SetSelectedGameObject(next.gameObject);
+					return;
+				}
 			}
 		}
 
