@@ -28,9 +28,11 @@ namespace Host.Scenes
 			return go;
 		}
 
-		/// <summary>An alert box's background: the part that AlertBoxAnimator fades.</summary>
+		/// <summary>An alert box's background: the part that AlertBoxAnimator fades; and on the box's root the focus
+		/// control that gives the box's default button to controller input while it shows.</summary>
 		public static GameObject AlertBoxBackground(GameObject root)
 		{
+			root.AddComponent<AlertBoxUIControl>();
 			GameObject background = Object("Background", root.transform);
 			background.AddComponent<CanvasGroup>();
 			return background;

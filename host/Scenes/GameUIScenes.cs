@@ -2,7 +2,7 @@
 // through AuxObjectLoader, which keeps only the first root object): the intro, game, pause and results UIs, the MC,
 // the action replay UI, the alert boxes of AlertBoxScenes, and the TournamentTrophy scene. Each root holds its
 // controller script with the labels, images and buttons that the script reads; a button calls the method that it
-// presses. The copies a script makes (scorecard marks, pin icons) come from templates kept under an inactive
+// presses. The pause and results roots carry the UIInputHandler that selects them for controller input when shown. The copies a script makes (scorecard marks, pin icons) come from templates kept under an inactive
 // "Prefabs" holder inside the root, so that they travel with it. Art is blank. RegisterMiniGames adds the intros, game
 // UIs and results of the mini-games and Mega Lane, the ball reward offer, and the game's Scorecards_Test, ResultsUI_Test
 // and AchievementsCard_Test scenes.
@@ -190,6 +190,7 @@ namespace Host.Scenes
 
 		internal static void PauseButtons(PauseUIController pause, GameObject root)
 		{
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			pause.subTitleLabel = Build.Text("SubTitleLabel", root.transform);
 			pause.resumeButton = Build.Button("ResumeButton", root.transform, pause, "ResumeButtonPushed", "Resume");
@@ -205,6 +206,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas(name);
 			SinglePlayerResultsUIController results = root.AddComponent<SinglePlayerResultsUIController>();
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			Templates templates = new Templates(root.transform);
 
@@ -230,6 +232,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("Results_Series");
 			SeriesResultsUIController results = root.AddComponent<SeriesResultsUIController>();
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			Templates templates = new Templates(root.transform);
 
@@ -256,6 +259,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas(name);
 			MultiPlayerResultsUIController results = root.AddComponent<MultiPlayerResultsUIController>();
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			Templates templates = new Templates(root.transform);
 
@@ -389,6 +393,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas(name);
 			SinglePlayerResultsUIController results = root.AddComponent<SinglePlayerResultsUIController>();
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			MiniGameTemplates templates = MiniGameTemplates.In(root.transform);
 

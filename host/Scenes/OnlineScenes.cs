@@ -63,6 +63,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("Results_Online_VS");
 			OnlineVersusResultsUIController results = root.AddComponent<OnlineVersusResultsUIController>();
+			root.AddComponent<UIInputHandler>();
 			ExitGameOptions exit = root.AddComponent<ExitGameOptions>();
 			GameUIScenes.Templates templates = new GameUIScenes.Templates(root.transform);
 
