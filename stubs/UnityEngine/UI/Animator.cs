@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Animator): no state machine or curves; it records the triggers asked of it,
-// and a state that is played sends the animation event of its clip (given by the scene builder) when the clip ends.
+// and a state that is played sends the animation event of its clip (given by the scene builder) when the clip ends. The
+// first state added is the default state, played whenever the animator is enabled.
 using System;
 using System.Collections.Generic;
 
@@ -65,6 +66,12 @@ namespace UnityEngine
 				if (this != null && play == m_PlayCount && isActiveAndEnabled)
 					gameObject.SendMessage(eventFunction, SendMessageOptions.DontRequireReceiver);
 			}, m_StateLengths[index]);
+		}
+
+		void OnEnable()
+		{
+			if (m_StateNames.Count > 0)
+				Play(m_StateNames[0]);
 		}
 
 		HashSet<string> Triggers()
