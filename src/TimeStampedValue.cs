@@ -65,7 +65,7 @@ public struct TimeStampedValue : ISerializationCallbackReceiver
     }
     public void OnAfterDeserialize()
     {
-        // Tries UTC file time first, then the DateTime.ToBinary format, and finally tick 0, which
+        // Tries the file time first, read as local time, then the DateTime.ToBinary format, and finally tick 0, which
         // loses every timestamp comparison in a merge.
         try
         {

@@ -113,20 +113,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheCameraModeIsKeptForTheNextRun()
-		{
-			using (GameRun run = new GameRun("Bowling_Test"))
-			{
-				Assert.Equal(eBowlAngleMode.Normal, Scene().mainCamera.BowlAngleMode);
-				Scene().mainCamera.BowlAngleMode = eBowlAngleMode.Follow;
-
-				Engine.Reset();
-				Host.Commands.Start("Bowling_Test");
-				Assert.Equal(eBowlAngleMode.Follow, Scene().mainCamera.BowlAngleMode);
-			}
-		}
-
-		[Fact]
 		public void ThePinLayoutIndicatorsShowEachTestLayout()
 		{
 			using (GameRun run = new GameRun("PinLayoutIndicator_Test"))

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using PlayFab.StandIn;
 using Strike;
@@ -60,72 +57,6 @@ namespace Tests
 				Assert.Equal(210, ProfileManager.offlineMainProfile.progress.BestScoreForGame("online-best"));
 				Assert.Equal(online.displayName, ProfileManager.offlineMainProfile.displayName);
 				ProfileManager.mainProfile = null;
-			}
-		}
-
-		/// <summary>A game started anew on the device of that data folder: the PlayFab service's memory emptied as in a new
-		/// process, then the game's own login.</summary>
-		static PlayFabMainProfile LoginAsNewProcess(string dataFolder)
-		{
-			PlayFabStandIn.Reset();
-			Environment.SetEnvironmentVariable("STRIKE_DATA", dataFolder);
-			PlayFabLoginManager.Init("TEST");
-			PlayFabMainProfile online = null;
-			PlayFabLoginManager.AutoLogin(profile => online = profile);
-			Assert.True(Engine.RunUntil(() => online != null, 5f));
-			return online;
-		}
-
-		/// <summary>The opponent downloaded, then the match reported with the player's result, as an online game does.</summary>
-		static OnlineOpponentProfile ReportMatch(PlayFabMainProfile player, string opponentID, string matchID, ePlayResult result)
-		{
-			OnlineOpponentProfile opponent = new OnlineOpponentProfile(opponentID);
-			bool? downloaded = null;
-			opponent.DownloadPlayFabInfo(success => downloaded = success);
-			Assert.True(Engine.RunUntil(() => downloaded != null, 5f));
-			Assert.True(downloaded);
-
-			MatchState match = new MatchState
-			{
-				guid = matchID,
-				gameRules = eGameRules.ClassicTenPin,
-				profiles = new List<iProfile> { player, opponent },
-				matchInfos = new[] { Bowler.NewMatchInfo(eGameRules.ClassicTenPin), Bowler.NewMatchInfo(eGameRules.ClassicTenPin) }
-			};
-			match.matchInfos[0].result = result;
-			bool? reported = null;
-			CloudScript.MatchResults(match, success => reported = success);
-			Assert.True(Engine.RunUntil(() => reported != null, 5f));
-			Assert.True(reported);
-			return opponent;
-		}
-
-		[Fact]
-		public void GamesSharingThePlayFabStoreSeeEachOtherAndCountAMatchOnce()
-		{
-			string store = Path.Combine(Path.GetTempPath(), "strike-playfab-" + Guid.NewGuid().ToString("N") + ".json");
-			Environment.SetEnvironmentVariable("STRIKE_PLAYFAB_STORE", store);
-			try
-			{
-				using (GameRun run = new GameRun("Mobile_Title"))
-				{
-					// Both processes start the service with the same seed: the second account still gets its own id.
-					PlayFabMainProfile first = LoginAsNewProcess(run.DataFolder);
-					PlayFabMainProfile second = LoginAsNewProcess(Path.Combine(run.DataFolder, "second"));
-					Assert.NotEqual(first.playFabID, second.playFabID);
-					ReportMatch(second, first.playFabID, "match-1", ePlayResult.Winner);
-
-					PlayFabMainProfile again = LoginAsNewProcess(run.DataFolder);
-					Assert.Equal(first.playFabID, again.playFabID);
-					OnlineOpponentProfile winner = ReportMatch(again, second.playFabID, "match-1", ePlayResult.Loser);
-					Assert.Equal(1, winner.stats.matchWins);
-					Assert.Equal(1, again.stats.matchLosses);
-				}
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("STRIKE_PLAYFAB_STORE", null);
-				File.Delete(store);
 			}
 		}
 

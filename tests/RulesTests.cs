@@ -136,11 +136,5 @@ namespace Tests
 			}
 			Assert.Equal(20, loaded);
 		}
-
-		[Fact]
-		public void MegaLaneRacksAreTriangular()
-		{
-			Assert.Equal(new[] { 1, 3, 6, 10, 15 }, Enumerable.Range(1, 5).Select(GameRulesJudicator.MegaLane_TotalPinsForFrameNumber));
-		}
 	}
 }

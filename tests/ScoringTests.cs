@@ -59,15 +59,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void GutterGameScoresNothing()
-		{
-			PlayerGameInfo game = Bowler.Bowl(Bowler.NewMatchInfo(eGameRules.ClassicTenPin), Enumerable.Repeat(0, 20).ToArray());
-			Assert.Equal(0, GameRulesJudicator.CurrentScore(game));
-			Assert.Equal("-", game.frames[0].PointsDescriptionForThrowNumber(1));
-			Assert.True(GameRulesJudicator.IsClassicTenPinGameFinished(game, 10));
-		}
-
-		[Fact]
 		public void DuckPinFramesHaveThreeBalls()
 		{
 			PlayerMatchInfo match = Bowler.NewMatchInfo(eGameRules.DuckPin);

@@ -2,8 +2,9 @@
 // through AuxObjectLoader, which keeps only the first root object): the intro, game, pause and results UIs, the MC,
 // the action replay UI, the alert boxes of AlertBoxScenes, and the TournamentTrophy scene. Each root holds its
 // controller script with the labels, images and buttons that the script reads; a button calls the method that it
-// presses. The pause and results roots carry the UIInputHandler that selects them for controller input when shown. The copies a script makes (scorecard marks, pin icons) come from templates kept under an inactive
-// "Prefabs" holder inside the root, so that they travel with it. Art is blank. RegisterMiniGames adds the intros, game
+// presses. The pause and results roots carry the UIInputHandler that selects them for controller input when shown.
+// The copies a script makes (scorecard marks, pin icons) come from templates kept under an inactive "Prefabs" holder
+// inside the root, so that they travel with it. Art is blank. RegisterMiniGames adds the intros, game
 // UIs and results of the mini-games and Mega Lane, the ball reward offer, and the game's Scorecards_Test, ResultsUI_Test
 // and AchievementsCard_Test scenes.
 using System;

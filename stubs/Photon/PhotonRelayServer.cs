@@ -68,7 +68,7 @@ namespace Photon.StandIn
 						new Thread(() => Serve(tcp)) { IsBackground = true }.Start();
 					}
 				}
-				catch (SocketException)
+				catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
 				{
 					// stopped
 				}

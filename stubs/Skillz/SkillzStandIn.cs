@@ -48,9 +48,6 @@ namespace SkillzSDK.StandIn
 
 		public static Player CurrentPlayer { get; private set; }
 
-		/// <summary>The match in progress, or the last one that began.</summary>
-		public static Match CurrentMatch { get; private set; }
-
 		// The score of the last match that ended with ReportFinalScore; null if it was aborted or none has ended.
 		public static int? ReportedScore { get; private set; }
 
@@ -91,13 +88,13 @@ namespace SkillzSDK.StandIn
 
 		static void BeginMatch(Tournament tournament)
 		{
-			CurrentMatch = new Match(++lastMatchId, tournament.Name, tournament.GameParams.ToDictionary(p => p.Key, p => p.Value));
+			Match match = new Match(++lastMatchId, tournament.Name, tournament.GameParams.ToDictionary(p => p.Key, p => p.Value));
 			MatchInProgress = true;
 			ReportedScore = null;
 			LastMatchAborted = false;
-			Debug.Log("Skillz stand-in: match " + CurrentMatch.ID + " of " + tournament.Name + " begins");
+			Debug.Log("Skillz stand-in: match " + match.ID + " of " + tournament.Name + " begins");
 			if (matchDelegate != null)
-				matchDelegate.OnMatchWillBegin(CurrentMatch);
+				matchDelegate.OnMatchWillBegin(match);
 		}
 
 		static void ExitToGame()
@@ -124,7 +121,6 @@ namespace SkillzSDK.StandIn
 		public static void Reset()
 		{
 			CurrentPlayer = null;
-			CurrentMatch = null;
 			MatchInProgress = false;
 			ReportedScore = null;
 			LastMatchAborted = false;

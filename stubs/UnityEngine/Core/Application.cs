@@ -8,23 +8,14 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
 		tvOS = 31
 	}
 
 	public enum SystemLanguage
 	{
 		English = 10,
-		French = 14,
-		German = 15,
-		Spanish = 34,
 		Unknown = 42
 	}
 

@@ -16,10 +16,8 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public class Gyroscope
@@ -136,14 +134,11 @@ namespace UnityEngine
 			if (touchQueue.Count > 0)
 			{
 				var (phase, position) = touchQueue.Dequeue();
-				Vector2 previous = current.HasValue ? current.Value.position : position;
 				current = new Touch
 				{
 					position = position,
-					deltaPosition = position - previous,
 					deltaTime = Time.unscaledTime - lastTouchTime,
-					phase = phase,
-					tapCount = 1
+					phase = phase
 				};
 				lastTouchTime = Time.unscaledTime;
 				mousePosition = position;
@@ -154,7 +149,7 @@ namespace UnityEngine
 				if (last == TouchPhase.Ended || last == TouchPhase.Canceled)
 					current = null;
 				else
-					current = new Touch { position = current.Value.position, deltaTime = Time.unscaledDeltaTime, phase = TouchPhase.Stationary, tapCount = 1 };
+					current = new Touch { position = current.Value.position, deltaTime = Time.unscaledDeltaTime, phase = TouchPhase.Stationary };
 			}
 		}
 

@@ -177,11 +177,6 @@ namespace UnityEngine
 			return cameraToWorldMatrix.MultiplyPoint3x4(cam);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
-		}
-
 		// From the near plane through the viewport point, towards the far plane.
 		public Ray ViewportPointToRay(Vector3 position)
 		{
