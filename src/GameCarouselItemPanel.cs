@@ -1,12 +1,13 @@
 using System.Collections.Generic;
-using System.Linq;
+using BitStore;
 using Strike;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The levels of a game item: one button per match of its single-player tournament, then of its versus tournament.
-/// A press starts that tournament from that match and opens the carousel that launches it.
+/// A press starts that tournament from that match, or goes on with its saved match there, and opens the carousel that
+/// launches it.
 /// </summary>
 public class GameCarouselItemPanel : CarouselItemPanel
 {
@@ -58,18 +59,22 @@ public class GameCarouselItemPanel : CarouselItemPanel
 
 	private void GameButtonPushed(TournamentConfig config, int matchIndex)
 	{
-		// A tournament left with Save & Exit goes on where it was left.
+		TournamentController.CreateInstance(Instantiate(config));
+
+		// A level left mid-match with Save & Exit goes on where it was left.
 		if (SaveGames.HasSaveStateForTournament(config.identifier))
 		{
-			TournamentController.CreateInstance(Instantiate(config));
-			TournamentController.instance.LaunchSavedTournament(SaveGames.GetSaveStateForTournament(config.identifier));
-			return;
+			string savedState = SaveGames.GetSaveStateForTournament(config.identifier);
+			TournamentState saved = new TournamentState(config);
+			Utility.RestoreFromString(saved, savedState);
+			if (saved.matchesStates.Count == matchIndex + 1 && saved.matchesStates[matchIndex].matchInfos[0].result == ePlayResult.StillPlaying)
+			{
+				TournamentController.instance.LaunchSavedTournament(savedState);
+				return;
+			}
 		}
 
-		TournamentConfig chosenConfig = Instantiate(config);
-		chosenConfig.matchConfigs = config.matchConfigs.Skip(matchIndex).ToArray();
-		TournamentController.CreateInstance(chosenConfig);
-
-		navController.NavigateToCarousel(chosenConfig.location == eLocation.UserChooses ? eCarouselStageID.Locations : eCarouselStageID.Balls);
+		TournamentController.instance.firstMatchIndex = matchIndex;
+		navController.NavigateToCarousel(config.location == eLocation.UserChooses ? eCarouselStageID.Locations : eCarouselStageID.Balls);
 	}
 }

@@ -98,6 +98,7 @@ public	class TournamentController : MonoBehaviour
 
 	public TournamentConfig config;
 	public TournamentState state;
+	public int firstMatchIndex;
 
 	// -- Life Cycle ----------------------------------
 
@@ -139,6 +140,9 @@ public	class TournamentController : MonoBehaviour
 	{
 		AutoSave.Instance.Clear();
 		state = new TournamentState(config);
+		// The levels before the one picked stay unplayed, so that a save lines up with config.matchConfigs.
+		while (state.matchesStates.Count < firstMatchIndex)
+			state.matchesStates.Add(new MatchState(config, config.matchConfigs[state.matchesStates.Count]));
 		LaunchNextMatch();
 	}
 

@@ -64,6 +64,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APickedLevelIsPlayedAndALevelLeftWithSaveGoesOnInThatLevel()
+		{
+			using (GameRun run = new GameRun("LoadingApp"))
+			{
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares);
+				PlayUntilOverOrOffer(true);
+				WaitForResults();
+				run.Tap("FinishButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+
+				run.Restart("LoadingApp");
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares, "GameButton(Clone)#2");
+				Assert.Equal(eLevel.Medium, GameTests.Match.level);
+				GameTests.Bowl();
+				GameTests.WaitForTurnOrEnd();
+				run.Tap("PauseButton");
+				run.Tap("SaveExitButton");
+				run.Wait(0.5f);
+				run.Tap("SaveActionButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+
+				run.Restart("LoadingApp");
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares, "GameButton(Clone)#2");
+				Assert.Equal(eLevel.Medium, GameTests.Match.level);
+				Assert.Equal(1, Game.AllThrows().Count(t => t.IsThrowFinished()));
+			}
+		}
+
+		[Fact]
 		public void WhenTheBallsRunOutAWatchedVideoGivesMoreAndDecliningEndsTheGame()
 		{
 			using (GameRun run = new GameRun("LoadingApp"))
