@@ -216,14 +216,23 @@ namespace Host.Scenes
 			results.scoreDescLabel = Build.Text("ScoreDescLabel", root.transform);
 			results.bestScoreTitleLabel = Build.Text("BestScoreTitleLabel", root.transform, "Best Score");
 			results.bestScoreDescLabel = Build.Text("BestScoreDescLabel", root.transform);
-			results.newLevelUnlockedLabel = Build.Text("NewLevelUnlockedLabel", root.transform, "New Level Unlocked!");
 
 			results.playAgainButton = Build.Button("PlayAgainButton", root.transform, exit, "PlayAgainButtonPushed", "Play Again").GetComponent<Button>();
-			results.mediumLevelButton = Build.Button("MediumLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Medium").GetComponent<Button>();
-			results.hardLevelButton = Build.Button("HardLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Hard").GetComponent<Button>();
-			results.expertLevelButton = Build.Button("ExpertLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Expert").GetComponent<Button>();
+			LevelButtons(results, exit);
 			Build.Button("FinishButton", root.transform, exit, "FinishGameButtonPushed", "Finish");
 			results.defaultButton = results.playAgainButton.gameObject;
+		}
+
+		/// <summary>The "New Level Unlocked!" label and the next levels' buttons, hidden as the prefab has them until the
+		/// results script shows the level just unlocked.</summary>
+		static void LevelButtons(SinglePlayerResultsUIController results, ExitGameOptions exit)
+		{
+			results.newLevelUnlockedLabel = Build.Text("NewLevelUnlockedLabel", results.transform, "New Level Unlocked!");
+			results.mediumLevelButton = Build.Button("MediumLevelButton", results.transform, exit, "NextLevelButtonPushed", "Play Medium").GetComponent<Button>();
+			results.hardLevelButton = Build.Button("HardLevelButton", results.transform, exit, "NextLevelButtonPushed", "Play Hard").GetComponent<Button>();
+			results.expertLevelButton = Build.Button("ExpertLevelButton", results.transform, exit, "NextLevelButtonPushed", "Play Expert").GetComponent<Button>();
+			foreach (Component hidden in new Component[] { results.newLevelUnlockedLabel, results.mediumLevelButton, results.hardLevelButton, results.expertLevelButton })
+				hidden.gameObject.SetActive(false);
 		}
 
 		static void BuildSeriesResults()
@@ -408,12 +417,7 @@ namespace Host.Scenes
 
 			results.playAgainButton = Build.Button("PlayAgainButton", root.transform, exit, "PlayAgainButtonPushed", "Play Again").GetComponent<Button>();
 			if (levelButtons)
-			{
-				results.newLevelUnlockedLabel = Build.Text("NewLevelUnlockedLabel", root.transform, "New Level Unlocked!");
-				results.mediumLevelButton = Build.Button("MediumLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Medium").GetComponent<Button>();
-				results.hardLevelButton = Build.Button("HardLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Hard").GetComponent<Button>();
-				results.expertLevelButton = Build.Button("ExpertLevelButton", root.transform, exit, "NextLevelButtonPushed", "Play Expert").GetComponent<Button>();
-			}
+				LevelButtons(results, exit);
 			Build.Button("FinishButton", root.transform, exit, "FinishGameButtonPushed", "Finish");
 			results.defaultButton = results.playAgainButton.gameObject;
 		}
