@@ -129,7 +129,8 @@ public static class AchievementsJudicator
     
     public static void RatedTheGame()
     {
-        ProcessAchievement(ProfileManager.mainProfile, Strike.eAchievement.RatedTheGame);
+        // Counted only: the achievements card has no icon for it (AchievementsCard skips it), so it queues no card.
+        ProfileManager.mainProfile.progress.IncrementCountForAchievement(Strike.eAchievement.RatedTheGame);
     }
 
     //

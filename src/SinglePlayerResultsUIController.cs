@@ -137,5 +137,11 @@ public class SinglePlayerResultsUIController : ResultsUIController
 				}
 			}
 		}
+
+		// A good game may ask for a rating of the game.
+		if (RateTheGameAlertBox.ShouldPromptForRating(matchState))
+		{
+			RateTheGameAlertBox.PromptForRating();
+		}
 	}
 }

@@ -93,6 +93,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AGoodGameAsksForARatingAtItsResults()
+		{
+			using (GameRun run = new GameRun("LoadingApp"))
+			{
+				PlayerPrefs.SetString("RateTheGame_PromptDate", System.DateTime.Now.AddMinutes(-1).ToBinary().ToString());
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares);
+				PlayUntilOverOrOffer(true);
+				WaitForResults();
+				run.Wait(1f);
+				run.Tap("RateItButton");
+				run.Wait(1f);
+				Assert.Contains("OpenURL: http://rate-android.example/strike/rate", Engine.Output);
+
+				run.Tap("FinishButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+			}
+		}
+
+		[Fact]
 		public void WhenTheBallsRunOutAWatchedVideoGivesMoreAndDecliningEndsTheGame()
 		{
 			using (GameRun run = new GameRun("LoadingApp"))
