@@ -59,6 +59,15 @@ public class ProfilePlaceholder : MonoBehaviour, iMainProfile, Inventory, iProgr
     public int sleeperPin = 0;
     public int gutterBall = 0;
 
+	private void Awake()
+	{
+		// A test scene started on its own has no main profile; this one stands in for it.
+		if (ProfileManager.mainProfile == null)
+		{
+			ProfileManager.mainProfile = this;
+		}
+	}
+
     #region iProfile
     public Texture2D picture { get { return _pictureTexture; } }
     public string displayName { get { return _displayName; } }

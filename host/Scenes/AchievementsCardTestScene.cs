@@ -1,6 +1,6 @@
-// Stand-in for the AchievementsCard_Test scene: the test script and a button for each of its public methods that a
-// button can call (ProcessAchievement takes an achievement, which no button can pass). The cards that it shows come
-// from UIObject_AchievementsAlertBox; its Start does nothing.
+// Stand-in for the AchievementsCard_Test scene: the editor test profile (the main profile when none is set), the test
+// script and a button for each of its public methods that a button can call (ProcessAchievement takes an achievement,
+// which no button can pass). The cards that it shows come from UIObject_AchievementsAlertBox; its Start does nothing.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -34,6 +34,7 @@ namespace Host.Scenes
 		public static void Build()
 		{
 			Scenes.Build.EventSystem();
+			Scenes.Build.Object<ProfilePlaceholder>("ProfilePlaceholder");
 			Transform canvas = Scenes.Build.Canvas("Canvas").transform;
 			AchievementsCard_Test test = Scenes.Build.Object<AchievementsCard_Test>("AchievementsCard_Test");
 			foreach (string method in Methods)

@@ -51,13 +51,14 @@ namespace Host.Scenes
 			SceneManager.RegisterSceneBuilder(eSceneID.UIObject_RematchAlertBox.GetStringValue(), BuildRematch);
 		}
 
-		/// <summary>AlertBoxes_Test: the event system, the test object with its feed checker (the test script comes
-		/// first, so its Start hides the news button before the checker's Start reads the feed and reports it), the
-		/// label of the next rating prompt date and the buttons. The start button is the first one; the news button is
-		/// the one that calls NewsAlertBox.</summary>
+		/// <summary>AlertBoxes_Test: the event system, the editor test profile (the main profile when none is set), the
+		/// test object with its feed checker (the test script comes first, so its Start hides the news button before
+		/// the checker's Start reads the feed and reports it), the label of the next rating prompt date and the buttons.
+		/// The start button is the first one; the news button is the one that calls NewsAlertBox.</summary>
 		public static void Build()
 		{
 			Scenes.Build.EventSystem();
+			Scenes.Build.Object<ProfilePlaceholder>("ProfilePlaceholder");
 			Transform canvas = Scenes.Build.Canvas("Canvas").transform;
 
 			GameObject testObject = Scenes.Build.Object("AlertBoxes_Test");
