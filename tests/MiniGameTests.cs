@@ -64,6 +64,54 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APickedLevelIsPlayedAndALevelLeftWithSaveGoesOnInThatLevel()
+		{
+			using (GameRun run = new GameRun("LoadingApp"))
+			{
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares);
+				PlayUntilOverOrOffer(true);
+				WaitForResults();
+				run.Tap("FinishButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+
+				run.Restart("LoadingApp");
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares, "GameButton(Clone)#2");
+				Assert.Equal(eLevel.Medium, GameTests.Match.level);
+				GameTests.Bowl();
+				GameTests.WaitForTurnOrEnd();
+				run.Tap("PauseButton");
+				run.Tap("SaveExitButton");
+				run.Wait(0.5f);
+				run.Tap("SaveActionButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+
+				run.Restart("LoadingApp");
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares, "GameButton(Clone)#2");
+				Assert.Equal(eLevel.Medium, GameTests.Match.level);
+				Assert.Equal(1, Game.AllThrows().Count(t => t.IsThrowFinished()));
+			}
+		}
+
+		[Fact]
+		public void AGoodGameAsksForARatingAtItsResults()
+		{
+			using (GameRun run = new GameRun("LoadingApp"))
+			{
+				PlayerPrefs.SetString("RateTheGame_PromptDate", System.DateTime.Now.AddMinutes(-1).ToBinary().ToString());
+				GameTests.StartFromLobby(run, eCarouselItemID.MiniGameSpares);
+				PlayUntilOverOrOffer(true);
+				WaitForResults();
+				run.Wait(1f);
+				run.Tap("RateItButton");
+				run.Wait(1f);
+				Assert.Contains("OpenURL: http://rate-android.example/strike/rate", Engine.Output);
+
+				run.Tap("FinishButton");
+				GameTests.LeaveFor(run, "Mobile_Title");
+			}
+		}
+
+		[Fact]
 		public void WhenTheBallsRunOutAWatchedVideoGivesMoreAndDecliningEndsTheGame()
 		{
 			using (GameRun run = new GameRun("LoadingApp"))
