@@ -93,6 +93,7 @@ public class Lobby_Test : Photon.MonoBehaviour
 
 	void ConnectToPhoton()
 	{
+		StrikePhotonHelper.RegisterTypes();
 		PhotonNetwork.playerName = ProfileManager.mainProfile.membershipId;
 		// The game version string is Version plus the scene build index, e.g. "1.3", so only
 		// clients on the same version and scene are matched together.
@@ -152,6 +153,8 @@ public class Lobby_Test : Photon.MonoBehaviour
 	void StartTournament()
     {
         Debug.Log("Starting Tournament...");
+        // As in the match-up, messages wait until the game is ready for them.
+        PhotonNetwork.isMessageQueueRunning = false;
         StartCoroutine(PrepareProfiles(result => {
 			var tournamentConfig = TournamentExtension.LoadConfig(eTournament.ClassicTenPin_Vs_Online);
 			TournamentController.CreateInstance(tournamentConfig);
