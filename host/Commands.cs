@@ -1,4 +1,4 @@
-// The host's typed commands: wait, tap, touch, button, app, remote, show, quit. The tests drive the game through the same calls.
+// The host's typed commands: wait, tap, touch, button, app, remote, keyboard, show, quit. The tests drive the game through the same calls.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -77,6 +77,9 @@ namespace Host
 					break;
 				case "remote":
 					Remote(words.Skip(1).ToArray());
+					break;
+				case "keyboard":
+					Keyboard(words.Length > 1 ? words[1] : "", string.Join(" ", words.Skip(2)));
 					break;
 				case "show":
 					Console.WriteLine(Show());
@@ -178,6 +181,24 @@ namespace Host
 					Console.WriteLine("remote swipe up|down|left|right | select | menu | playpause | swing SPEED");
 					break;
 			}
+		}
+
+		/// <summary>The open on-screen keyboard: <c>type TEXT</c> (its text becomes TEXT, as typed over what it held) and
+		/// <c>done</c> (its Done key). Runs a frame.</summary>
+		static void Keyboard(string action, string text)
+		{
+			TouchScreenKeyboard keyboard = UnityEngine.Object.FindObjectsOfType<InputField>().Select(field => field.touchScreenKeyboard)
+				.FirstOrDefault(open => open != null && open.active);
+			if (keyboard == null || (action != "type" && action != "done"))
+			{
+				Console.WriteLine(keyboard == null ? "keyboard: no keyboard is open" : "keyboard type TEXT | done");
+				return;
+			}
+			if (action == "type")
+				keyboard.text = text;
+			else
+				keyboard.status = TouchScreenKeyboard.Status.Done;
+			Engine.RunFrames(1);
 		}
 
 		static Vector2 ParseDirection(string word)
