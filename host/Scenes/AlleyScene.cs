@@ -1,6 +1,6 @@
 // Stand-in for the alley scenes (Standard_Alley, Brick_Alley, ...): the game controller with a lane for each lane of the
-// scene and the bowler it copies for each player, the camera director with its cameras, and the action replay
-// controller. The alleys differ only in their art, which is not here.
+// scene and the bowler it copies for each player, the camera director with its cameras and the pin-layout zoom button,
+// and the action replay controller. The alleys differ only in their art, which is not here.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -72,6 +72,8 @@ namespace Host.Scenes
 			director.onlineBowlerCamera = Camera<OnlineBowlerCamera>("OnlineBowlerCamera", go.transform);
 			director.resultsCamera = Scenes.Build.Object<Camera>("ResultsCamera", go.transform);
 			director.strikeActionReplayCamera = Camera<StrikeActionReplayCamera>("StrikeActionReplayCamera", go.transform);
+			// The alley's own screen button that zooms to the pin layout and back.
+			Scenes.Build.Button("PinLayoutZoomButton", Scenes.Build.Canvas("AlleyUI").transform, director, "TogglePinLayoutZoom");
 
 			ActionReplayCamera replayCamera = Camera<ActionReplayCamera>("ActionReplayCamera", replayCameraAnimation: true, parent: go.transform);
 			Animation animation = replayCamera.GetComponent<Animation>();
