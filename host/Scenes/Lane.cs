@@ -1,7 +1,7 @@
 // Stand-in for the lane of the alley scenes: boards from behind the foul line to the end, a gutter with its wall on
 // each side, the pit with its back box and back panel, the side partitions (kickbacks) beside the pin deck and pit, the
-// floor under and around it all, and the pin setter at the head pin's spot. Sizes are those of LaneController's
-// defaults.
+// floor under and around it all with a wall at its edges, and the pin setter at the head pin's spot. Sizes are those
+// of LaneController's defaults.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -41,6 +41,9 @@ namespace Host.Scenes
 
 			Box("Pit", lane.transform, new Vector3(0f, -0.65f, 10f), new Vector3(width + 0.6f, 0.1f, 2f), 0.5f);
 			Box("Floor", lane.transform, new Vector3(0f, -0.65f, 0f), new Vector3(width + 6f, 0.1f, 22f), 0.5f);
+			foreach (float direction in new[] { -1f, 1f })
+				Box("FloorWall", lane.transform, new Vector3(direction * (width * 0.5f + 3f), -0.1f, 0f), new Vector3(0.1f, 1f, 22f), 0.2f);
+			Box("FloorWall", lane.transform, new Vector3(0f, -0.1f, 11f), new Vector3(width + 6f, 1f, 0.1f), 0.2f);
 			float deck = width > 2f ? 5f : 6.9f;
 			foreach (float direction in new[] { -1f, 1f })
 				Box("SidePartition", lane.transform, new Vector3(direction * (width * 0.5f + 0.325f), 0.2f, (deck + 11f) * 0.5f), new Vector3(0.05f, 1.6f, 11f - deck), 0.2f);
