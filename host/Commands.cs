@@ -129,7 +129,8 @@ namespace Host
 		}
 
 		/// <summary>The Apple TV remote, as the TV input module and the TV bowler read it: <c>swipe up|down|left|right</c>
-		/// (a touch moved across the pad, with the pad axes), <c>select</c> (a pad click), <c>menu</c>, <c>playpause</c>,
+		/// (a touch moved across half the pad, with the pad axes; a sideways one from the middle of the pad or, with
+		/// <c>upper|lower</c>, of that part of it), <c>select</c> (a pad click), <c>menu</c>, <c>playpause</c>,
 		/// and <c>swing SPEED</c> (the pad held down while the remote swings, pointing down at the release, at that
 		/// acceleration, then let go). Runs the frames that the input takes.</summary>
 		public static void Remote(string[] args)
@@ -138,20 +139,24 @@ namespace Host
 			{
 				case "swipe":
 					Vector2 direction = ParseDirection(args.Length > 1 ? args[1] : "");
-					// The vertical pad axis is positive downwards; touch positions are positive upwards.
+					float part = direction.y == 0f ? ParsePart(args.Length > 2 ? args[2] : "") : 0f;
+					// The pad axes are the finger's place on the pad, from -1 to 1, the vertical one positive downwards;
+					// touch positions are positive upwards. The touch moves over a quarter of the screen after the pad
+					// has counted it as a swipe: one move of focus.
 					Vector2 position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+					Vector2 step = new Vector2(direction.x * Screen.width / 8f, direction.y * Screen.height / 8f);
 					Input.SetAxis("tvOS Pad Horizontal", 0f);
-					Input.SetAxis("tvOS Pad Vertical", 0f);
+					Input.SetAxis("tvOS Pad Vertical", part);
 					Input.SimulateTouch(TouchPhase.Began, position);
 					Engine.RunFrames(1);
-					Input.SetAxis("tvOS Pad Horizontal", direction.x * 0.5f);
-					Input.SetAxis("tvOS Pad Vertical", -direction.y * 0.5f);
-					for (int step = 1; step <= 4; step++)
+					for (int count = 1; count <= 4; count++)
 					{
-						Input.SimulateTouch(TouchPhase.Moved, position + direction * (100f * step));
+						Input.SetAxis("tvOS Pad Horizontal", direction.x * count / 4f);
+						Input.SetAxis("tvOS Pad Vertical", part - direction.y * count / 4f);
+						Input.SimulateTouch(TouchPhase.Moved, position + step * count);
 						Engine.RunFrames(1);
 					}
-					Input.SimulateTouch(TouchPhase.Ended, position + direction * 400f);
+					Input.SimulateTouch(TouchPhase.Ended, position + step * 4f);
 					Engine.RunFrames(1);
 					Input.SetAxis("tvOS Pad Horizontal", 0f);
 					Input.SetAxis("tvOS Pad Vertical", 0f);
@@ -178,7 +183,7 @@ namespace Host
 					Input.gyro.gravity = new Vector3(0f, -1f, 0f);
 					break;
 				default:
-					Console.WriteLine("remote swipe up|down|left|right | select | menu | playpause | swing SPEED");
+					Console.WriteLine("remote swipe up|down|left|right [upper|lower] | select | menu | playpause | swing SPEED");
 					break;
 			}
 		}
@@ -210,6 +215,17 @@ namespace Host
 				case "left": return new Vector2(-1f, 0f);
 				case "right": return new Vector2(1f, 0f);
 				default: throw new ArgumentException("remote swipe up|down|left|right");
+			}
+		}
+
+		static float ParsePart(string word)
+		{
+			switch (word)
+			{
+				case "": return 0f;
+				case "upper": return -0.5f;
+				case "lower": return 0.5f;
+				default: throw new ArgumentException("remote swipe left|right [upper|lower]");
 			}
 		}
 

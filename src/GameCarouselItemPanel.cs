@@ -9,9 +9,10 @@ using UnityEngine.UI;
 /// <summary>
 /// The levels of a game item: one button per match of its single-player tournament, then of its versus tournament.
 /// A press starts that tournament from that match, or goes on with its saved match there, and opens the carousel that
-/// launches it. Selected for controller input, it hands the selection on to its first button.
+/// launches it. Selected for controller input, it hands the selection on to its first button; the remote's menu goes
+/// back to the game's item in the carousel.
 /// </summary>
-public class GameCarouselItemPanel : CarouselItemPanel, ISelectHandler
+public class GameCarouselItemPanel : CarouselItemPanel, ISelectHandler, ITVMenuHandler
 {
 	public CarouselNavController navController;
 	public CarouselGameButton gameButtonTemplate;
@@ -69,6 +70,12 @@ public class GameCarouselItemPanel : CarouselItemPanel, ISelectHandler
 		// A selection cannot change while it is being made, so it moves on the next frame.
 		yield return null;
 		EventSystem.current.SetSelectedGameObject(gameButtons[0].gameObject);
+	}
+
+	public void OnTVMenu(BaseEventData eventData)
+	{
+		// The carousel's focus replayed: this panel hidden, the item's select panel shown, the navigation selected.
+		navController.RefreshTopCarousel();
 	}
 
 	private void GameButtonPushed(TournamentConfig config, int matchIndex)

@@ -13,7 +13,7 @@ namespace Tests
 		[Fact]
 		public void AnESportsMatchFromLaunchToReportedScore()
 		{
-			InESportsBuild(run =>
+			InESportsBuild("com.telnolix.strikeskillz", run =>
 			{
 				// Nothing picked: the app's first tournament, ten-pin for cash.
 				Launch(run, "eSports_Cash_Alley", eTournament.eSports_ClassicTenPin_Cash);
@@ -39,12 +39,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void APickedCandlePinMatchAbortedFromThePauseMenuReturnsToTheTitle()
+		public void ACandlePinAppMatchAbortedFromThePauseMenuReturnsToTheTitle()
 		{
-			InESportsBuild(run =>
+			InESportsBuild("com.telnolix.esportscandlepin", run =>
 			{
-				SkillzStandIn.PickedTournament = "Candle Pin Z Credits";
-				Launch(run, "eSports_CandlePin_ZCredits_Alley", eTournament.eSports_CandlePin_ZCredits);
+				// Nothing picked: the candle-pin app's first tournament.
+				Launch(run, "eSports_CandlePin_Cash_Alley", eTournament.eSports_CandlePin_Cash);
 				GameTests.Bowl();
 				GameTests.WaitForTurnOrEnd();
 
@@ -60,12 +60,12 @@ namespace Tests
 			});
 		}
 
-		/// <summary>Runs from eSports_Title as the Skillz ten-pin app, with the Skillz app stand-in closed.</summary>
-		static void InESportsBuild(Action<GameRun> play)
+		/// <summary>Runs from eSports_Title as that Skillz app, with the Skillz app stand-in closed.</summary>
+		static void InESportsBuild(string appIdentifier, Action<GameRun> play)
 		{
 			string identifier = Application.identifier;
 			SkillzStandIn.Reset();
-			Application.identifier = "com.telnolix.strikeskillz";
+			Application.identifier = appIdentifier;
 			try
 			{
 				using (GameRun run = new GameRun("eSports_Title"))

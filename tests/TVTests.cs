@@ -9,7 +9,8 @@ namespace Tests
 	public class TVTests
 	{
 		/// <summary>The lobby with the remote only: a swipe moves to the next or previous item, select presses the shown
-		/// item's button (the game, its level, a ball), menu backs out of the balls, and the chosen ball's game starts.</summary>
+		/// item's button (the game, its level, a ball), menu backs out of the levels and the balls, and the chosen ball's
+		/// game starts.</summary>
 		[Fact]
 		public void ATVRemoteDrivesTheLobbyToAGame()
 		{
@@ -17,6 +18,8 @@ namespace Tests
 			{
 				run.Wait(2f);
 				Remote(run, "select");
+				Remote(run, "select");
+				Remote(run, "menu");
 				Remote(run, "swipe", "right");
 				Assert.IsType<GetTVPackItem>(GameTests.Nav.SelectedItem);
 				Remote(run, "swipe", "left");

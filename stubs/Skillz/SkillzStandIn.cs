@@ -1,7 +1,7 @@
 // Stand-in only, not part of the Skillz SDK: the Skillz app. It holds the tournaments that the game's developer set up
-// on Skillz (a name and the game parameters of each), lets the player pick one when the game launches Skillz, and
-// begins its match through the game's SkillzMatchDelegate on a later frame. The pick is the tournament named by
-// PickedTournament, else by the setting STRIKE_SKILLZ_TOURNAMENT, else the first of the list. When a match ends
+// on Skillz for each app (a name and the game parameters of each), lets the player pick one of the running app's when
+// the game launches Skillz, and begins its match through the game's SkillzMatchDelegate on a later frame. The pick is
+// the tournament named by PickedTournament, else by the setting STRIKE_SKILLZ_TOURNAMENT, else the app's first. When a match ends
 // (score reported or aborted) the player is back in the app and leaves it for the game (OnSkillzWillExit, a later
 // frame). It records how the last match ended. StartMatch begins a match without the app, for a test.
 using System;
@@ -14,34 +14,38 @@ namespace SkillzSDK.StandIn
 {
 	public static class SkillzStandIn
 	{
-		/// <summary>A tournament listed in the Skillz app: its name and the game parameters that its matches carry.</summary>
+		/// <summary>A tournament listed in the Skillz app: the app it is for, its name and the game parameters that its
+		/// matches carry.</summary>
 		public sealed class Tournament
 		{
-			public Tournament(string name, string tournamentId)
+			public Tournament(string appIdentifier, string name, string tournamentId)
 			{
+				AppIdentifier = appIdentifier;
 				Name = name;
 				GameParams = new Dictionary<string, string> { { "tournament", tournamentId } };
 			}
+
+			public string AppIdentifier { get; private set; }
 
 			public string Name { get; private set; }
 
 			public IReadOnlyDictionary<string, string> GameParams { get; private set; }
 		}
 
-		/// <summary>The tournaments of the app. The "tournament" parameter is the id that the game gave the tournament
+		/// <summary>The tournaments of the apps. The "tournament" parameter is the id that the game gave the tournament
 		/// when it was set up on Skillz.</summary>
 		public static readonly IReadOnlyList<Tournament> Tournaments = new[]
 		{
-			new Tournament("Ten Pin Cash", "500"),
-			new Tournament("Ten Pin Z Credits", "501"),
-			new Tournament("Candle Pin Cash", "510"),
-			new Tournament("Candle Pin Z Credits", "511"),
+			new Tournament("com.telnolix.strikeskillz", "Ten Pin Cash", "500"),
+			new Tournament("com.telnolix.strikeskillz", "Ten Pin Z Credits", "501"),
+			new Tournament("com.telnolix.esportscandlepin", "Candle Pin Cash", "510"),
+			new Tournament("com.telnolix.esportscandlepin", "Candle Pin Z Credits", "511"),
 		};
 
 		public const string PlayerDisplayName = "Skillz Player";
 
 		/// <summary>The name of the tournament that the player picks at the next launch; null: the setting
-		/// STRIKE_SKILLZ_TOURNAMENT, else the first tournament.</summary>
+		/// STRIKE_SKILLZ_TOURNAMENT, else the running app's first tournament.</summary>
 		public static string PickedTournament { get; set; }
 
 		public static bool MatchInProgress { get; private set; }
@@ -56,8 +60,8 @@ namespace SkillzSDK.StandIn
 		static SkillzMatchDelegate matchDelegate;
 		static int lastMatchId;
 
-		/// <summary>SkillzCrossPlatform.LaunchSkillz: the app opens with the player signed in, shows its tournaments,
-		/// and the player's pick begins on a later frame.</summary>
+		/// <summary>SkillzCrossPlatform.LaunchSkillz: the app opens with the player signed in, shows the running app's
+		/// tournaments, and the player's pick begins on a later frame.</summary>
 		internal static void Launch(SkillzMatchDelegate game)
 		{
 			if (MatchInProgress)
@@ -69,13 +73,14 @@ namespace SkillzSDK.StandIn
 			if (CurrentPlayer == null)
 				CurrentPlayer = new Player(PlayerDisplayName);
 
+			List<Tournament> listed = Tournaments.Where(t => t.AppIdentifier == Application.identifier).ToList();
 			Debug.Log("Skillz stand-in: Skillz opened for " + CurrentPlayer.DisplayName + ", tournaments: "
-				+ string.Join(", ", Tournaments.Select((t, i) => (i + 1) + ". " + t.Name)));
+				+ string.Join(", ", listed.Select((t, i) => (i + 1) + ". " + t.Name)));
 
 			string pick = PickedTournament ?? Environment.GetEnvironmentVariable("STRIKE_SKILLZ_TOURNAMENT");
 			Tournament tournament = string.IsNullOrEmpty(pick)
-				? Tournaments[0]
-				: Tournaments.FirstOrDefault(t => string.Equals(t.Name, pick, StringComparison.OrdinalIgnoreCase));
+				? listed.FirstOrDefault()
+				: listed.FirstOrDefault(t => string.Equals(t.Name, pick, StringComparison.OrdinalIgnoreCase));
 			if (tournament == null)
 			{
 				Debug.LogError("Skillz stand-in: no tournament named \"" + pick + "\"; the player leaves Skillz");

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Application, Screen, SystemInfo): the device the code runs as.
-// platform is settable (the host's --platform); OpenURL logs the URL instead of opening it; Quit stops the loop.
+// platform is settable (the host's --platform) and sets the screen; OpenURL logs the URL instead of opening it; Quit
+// stops the loop.
 using System;
 using System.IO;
 using UnityEngine.StandIn;
@@ -21,7 +22,19 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		static RuntimePlatform _platform = RuntimePlatform.Android;
+
+		/// <summary>Setting it gives the device's screen too: a TV's landscape one for tvOS, else a phone's portrait one.</summary>
+		public static RuntimePlatform platform
+		{
+			get { return _platform; }
+			set
+			{
+				_platform = value;
+				Screen.width = value == RuntimePlatform.tvOS ? 1920 : 1080;
+				Screen.height = value == RuntimePlatform.tvOS ? 1080 : 1920;
+			}
+		}
 		public static string version { get; set; } = "1.0";
 		public static string identifier { get; set; } = "com.example.bowling";
 		public static string productName { get; set; } = "Bowling";
