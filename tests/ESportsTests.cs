@@ -13,7 +13,7 @@ namespace Tests
 		[Fact]
 		public void AnESportsMatchFromLaunchToReportedScore()
 		{
-			InESportsBuild("com.telnolix.strikeskillz", run =>
+			InESportsBuild(BundleIDs.esports_bundleID, run =>
 			{
 				// Nothing picked: the app's first tournament, ten-pin for cash.
 				Launch(run, "eSports_Cash_Alley", eTournament.eSports_ClassicTenPin_Cash);
@@ -41,7 +41,7 @@ namespace Tests
 		[Fact]
 		public void ACandlePinAppMatchAbortedFromThePauseMenuReturnsToTheTitle()
 		{
-			InESportsBuild("com.telnolix.esportscandlepin", run =>
+			InESportsBuild(BundleIDs.esports_candlepin_bundleID, run =>
 			{
 				// Nothing picked: the candle-pin app's first tournament.
 				Launch(run, "eSports_CandlePin_Cash_Alley", eTournament.eSports_CandlePin_Cash);

@@ -1,9 +1,9 @@
 // Stand-in only, not part of the Skillz SDK: the Skillz app. It holds the tournaments that the game's developer set up
 // on Skillz for each app (a name and the game parameters of each), lets the player pick one of the running app's when
 // the game launches Skillz, and begins its match through the game's SkillzMatchDelegate on a later frame. The pick is
-// the tournament named by PickedTournament, else by the setting STRIKE_SKILLZ_TOURNAMENT, else the app's first. When a match ends
-// (score reported or aborted) the player is back in the app and leaves it for the game (OnSkillzWillExit, a later
-// frame). It records how the last match ended. StartMatch begins a match without the app, for a test.
+// the tournament named by PickedTournament, else by the setting STRIKE_SKILLZ_TOURNAMENT, else the app's first. When a
+// match ends (score reported or aborted) the player is back in the app and leaves it for the game (OnSkillzWillExit, a
+// later frame). It records how the last match ended. StartMatch begins a match without the app, for a test.
 using System;
 using System.Collections.Generic;
 using System.Linq;
