@@ -26,7 +26,7 @@ public class LegacyProgression : iProgression
 	/// </summary>
 	public int BestScoreForGame(string scoreID)
 	{
-		var scoreKey = ScoreKeyForID(scoreID);
+		var scoreKey = MaxScoreKeyForID(scoreID);
 		return PlayerPrefs.GetInt(scoreKey, -1);
 	}
 

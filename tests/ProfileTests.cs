@@ -86,14 +86,15 @@ namespace Tests
 		{
 			using (GameRun run = new GameRun("Mobile_Title"))
 			{
-				PlayerPrefs.SetInt("classic_Strike_Profile_Score", 120);
+				PlayerPrefs.SetInt("classic_Strike_Profile_Score", 100);
+				PlayerPrefs.SetInt("classic_Strike_Profile_MaxScore", 120);
 				Progression imported = new Progression();
 				Assert.Equal(120, imported.BestScoreForGame("classic"));
 				imported.SetBestScoreForGame(110, "classic");
 				Assert.Equal(120, imported.BestScoreForGame("classic"));
 
 				Progression played = new Progression();
-				PlayerPrefs.DeleteKey("classic_Strike_Profile_Score");
+				PlayerPrefs.DeleteKey("classic_Strike_Profile_MaxScore");
 				played.SetBestScoreForGame(90, "classic");
 				imported.Merge(played);
 				Assert.Equal(90, imported.BestScoreForGame("classic"));
