@@ -80,6 +80,8 @@ public class MatchState : Serializable
     public MatchState(TournamentConfig tournamentConfig, MatchConfig matchConfig)
     {
         RestoreNonSerialisedData(tournamentConfig, matchConfig);
+        isLaneConditionsEnabled = matchConfig.isLaneConditionsEnabled;
+        laneWetness = matchConfig.laneWetness;
 
         profiles = new List<iProfile>();
         switch (gameType) 
@@ -278,9 +280,6 @@ public class MatchState : Serializable
         totalGames = matchConfig.totalGames;
         totalFrames = matchConfig.TotalFrames;
         hasThrowTimeLimit = matchConfig.hasThrowTimeLimit;
-
-        isLaneConditionsEnabled = matchConfig.isLaneConditionsEnabled;
-        laneWetness = matchConfig.laneWetness;
 
         introUIScene = matchConfig.introUIScene;
         resultsUIScene = matchConfig.totalVersusLocalPlayers <=2 ? matchConfig.resultsUIScene : matchConfig.resultVS34UIScene;

@@ -502,6 +502,7 @@ public class PlayerMatchInfo : Serializable
 	public void Restore(Reader reader)
 	{
 		int versionBeingLoaded = (int)reader.ReadByteAlignedInteger(1);
+		_games = new List<PlayerGameInfo>();
 		RestoreVersion2(reader, versionBeingLoaded);
 	}
 
@@ -512,8 +513,7 @@ public class PlayerMatchInfo : Serializable
 		totalNewAchievements = (int)reader.ReadBits(8);
 
 		int gamesCount = (int)reader.ReadBits(4);
-		// With a count of zero _games is left unassigned by the restore, so games may be null
-		// afterwards.
+		// Restore starts _games empty, so a count of zero leaves no games.
 		if (gamesCount > 0)
 		{
 			_games = new List<PlayerGameInfo>();

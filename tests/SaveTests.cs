@@ -54,6 +54,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AMatchSavedBeforeItsFirstGameKeepsItsOilAndHasNoGame()
+		{
+			using (GameRun run = new GameRun("Mobile_Title"))
+			{
+				ProfileManager.mainProfile = new OfflineMainProfile();
+				TournamentController controller = LaunchSeries();
+				controller.CurrentMatchState().isLaneConditionsEnabled = true;
+				controller.CurrentMatchState().laneWetness = 0.5f;
+				controller.AutoSaveImmediately();
+
+				TournamentController.CreateInstance(eTournament.ClassicTenPin_Series.LoadConfig());
+				TournamentController.instance.LaunchSavedTournament(AutoSave.Instance.SavedTournamentState());
+				MatchState restored = TournamentController.instance.CurrentMatchState();
+				Assert.True(restored.isLaneConditionsEnabled);
+				Assert.Equal(0.5, restored.laneWetness, 2);
+				Assert.Null(restored.matchInfos[0].LastGame);
+				ProfileManager.mainProfile = null;
+			}
+		}
+
+		[Fact]
 		public void LeavingASavableTournamentSavesItAndFinishingErasesIt()
 		{
 			using (GameRun run = new GameRun("Mobile_Title"))
