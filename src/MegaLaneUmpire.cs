@@ -411,11 +411,8 @@ public class MegaLaneUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 	private void ContinueGame()
 	{
 
-		#if UNITY_ADS
-
 		ActiveBowler.matchInfo.LastFrame.throws.Clear();
 		ActiveBowler.matchInfo.LastGame.totalContinuesRemaining--;
-		#endif
 		actionReplayController.ContinueGame();
 
 		#if UNITY_ADS
