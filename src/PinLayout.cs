@@ -214,7 +214,7 @@ public class PinLayout : Serializable
 
     /// <summary>
     /// Rows needed for a triangular rack: 10 pins gives 4 since 4*5/2 = 10. The loop stops once the
-    /// triangle number exceeds the maximum, so it returns 5 for 10.
+    /// triangle number reaches the maximum, so it returns 4 for 10 and 5 for 11.
     /// </summary>
     public int MaxRows
     {
@@ -222,7 +222,7 @@ public class PinLayout : Serializable
         {
             int rackLimit = 0;
             int i = 0;
-            while (rackLimit <= MaxPinNumberAllowed)
+            while (rackLimit < MaxPinNumberAllowed)
             {
                 ++i;
                 rackLimit = i * (i + 1) / 2;

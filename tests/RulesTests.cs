@@ -114,6 +114,12 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATenPinRackHasFourRows()
+		{
+			Assert.Equal(4, new PinLayout("1,2,3").MaxRows);
+		}
+
+		[Fact]
 		public void EveryTournamentLoadsWithPlayableMatchesAndAnAlley()
 		{
 			int loaded = 0;
