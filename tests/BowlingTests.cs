@@ -1,4 +1,5 @@
 using System.Linq;
+using QUAVITO.ActionReplay;
 using Strike;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -110,6 +111,24 @@ namespace Tests
 				throwInfo.ToppledPinLayout = new PinLayout("1,2,3,4,5,6,7,8,9,10", 10);
 				Assert.True(test.actionReplayController.CanPlayActionReplayForThrow(eActionReplayType.Strike, throwInfo));
 			}
+		}
+
+		[Fact]
+		public void ARecordingAddedToASequenceGoesOnFromItsEndAndPlaysAtThePaceGiven()
+		{
+			ActionReplaySequence sequence = new ActionReplaySequence(10f);
+			ActionReplayRecorder recorder = new ActionReplayRecorder();
+			IActionReplayObject[] none = new IActionReplayObject[0];
+			recorder.StartRecording(sequence, none, new AudioSource[0]);
+			recorder.InternalUpdate(0.5f);
+			recorder.StopRecording();
+			recorder.StartRecording(sequence, none, new AudioSource[0]);
+			Assert.Equal(0.5f, sequence.Duration);
+
+			ActionReplayPlayer player = new ActionReplayPlayer();
+			player.PlaySequence(sequence, none, new AudioSource[0]);
+			player.InternalUpdate(0.25f);
+			Assert.Equal(0.25f, player.playbackTimePos);
 		}
 
 		[Fact]

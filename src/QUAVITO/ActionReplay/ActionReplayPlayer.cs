@@ -442,7 +442,7 @@ public class ActionReplayPlayer
 
 		// Update
 
-		_playbackTimePos += Time.deltaTime * _playbackSpeed;
+		_playbackTimePos += deltaTime * _playbackSpeed;
 
 		_playbackTimePos = Mathf.Clamp( _playbackTimePos, 0, sequence.LastFrame.timeInterval );
 

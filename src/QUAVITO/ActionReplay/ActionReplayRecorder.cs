@@ -125,8 +125,8 @@ public class ActionReplayRecorder
 
 		isRecording = true;
 
-		// The first key frame is written at time 0, not at the start time.
-		RecordKeyFrame ( 0 );
+		// The first key frame is written at the start time, after any frames the sequence holds.
+		RecordKeyFrame ( timeInterval );
 
 	}
 
