@@ -536,7 +536,8 @@ public class TVPlayerController : PlayerController
         ApplySwingTransform(swingPitch);
 
         // Measure to see if they've moved way past the arm, this is a cancel
-        if (Mathf.Abs(swingPitch) > MaxSwingPitch)
+        // The pitch is damped past 0.75 of the range, so a pitch of MaxSwingPitch comes back as 0.890625 of it
+        if (Mathf.Abs(swingPitch) > MaxSwingPitch * 0.890625f)
         {
             if (rightDebugLabel != null)
             {

@@ -70,6 +70,13 @@ namespace Tests
 				PlayerController bowler = GameTests.Game.localUmpire.ActiveBowler;
 				Assert.IsType<TVPlayerController>(bowler);
 
+				// A release with the remote tilted 90 degrees, far past the arm, cancels the swing.
+				Input.gyro.gravity = new Vector3(0f, 0f, 1f);
+				Input.gyro.userAcceleration = new Vector3(0f, 7f, 0f);
+				Input.SimulateButton("tvOS Pad Click");
+				Engine.RunFrames(2);
+				Assert.Equal(ePlayerState.Look, bowler.state);
+
 				Host.Commands.Remote(new[] { "swing", "7" });
 				Assert.Equal(ePlayerState.LaunchedBall, bowler.state);
 
