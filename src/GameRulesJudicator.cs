@@ -335,7 +335,7 @@ public class GameRulesJudicator
 
 	/// <summary>
 	/// Forfeited players are left out of the ranking. If only one player remains, that player wins,
-	/// even if the others have not finished.
+	/// even if the others have not finished; if none remains, the results stay forfeited.
 	/// </summary>
 	public static void CalcMatchResults ( MatchState matchState )
 
@@ -374,6 +374,14 @@ public class GameRulesJudicator
 		}
 
 		
+
+		if ( listToBeEvaluated.Count == 0 )
+
+		{
+
+			return;
+
+		}
 
 		if ( listToBeEvaluated.Count == 1 )
 

@@ -24,6 +24,8 @@ public class TouchPlayerController : PlayerController
 
 	private List<SwingInputSample> swingInputSamples = new List<SwingInputSample>();
 
+	private Coroutine checkInputRectsRoutine;
+
 	/// <summary>
 	/// Only the first touch is read, so multitouch is turned off to keep a second finger from
 	/// changing touch 0.
@@ -55,7 +57,7 @@ public class TouchPlayerController : PlayerController
 
 		inputGuide.SetActive( true );
 
-		StartCoroutine( CheckInputRects() );
+		checkInputRectsRoutine = StartCoroutine( CheckInputRects() );
 	}
 
 
@@ -63,7 +65,7 @@ public class TouchPlayerController : PlayerController
 	{
 		base.FinishThrow();
 
-		StopCoroutine( CheckInputRects() );
+		StopCoroutine( checkInputRectsRoutine );
 
 		if( Debug.isDebugBuild )
 		{

@@ -765,12 +765,13 @@ public class PlayerThrowInfo : Serializable
 
 	public void Copy(PlayerThrowInfo otherThrowInfo)
 	{
-		// Layouts are shared by reference; replaySequenceGUID and the cached remaining layout are
-		// not copied.
+		// Layouts are shared by reference; replaySequenceGUID is not copied and the cached remaining
+		// layout is cleared.
 		startingPinLayout = otherThrowInfo.startingPinLayout;
 		toppledPinLayout = otherThrowInfo.toppledPinLayout;
 		failedToLaunchInTime = otherThrowInfo.failedToLaunchInTime;
 		ballLandedInGutter = otherThrowInfo.ballLandedInGutter;
+		remainingPinLayout = null;
 	}
 
 	// -- Accessors -----------------------------------
