@@ -163,16 +163,6 @@ public class PlayFabMainProfile : iMainProfile
 
 	public void SavePictureWithURL(string url, Action success = null, Action<string> failure = null)
 	{
-		_pictureTexture = null;
-
-		// A URL picture replaces the local file, which would otherwise be picked up again on the
-		// next download.
-		if (File.Exists(LocalPictureFilePath))
-		{
-			Debug.Log("Local profile picture no longer used, deleting...");
-			File.Delete(LocalPictureFilePath);
-		}
-
 		if (string.Equals(url, _pictureURL))
 		{
 			if (success != null) success();
@@ -184,6 +174,15 @@ public class PlayFabMainProfile : iMainProfile
 										 result =>
 		{
 			_pictureURL = url;
+			_pictureTexture = null;
+
+			// A URL picture replaces the local file, which would otherwise be picked up again on the
+			// next download.
+			if (File.Exists(LocalPictureFilePath))
+			{
+				Debug.Log("Local profile picture no longer used, deleting...");
+				File.Delete(LocalPictureFilePath);
+			}
 
 			// The texture arrives later; picture stays null until then.
 			BackgroundLoader.LoadImageURL(_pictureURL, texture => { _pictureTexture = texture; });

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Threading;
 using PlayFab.StandIn;
 using Strike;
@@ -57,6 +58,33 @@ namespace Tests
 				Assert.Equal(210, ProfileManager.offlineMainProfile.progress.BestScoreForGame("online-best"));
 				Assert.Equal(online.displayName, ProfileManager.offlineMainProfile.displayName);
 				ProfileManager.mainProfile = null;
+			}
+		}
+
+		[Fact]
+		public void APictureURLReplacesThePictureOnlyOnceTheServerTakesIt()
+		{
+			using (GameRun run = new GameRun("Mobile_Title"))
+			{
+				PlayFabLoginManager.Init("TEST");
+				PlayFabMainProfile online = null;
+				PlayFabLoginManager.AutoLogin(profile => online = profile);
+				Assert.True(Engine.RunUntil(() => online != null, 5f));
+				online.SavePictureWithLocalSource(new Texture2D(8, 8));
+				run.Wait(1f);
+
+				const string url = "https://example.com/me.png";
+				PlayFabStandIn.Unreachable = true;
+				online.SavePictureWithURL(url);
+				run.Wait(1f);
+				Assert.True(File.Exists(Path.Combine(run.DataFolder, "profile_picture.png")));
+
+				PlayFabStandIn.Unreachable = false;
+				online.SavePictureWithURL(url);
+				run.Wait(1f);
+				online.SavePictureWithURL(url);
+				run.Wait(1f);
+				Assert.NotNull(online.picture);
 			}
 		}
 
