@@ -1,4 +1,5 @@
 using System.Linq;
+using QUAVITO.Admob;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -19,6 +20,18 @@ namespace Tests
 				run.Tap("StartButton");
 				run.Wait(1f);
 				Assert.Equal("Mobile_Carousel", run.ActiveScene);
+			}
+		}
+
+		[Fact]
+		public void TheTitleOnIOSLoadsTheIOSAdUnits()
+		{
+			AdmobController.iOS_BannerAdUnitID = AdmobController.iOS_InterstitialAdUnitID = AdmobController.iOS_RewardedVideoID = "ios-unit";
+			using (GameRun run = new GameRun("Mobile_Title", RuntimePlatform.IPhonePlayer))
+			{
+				run.Wait(0.5f);
+				AdmobController.Instance.LoadRewardedVideo();
+				Assert.Equal(3, Engine.Output.Count(line => line.StartsWith("Ad stand-in: ") && line.Contains("(unit ios-unit) loading")));
 			}
 		}
 

@@ -154,7 +154,7 @@ namespace QUAVITO.Admob {
 		public static event Action OnAdmobBannerStateChanged;
 
 		protected string BannerAdUnitID {
-			get { return android_BannerAdUnitID; }
+			get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_BannerAdUnitID : android_BannerAdUnitID; }
 		}
 
         public static string android_BannerAdUnitID;
@@ -291,7 +291,7 @@ namespace QUAVITO.Admob {
         public System.Action InterstitialFinished;
 
         public string InterstitialAdUnitID {
-            get { return android_InterstitialAdUnitID; }
+            get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_InterstitialAdUnitID : android_InterstitialAdUnitID; }
         }
 
         public DateTime InterstitialAdDisplayDate {
@@ -471,7 +471,7 @@ namespace QUAVITO.Admob {
 		#region Rewarded Videos
 
 		string RewardedVideoUnitID {
-			get { return android_RewardedVideoID; }
+			get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_RewardedVideoID : android_RewardedVideoID; }
 		}
 
 		const int kMaxLoadAttempts = 5;
