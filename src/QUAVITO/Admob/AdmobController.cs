@@ -91,12 +91,13 @@ namespace QUAVITO.Admob {
 
 		List<Action> backLogActions = new List<Action>();
 		List<Action> processingActions = new List<Action>();
+		readonly object backLogLock = new object();
 
 		void ProcessActionBackLog () {
 			if (!backLogRequiresProcessing)
 				return;
 
-			lock (backLogActions) {
+			lock (backLogLock) {
                 List<Action> tmp = processingActions;
 
                 processingActions = backLogActions;
@@ -111,7 +112,7 @@ namespace QUAVITO.Admob {
 		}
 
 		void ExecuteOnMainThread (Action action) {
-			lock (backLogActions) {
+			lock (backLogLock) {
 				backLogActions.Add (action);
 				backLogRequiresProcessing = true;
 			}
@@ -629,7 +630,7 @@ namespace QUAVITO.Admob {
 
             AdmobDebugLog (LogType.Log, "Process_RewardBasedVideoFailedToLoad(), attempts count = " + loadAttemptsCount);
 
-            if (loadAttemptsCount <= kMaxLoadAttempts) {
+            if (loadAttemptsCount < kMaxLoadAttempts) {
                 AdmobDebugLog (LogType.Log, "Process_RewardBasedVideoFailedToLoad(), trying to load video again...");
                 ReloadRewardedVideo ();
             }
