@@ -63,12 +63,12 @@ public class OnlineMatchUp_Test : MonoBehaviour
 	}
 
     /// <summary>
-    /// Clears PlayFab credentials only; mainProfile is left unchanged, so Configure still shows the
-    /// logged-in buttons.
+    /// Clears PlayFab credentials and the main profile, so Configure shows the login button.
     /// </summary>
     public void LogoutButtonPushed()
     {
         PlayFabClientAPI.ForgetClientCredentials();
+        ProfileManager.mainProfile = null;
         Configure();
     }
 

@@ -27,13 +27,13 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
     /// *** Copied from Photon Transform View ***
     /// Used to read current time stamp in Update.
     /// </summary>
-    private float prevTimeStamp = 0.0f;
+    private double prevTimeStamp = 0.0;
 
     /// <summary>
     /// *** Copied from Photon Transform View ***
     /// Used to read current time stamp in Update.
     /// </summary>
-    private float newTimeStamp;
+    private double newTimeStamp;
 
     /// <summary>
     /// Used in Slerp function to set position.
@@ -161,7 +161,7 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
             else
             {
                 lerptime += Time.fixedDeltaTime;
-                float timeDiff = newTimeStamp - prevTimeStamp;
+                float timeDiff = (float)(newTimeStamp - prevTimeStamp);
                 if (timeDiff < 2.0f) // censor if they wait too long between packets after a disconnect.
                 {
                     var val = lerptime / timeDiff;
@@ -179,7 +179,7 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
         if (stream.isWriting)   // This doesn't matter unless objects are created and deleted http://doc-api.photonengine.com/en/pun/current/class_photon_stream.html
         {            
             prevTimeStamp = newTimeStamp;
-            newTimeStamp = (float)info.timestamp;
+            newTimeStamp = info.timestamp;
             lerptime = 0.0f;
             
             prevPos= newPos;
@@ -197,7 +197,7 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
         else
         {
             prevTimeStamp = newTimeStamp;
-            newTimeStamp = (float)info.timestamp;            
+            newTimeStamp = info.timestamp;            
             lerptime = 0.0f;
             shouldUpdatePos = true;
 

@@ -35,7 +35,7 @@ namespace QUAVITO
 
       // Per https://en.gravatar.com/site/implement/hash/
       // 1. Trim leading and trailing whitespace from an email address
-      stripEmailAddress = stripEmailAddress.Replace(" ", string.Empty);
+      stripEmailAddress = stripEmailAddress.Trim();
       // 2. Force all characters to lower-case
       stripEmailAddress = stripEmailAddress.ToLower();
 
