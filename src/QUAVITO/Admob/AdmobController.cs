@@ -91,12 +91,13 @@ namespace QUAVITO.Admob {
 
 		List<Action> backLogActions = new List<Action>();
 		List<Action> processingActions = new List<Action>();
+		readonly object backLogLock = new object();
 
 		void ProcessActionBackLog () {
 			if (!backLogRequiresProcessing)
 				return;
 
-			lock (backLogActions) {
+			lock (backLogLock) {
                 List<Action> tmp = processingActions;
 
                 processingActions = backLogActions;
@@ -111,7 +112,7 @@ namespace QUAVITO.Admob {
 		}
 
 		void ExecuteOnMainThread (Action action) {
-			lock (backLogActions) {
+			lock (backLogLock) {
 				backLogActions.Add (action);
 				backLogRequiresProcessing = true;
 			}
@@ -154,7 +155,7 @@ namespace QUAVITO.Admob {
 		public static event Action OnAdmobBannerStateChanged;
 
 		protected string BannerAdUnitID {
-			get { return android_BannerAdUnitID; }
+			get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_BannerAdUnitID : android_BannerAdUnitID; }
 		}
 
         public static string android_BannerAdUnitID;
@@ -291,7 +292,7 @@ namespace QUAVITO.Admob {
         public System.Action InterstitialFinished;
 
         public string InterstitialAdUnitID {
-            get { return android_InterstitialAdUnitID; }
+            get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_InterstitialAdUnitID : android_InterstitialAdUnitID; }
         }
 
         public DateTime InterstitialAdDisplayDate {
@@ -471,7 +472,7 @@ namespace QUAVITO.Admob {
 		#region Rewarded Videos
 
 		string RewardedVideoUnitID {
-			get { return android_RewardedVideoID; }
+			get { return Application.platform == RuntimePlatform.IPhonePlayer ? iOS_RewardedVideoID : android_RewardedVideoID; }
 		}
 
 		const int kMaxLoadAttempts = 5;
@@ -629,7 +630,7 @@ namespace QUAVITO.Admob {
 
             AdmobDebugLog (LogType.Log, "Process_RewardBasedVideoFailedToLoad(), attempts count = " + loadAttemptsCount);
 
-            if (loadAttemptsCount <= kMaxLoadAttempts) {
+            if (loadAttemptsCount < kMaxLoadAttempts) {
                 AdmobDebugLog (LogType.Log, "Process_RewardBasedVideoFailedToLoad(), trying to load video again...");
                 ReloadRewardedVideo ();
             }
