@@ -142,9 +142,12 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 				// Once the position wraps past the last child, child 0 sits just to the right of
 				// it. Its fade is measured against the position minus the count so that it fades
 				// in rather than staying hidden. With 5 children at 4.6, child 0 is measured
-				// against -0.4 and gets alpha 0.6.
-				if ((i == 0) && (scrollPosition > _Children.Length - 1)) {
+				// against -0.4 and gets alpha 0.6. Before child 0 the last child is likewise
+				// measured against the position plus the count. Only a wrapping carousel does this.
+				if ((i == 0) && (scrollPosition > _Children.Length - 1) && ShouldRepeatChildren) {
 					scrollPos = scrollPosition - _Children.Length;
+				} else if ((i == _Children.Length - 1) && (scrollPosition < 0) && ShouldRepeatChildren) {
+					scrollPos = scrollPosition + _Children.Length;
 				}
 
 				// Alpha falls linearly to zero one slot away from the centre.
@@ -227,8 +230,10 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
 		float dist1, dist2;
 		// Returns the signed distance to the target, going either forward or backward around the
-		// loop, whichever is shorter. Without wrapping this can send a non-repeating carousel past
-		// its ends, and the rest animation then springs it back.
+		// loop, whichever is shorter. A non-repeating carousel has no loop, so it goes straight.
+		if (!ShouldRepeatChildren) {
+			return childIndex - scrollPosition;
+		}
 		if (childIndex > scrollPosition) {
 			dist1 = childIndex - _Children.Length - scrollPosition;
 			dist2 = childIndex - scrollPosition;
@@ -311,14 +316,14 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		// Searches outward from the current position, alternating above and below. Upward is
 		// checked first, so ties go to the higher index.
 		for (;  startDown >= 0 || startUp < _Children.Length;  --startDown, ++startUp) {
-			if (startUp < _Children.Length) {
+			if (startUp >= 0 && startUp < _Children.Length) {
 				if (validate(_Children[startUp], startUp)) {
 					SelectChild(startUp, animated);
 					return;
 				}
 			}
 
-			if (startDown >= 0) {
+			if (startDown >= 0 && startDown < _Children.Length) {
 				if (validate(_Children[startDown], startDown)) {
 					SelectChild(startDown, animated);
 					return;

@@ -269,12 +269,11 @@ public class CarouselNavController : MonoBehaviour {
 		foreach (var carousel in carousels) {
 			itemIndex = 0;
 
-			// This walks every child, including inactive ones, so itemIndex can differ from the
-			// active-child index that SelectChild uses.
-			foreach (Transform tChild in carousel.transform) {
-				var proshopItem = tChild.GetComponent<ProShopItem>();
+			// itemIndex counts only active children, matching SelectChild indices.
+			foreach (var child in carousel.Children) {
+				var proshopItem = child.GetComponent<ProShopItem>();
 				if ((proshopItem != null)  &&  (proshopItem.productID == productID)) {
-					return tChild.GetComponent<iCarouselItem>();
+					return child.GetComponent<iCarouselItem>();
 				}
 
 				++itemIndex;

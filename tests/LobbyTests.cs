@@ -4,6 +4,7 @@ using System.Linq;
 using QUAVITO;
 using Strike;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing.StandIn;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -257,6 +258,60 @@ namespace Tests
 				run.Tap("GetButton");
 				run.Wait(1f);
 				Assert.Equal("com.telnolix.strike.gamepack.tv_games001", ((ProShopItem)Nav.SelectedItem).productID);
+			}
+		}
+
+		/// <summary>Drags the carousel sideways by that many pixels and runs a frame, the finger still down.</summary>
+		static void DragBy(Carousel carousel, float x)
+		{
+			carousel.OnBeginDrag(new PointerEventData(null));
+			carousel.OnDrag(new PointerEventData(null) { delta = new Vector2(x, 0f) });
+			Engine.RunFrames(1);
+		}
+
+		[Fact]
+		public void AWrappingCarouselDraggedBackPastItsFirstItemShowsTheLastAndFindsTheNearest()
+		{
+			using (GameRun run = Lobby())
+			{
+				run.Tap("OpenFolderButton");
+				run.Wait(1f);
+				Carousel games = Nav.carousels[(int)eCarouselStageID.Games];
+				DragBy(games, 500f);
+				Assert.True(games.Children[games.ChildrenCount - 1].GetComponent<CanvasGroup>().alpha > 0f);
+
+				DragBy(games, 500f);
+				games.SelectNearestChildByFunction((child, index) => true, false);
+				Assert.Equal(0, games.SelectedChildIndex);
+			}
+		}
+
+		/// <summary>The TV's demo carousel does not wrap: the pack found by its product is reached straight from the
+		/// first item, also past an inactive item, and dragged past its last item the first stays hidden.</summary>
+		[Fact]
+		public void OnTheTVTheDemoCarouselGoesStraightToThePackFoundByItsProduct()
+		{
+			using (GameRun run = Lobby(RuntimePlatform.tvOS))
+			{
+				Carousel demo = Nav.carousels[(int)eCarouselStageID.TVDemo];
+				eCarouselStageID stage;
+				int index;
+				Nav.FindItemWithProductID("com.telnolix.strike.gamepack.tv_games001", out stage, out index);
+				Nav.NavigateToCarousel(stage, index);
+				run.Wait(1f);
+				Assert.IsType<ProShopItem>(Nav.SelectedItem);
+
+				DragBy(demo, -2000f);
+				Assert.Equal(0f, demo.Children[0].GetComponent<CanvasGroup>().alpha);
+
+				Nav.NavigateToCarousel(stage, 0);
+				run.Wait(1f);
+				demo.Children[1].SetActive(false);
+				run.Wait(0.1f);
+				Nav.FindItemWithProductID("com.telnolix.strike.gamepack.tv_games001", out stage, out index);
+				Nav.NavigateToCarousel(stage, index);
+				run.Wait(1f);
+				Assert.IsType<ProShopItem>(Nav.SelectedItem);
 			}
 		}
 
