@@ -119,7 +119,11 @@ public class ProfileNameAlertBox : MonoBehaviour, IAlertBoxAnimationTarget
 		void Start()
 		{
 			HideTouchToEditMsg();
-			displayNameInputField.text = string.Empty;
+			// A name that Show has already configured is kept.
+			if (mainProfile == null)
+			{
+				displayNameInputField.text = string.Empty;
+			}
 			displayNameErrorLabel.text = string.Empty;
 			ConfigureSaveButton();
 			if (StrikeDevice.IsTouchInput)
