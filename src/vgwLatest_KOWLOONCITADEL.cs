@@ -75,7 +75,12 @@ public static class AlertBoxQueue {
 		// replaces the first caller's callback.
 		queueClearedCompletion = completionCallback;
 		// Each dialog's completion calls OnCompletion, which clears the busy flag and shows the
-		// next item. That keeps the dialogs strictly one after another.
+		// next item. That keeps the dialogs strictly one after another. With nothing shown or
+		// queued, the queue is already clear.
+		if (!isShowingAlertBox && !ContainsItems()) {
+			OnCompletion();
+			return;
+		}
 		ProcessNextItem(() => OnCompletion());
 	}
 

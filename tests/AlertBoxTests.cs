@@ -144,6 +144,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnEmptyAlertBoxQueueReportsItselfClearedAtOnce()
+		{
+			using (GameRun run = new GameRun("AchievementsCard_Test"))
+			{
+				run.Tap("ProcessAlertBoxQueueButton");
+				Assert.Contains("All items in alertbox queue processed", Engine.Output);
+			}
+		}
+
+		[Fact]
 		public void TheConnectionBoxRetriesTheLoginUntilPlayFabCanBeReached()
 		{
 			string unreachable = Path.Combine(Path.GetTempPath(), "strike-unreachable-" + Guid.NewGuid().ToString("N"));
