@@ -48,6 +48,7 @@ public class SinglePlayerIntroUIController : IntroUIController
 
 				if (medalImage != null)
 				{
+					medalImage.gameObject.SetActive(true);
 					// The medal is white only if the best score has reached this match's maximum,
 					// and black otherwise.
 					if(GameRulesJudicator.IsMaxScoreReached(bestScore, matchState))
