@@ -47,7 +47,7 @@ public abstract class BaseScorecard : MonoBehaviour {
 		float fontSizeRatio	= 0.0f;
 		// Scales the label against a 44-unit reference, e.g. an 88-high card doubles the font
 		// size.
-		fontSizeRatio		= (float) (rect.rect.height / 44.0f);
+		fontSizeRatio		= rect.rect.height / 44.0f;
 		
 		label.fontSize		= Mathf.RoundToInt(label.fontSize * fontSizeRatio);		
 	}

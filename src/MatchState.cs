@@ -106,12 +106,12 @@ public class MatchState : Serializable
                 
                 if (photonPlayer.IsLocal)
                 {
-                    Debug.Log ("Local profile is player number " + (int) profiles.Count);
+                    Debug.Log ("Local profile is player number " + profiles.Count);
                     localLaneNumber = profiles.Count;
                 }
                 else
                 {
-                    Debug.Log ("Online Opponent profile is player number " + (int) profiles.Count);
+                    Debug.Log ("Online Opponent profile is player number " + profiles.Count);
                 }
                     
             }
