@@ -811,11 +811,10 @@ public class GameRulesJudicator
 
 		
 
-	// Despite its name, this flag is true while the last frame still needs throws, so the game is
-	// finished only when the flag is false.
-	bool isFinalFrameFinished = ( lastFrameInfo.throws.Count < TotalThrowsRequiredInFrameNumber ( gameInfo, gameInfo.frames.Count ) );
+	// True while the last frame still needs throws; the game is finished only when it is false.
+	bool isFinalFrameUnfinished = ( lastFrameInfo.throws.Count < TotalThrowsRequiredInFrameNumber ( gameInfo, gameInfo.frames.Count ) );
 
-		if ( isFinalFrameFinished )
+		if ( isFinalFrameUnfinished )
 
 			return false;
 
@@ -1389,10 +1388,8 @@ public class GameRulesJudicator
 
 	{
 
-		int frameNum = frameNumber;
-
 		// Triangular number: frame n has 1+2+...+n pins, so frame 1 has 1 pin.
-		int totalPins = ( ( frameNum * ( frameNum + 1 ) ) / 2);
+		int totalPins = ( ( frameNumber * ( frameNumber + 1 ) ) / 2);
 
 		// 2. 1,2 = 3
 
