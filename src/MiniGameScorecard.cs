@@ -64,17 +64,17 @@ public class MiniGameScorecard : BaseScorecard
 	private void ConfigureBackground(int startFrameNumber, Strike.eLevel level)
 	{
 		// Colourset:
-		Color orang = new Color (255.0f/255.0f, 145.0f/255.0f, 0.0f/255.0f);
-		// The variable named blue holds an orange-brown value (236,137,57); Easy and the first
-		// Expert block use it.
-		Color blue = new Color (236.0f/255.0f, 137.0f/255.0f, 57.0f/255.0f);
+		Color orange = new Color (255.0f/255.0f, 145.0f/255.0f, 0.0f/255.0f);
+		// Bronze, silver-grey and gold follow the levels; Easy and the first Expert block use
+		// bronze.
+		Color bronze = new Color (236.0f/255.0f, 137.0f/255.0f, 57.0f/255.0f);
 		Color grey = new Color (153.0f/255.0f, 153.0f/255.0f, 153.0f/255.0f);
 		Color gold = new Color (242.0f/255.0f, 197.0f/255.0f, 24.0f/255.0f);
 
 		switch (level)
 		{
 		case Strike.eLevel.Easy:
-			backgroundImage.color = blue;
+			backgroundImage.color = bronze;
 			break;
 
 		case Strike.eLevel.Medium:
@@ -90,7 +90,7 @@ public class MiniGameScorecard : BaseScorecard
 			// and beyond.
 			if (startFrameNumber <= 10)
 			{
-				backgroundImage.color = blue;
+				backgroundImage.color = bronze;
 			}
 			else if (startFrameNumber <= 20)
 			{
@@ -104,7 +104,7 @@ public class MiniGameScorecard : BaseScorecard
 
 		// A level not listed here leaves the background colour unchanged.
 		case Strike.eLevel.NA:
-			backgroundImage.color = orang;
+			backgroundImage.color = orange;
 			break;
 		}
 	}
