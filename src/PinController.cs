@@ -141,12 +141,12 @@ public class PinController : Photon.MonoBehaviour
                 case ePinType.DuckPin:
                 case ePinType.RubberBandDuckPin:
                 case ePinType.CandlePin:
-                    var pzVol = Mathf.Clamp01 (velAlongNormal / 5f);
-                    if (pzVol < 0.1f) 
+                    var volume = Mathf.Clamp01 (velAlongNormal / 5f);
+                    if (volume < 0.1f) 
                     {
                         continue;
                     }
-                    ballToPinSource.volume = pzVol;
+                    ballToPinSource.volume = volume;
                     ballToPinSource.pitch = Random.Range (0.9f, 1.1f);
                     ballToPinSource.Play();
                     SafeRecordAudioSource (ballToPinSource);
@@ -189,12 +189,12 @@ public class PinController : Photon.MonoBehaviour
                 case ePinType.DuckPin:
                 case ePinType.RubberBandDuckPin:
                 case ePinType.CandlePin:
-                    var pzVol = Mathf.Clamp01 (velAlongNormal / 5f);
-                    if (pzVol < 0.1f) 
+                    var volume = Mathf.Clamp01 (velAlongNormal / 5f);
+                    if (volume < 0.1f) 
                     {
                         continue;
                     }
-                    pinToPinSource.volume = pzVol;
+                    pinToPinSource.volume = volume;
                     pinToPinSource.pitch = Random.Range (0.9f, 1.1f);
                     pinToPinSource.Play();
                     SafeRecordAudioSource (pinToPinSource);
