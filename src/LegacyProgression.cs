@@ -26,11 +26,10 @@ public class LegacyProgression : iProgression
 	/// </summary>
 	public int BestScoreForGame(string scoreID)
 	{
-		var scoreKey = MaxScoreKeyForID(scoreID);
-		return PlayerPrefs.GetInt(scoreKey, -1);
+		return PlayerPrefs.GetInt(MaxScoreKeyForID(scoreID), -1);
 	}
 
-	public void SetBestScoreForGame(int score, string scoredID)
+	public void SetBestScoreForGame(int score, string scoreID)
 	{
 		//does not need implementing, it can never overwrite a score
 	}
