@@ -162,7 +162,7 @@ public class ClassicScorecard : BaseScorecard
 		}
 		else
 		{
-			// Build a label for the frame number
+			// Build a label for the throw's pin count
 			GameObject throwFrame = GameObject.Instantiate (throwLabelPrefab);
 			throwFrame.name = "Throw " + throwNumber;
 
