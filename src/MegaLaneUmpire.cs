@@ -86,15 +86,15 @@ public class MegaLaneUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 		{
 			// control total rolls in a frame based on the current level
 
-			PlayerGameInfo pgi = new PlayerGameInfo(
+			PlayerGameInfo gameInfo = new PlayerGameInfo(
 				mts.gameRules,
 				mts.framesPinLayoutDesc.Length,
 				mts.level);
 
-			pgi.totalAttemptsRemaining = mts.totalAttempts;
-			pgi.totalContinuesRemaining = mts.totalContinues;
+			gameInfo.totalAttemptsRemaining = mts.totalAttempts;
+			gameInfo.totalContinuesRemaining = mts.totalContinues;
 
-			player.NewGame(pgi);
+			player.NewGame(gameInfo);
 		}
 
 		PrepareLaneForNewGame();
@@ -330,9 +330,7 @@ public class MegaLaneUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 
 	private void FinishFrame()
 	{
-		MatchState matchStateToUse = TournamentController.instance.CurrentMatchState();
-
-		AchievementsJudicator.FinishFrame(matchStateToUse);
+		AchievementsJudicator.FinishFrame(TournamentController.instance.CurrentMatchState());
 	}
 
 	private void GameOver()

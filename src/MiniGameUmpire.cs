@@ -77,15 +77,15 @@ public class MiniGameUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 		{
 			// control total rolls in a frame based on the current level
 
-			PlayerGameInfo pgi = new PlayerGameInfo(
+			PlayerGameInfo gameInfo = new PlayerGameInfo(
 				mts.gameRules,
 				mts.framesPinLayoutDesc.Length,
 				mts.level);
 
-			pgi.totalAttemptsRemaining = mts.totalAttempts;
-			pgi.totalContinuesRemaining = mts.totalContinues;
+			gameInfo.totalAttemptsRemaining = mts.totalAttempts;
+			gameInfo.totalContinuesRemaining = mts.totalContinues;
 
-			player.NewGame(pgi);
+			player.NewGame(gameInfo);
 		}
 
 		PrepareLaneForNewGame();
@@ -120,8 +120,8 @@ public class MiniGameUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 	{
 		MatchState mts = TournamentController.instance.CurrentMatchState();
 
-		int idx = ActiveBowler.matchInfo.LastGame.frames.Count - 1;
-		string pinLayoutStr = mts.framesPinLayoutDesc[idx];
+		int frameIndex = ActiveBowler.matchInfo.LastGame.frames.Count - 1;
+		string pinLayoutStr = mts.framesPinLayoutDesc[frameIndex];
 		PinLayout pinLayout = new PinLayout(pinLayoutStr, 10);
 
 		this.pinSetter.ArrangePins(pinLayout);
@@ -298,9 +298,7 @@ public class MiniGameUmpire : BaseUmpire, QUAVITO.Admob.iRewardedVideoObserver, 
 
 	private void FinishFrame()
 	{
-		MatchState matchStateToUse = TournamentController.instance.CurrentMatchState();
-
-		AchievementsJudicator.FinishFrame(matchStateToUse);
+		AchievementsJudicator.FinishFrame(TournamentController.instance.CurrentMatchState());
 	}
 
 	private void GameOver()
