@@ -264,11 +264,11 @@ public class CameraDirector : MonoBehaviour
 	void LayoutCameraForBanner(Camera camera)
 	{
 		// The camera's visible area covers the whole screen.
-		Rect visiableRect = new Rect(0, 0, Screen.width, Screen.height);
+		Rect visibleRect = new Rect(0, 0, Screen.width, Screen.height);
 		
 		// Every camera gets the full screen regardless of banner state, so the banner overlays the
 		// view rather than shrinking it.
-		camera.pixelRect = visiableRect;
+		camera.pixelRect = visibleRect;
 	}
 
 	private eCameraAngle    _cameraAngle;
