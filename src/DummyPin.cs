@@ -9,9 +9,9 @@ public class DummyPin : MonoBehaviour
     {
         var pins = GameObject.FindGameObjectsWithTag("Dummy Pin");
 
-        foreach (var p in pins)
+        foreach (var pin in pins)
         {
-            var pinRenderer = p.GetComponent<Renderer>();
+            var pinRenderer = pin.GetComponent<Renderer>();
 
             pinRenderer.sharedMaterial = material;
         }
