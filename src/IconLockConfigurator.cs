@@ -76,7 +76,7 @@ public class IconLockConfigurator : MonoBehaviour
 
 			if (meshFilter != null)
 			{
-				SilhouetteRenderer silhouetteRenderer = childObject.GetComponent<SilhouetteRenderer>() as SilhouetteRenderer;
+				SilhouetteRenderer silhouetteRenderer = childObject.GetComponent<SilhouetteRenderer>();
 				
 				if (enableSilhouette)
 				{
@@ -96,7 +96,7 @@ public class IconLockConfigurator : MonoBehaviour
 				}
 
 				// Disable original model
-				MeshRenderer meshRenderer = childObject.GetComponent<MeshRenderer>() as MeshRenderer;
+				MeshRenderer meshRenderer = childObject.GetComponent<MeshRenderer>();
 
 				if (meshRenderer != null)
 				{
