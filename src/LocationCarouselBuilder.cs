@@ -30,7 +30,7 @@ public class LocationCarouselBuilder : MonoBehaviour
 				continue;
 			}
 			
-			GameObject newObject = Instantiate(templateObject) as GameObject;
+			GameObject newObject = Instantiate(templateObject);
 			newObject.transform.SetParent(transform, false);
 		
 			newObject.name = requiredLocationID.ToString();
@@ -39,11 +39,11 @@ public class LocationCarouselBuilder : MonoBehaviour
 
 			// IDs step by 10 from 600000: the third loaded location gets 600020. Reordering
 			// eLocation changes which saved viewed-ID belongs to which venue.
-			locationItem.itemID = (eCarouselItemID)(600000 + index * 10);
+			locationItem.itemID = (eCarouselItemID)((int)eCarouselItemID.StandardLocation + index * 10);
 			locationItem.locationConfig = requiredLocationID.LoadConfig();
 
 			GameObject origModel = locationItem.locationObject;
-			GameObject newModel = Instantiate(locationConfig.iconModel) as GameObject;
+			GameObject newModel = Instantiate(locationConfig.iconModel);
 			ReplaceModel(origModel, newModel);
 			locationItem.locationObject = newModel;
 			
