@@ -29,15 +29,15 @@ public class LaneBackBox : MonoBehaviour
             return;
         
         //Filter out small pin collisions like septums
-        var pzVol = Mathf.Clamp01 (col.relativeVelocity.sqrMagnitude / 3f);
+        var volume = Mathf.Clamp01 (col.relativeVelocity.sqrMagnitude / 3f);
 
         // Full volume from a squared speed of 3; below 0.3, about 0.55 units/s, nothing plays.
-        if (pzVol < 0.1f) 
+        if (volume < 0.1f) 
         {
             return;
         }
 
-        backBoxAudioSource.volume = pzVol;
+        backBoxAudioSource.volume = volume;
         backBoxAudioSource.pitch = 1;
         backBoxAudioSource.Play();
         Strike.PhotonSFXCommunicator.PlayAudioSource(backBoxAudioSource, 0.4f);

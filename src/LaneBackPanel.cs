@@ -30,15 +30,15 @@ public class LaneBackPanel : MonoBehaviour
 			return;
 
 		//Filter out small pin collisions like septums
-		var pzVol = Mathf.Clamp01 (col.relativeVelocity.sqrMagnitude / 35f);
+		var volume = Mathf.Clamp01 (col.relativeVelocity.sqrMagnitude / 35f);
 
 		// Full volume from a squared speed of 35, about 5.9; below 3.5, about 1.9, nothing plays.
-		if (pzVol < 0.1f) 
+		if (volume < 0.1f) 
 		{
 			return;
 		}
 
-		backPanelAudioSource.volume = pzVol;
+		backPanelAudioSource.volume = volume;
 		backPanelAudioSource.pitch = 1;
 		backPanelAudioSource.Play();
 		Strike.PhotonSFXCommunicator.PlayAudioSource(backPanelAudioSource, 0.4f);
