@@ -473,10 +473,10 @@ public class CarouselController : MonoBehaviour
 
 	public void ContactUsButtonPushed()
 	{
-		EmailCarouselItem webLinkItem = navController.SelectedItem as EmailCarouselItem;
-		if (webLinkItem != null)
+		EmailCarouselItem emailItem = navController.SelectedItem as EmailCarouselItem;
+		if (emailItem != null)
 		{
-			StartCoroutine(CarouselItemPanel.LaunchEmailAfterDelay(webLinkItem.emailAddress));
+			StartCoroutine(CarouselItemPanel.LaunchEmailAfterDelay(emailItem.emailAddress));
 		}
 	}
 
