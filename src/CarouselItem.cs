@@ -50,7 +50,7 @@ public class CarouselItem : MonoBehaviour, iCarouselItem {
 
 
 	public void ShowNewBadge (bool show) {
-		// Searches the children for the tag; the true argument is passed as the code shows.
+		// Searches all descendants for the tag, not only the immediate children.
 		var newUI = this.gameObject.FindChildWithTag("NewBadge", true);
 		if (newUI != null) {
 			newUI.SetActive(show);
