@@ -90,11 +90,11 @@ public class MiniGameUIController : GameUIController
 		// throws leaves the label unchanged.
 		if(totalPinsLabel != null && gameInfo.LastFrame() != null && gameInfo.LastFrame().throws.Count > 0)
 		{
-			int pinsThrown = gameInfo.LastFrame().throws[0].StartingPinLayout.MaxPinNumberAllowed;
+			int totalPins = gameInfo.LastFrame().throws[0].StartingPinLayout.MaxPinNumberAllowed;
 			// Singular only for exactly one pin: 1 gives "1 Pin", 0 gives "0 Pins", 3 gives "3
 			// Pins".
-			string pinsText = pinsThrown + " Pin";
-			if(pinsThrown != 1)
+			string pinsText = totalPins + " Pin";
+			if(totalPins != 1)
 			{
 				pinsText += "s";
 			}

@@ -27,9 +27,9 @@ public class MultiPlayerResultsUIController : ResultsUIController
 			if(_scorecardColours == null)
 			{
 				_scorecardColours = new List<Color>();
-				foreach(var anImage in scorecards)
+				foreach(var scorecard in scorecards)
 				{
-					_scorecardColours.Add(anImage.GetComponent<Image>().color);
+					_scorecardColours.Add(scorecard.GetComponent<Image>().color);
 				}
 			}
 			return _scorecardColours;
