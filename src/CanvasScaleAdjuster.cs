@@ -27,27 +27,27 @@ public class CanvasScaleAdjuster : MonoBehaviour
 		// need to be aware of this global change and take it into account.
 		if (RequiresAdjustment)
 		{
-			CanvasScaler cs = GetComponent<CanvasScaler>();
-			Canvas c = GetComponent<Canvas>();
+			CanvasScaler scaler = GetComponent<CanvasScaler>();
+			Canvas canvas = GetComponent<Canvas>();
 
 			// Example with factor 1.5: a reference of 1136x640 becomes 1704x960, so the UI is
 			// drawn at two thirds of its size.
-			cs.referenceResolution *= tabletScaleFactor;
+			scaler.referenceResolution *= tabletScaleFactor;
 			// Awake applies this once; enabling the canvas again does not scale it twice.
-			c.scaleFactor /= tabletScaleFactor;
+			canvas.scaleFactor /= tabletScaleFactor;
 		}
 	}
 
 	void OnEnable()
 	{
-		CanvasScaler cs = GetComponent<CanvasScaler>();
-		if (cs != null)
+		CanvasScaler scaler = GetComponent<CanvasScaler>();
+		if (scaler != null)
 		{
 			// In landscape the scaler matches height, and in portrait it matches width.
 			if (Screen.width > Screen.height)
-				cs.matchWidthOrHeight = 1f;
+				scaler.matchWidthOrHeight = 1f;
 			else
-				cs.matchWidthOrHeight = 0f;
+				scaler.matchWidthOrHeight = 0f;
 		}
 	}
 

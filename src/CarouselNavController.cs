@@ -95,13 +95,13 @@ public class CarouselNavController : MonoBehaviour {
 
 	public void NavigateToCarousel (eCarouselStageID newCarouselID, int itemIndex = -1) {
 		// The stage id doubles as an index into carousels, so the enum order must match the array.
-		var c = carousels[(int)newCarouselID];
+		var carousel = carousels[(int)newCarouselID];
 
-		if (NavStack.TopCarousel != c) {
-			if (NavStack.ContainsCarousel(c)) {
-				NavStack.PopToCarousel(c);
+		if (NavStack.TopCarousel != carousel) {
+			if (NavStack.ContainsCarousel(carousel)) {
+				NavStack.PopToCarousel(carousel);
 			} else {
-				NavStack.Push(c);
+				NavStack.Push(carousel);
 			}
 
 			// A carousel that was just revealed jumps straight to the item; one already on top
@@ -115,8 +115,8 @@ public class CarouselNavController : MonoBehaviour {
 	}
 
 	public void ShowCarouselAsRoot (eCarouselStageID newCarouselID, int itemIndex = -1) {
-		var c = carousels[(int)newCarouselID];
-		NavStack.SetStack(new Carousel[] { c });
+		var carousel = carousels[(int)newCarouselID];
+		NavStack.SetStack(new Carousel[] { carousel });
 
 		if (itemIndex != -1) {
 			NavStack.TopCarousel.SelectChild(itemIndex, animated: false);
