@@ -263,8 +263,8 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		}
 
 		if (animated) {
-			float dist = scrollPosition + ShortestDistanceToChildIndex(childIndex, scrollPosition);
-			AnimateToScrollPosition(dist);
+			float newPos = scrollPosition + ShortestDistanceToChildIndex(childIndex, scrollPosition);
+			AnimateToScrollPosition(newPos);
 		} else {
 			ResetInput();
 			// Setting the position directly places the selection exactly on an integer.
@@ -560,8 +560,7 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 			get {
 				float deltaTime = finishTimeStamp - startTimeStamp;
 				float deltaPos = finishXPos - startXPos;
-				float vel = deltaPos / deltaTime;
-				return vel;
+				return deltaPos / deltaTime;
 			}
 		}
 	}
