@@ -805,7 +805,7 @@ public class IconAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, ITVMenuHand
 			
 			// The model is re-parented under the dialog's icon root with its layer, so it is
 			// removed along with the dialog and drawn by the icon camera.
-			var modelObject = (GameObject)GameObject.Instantiate(config.iconModel);
+			var modelObject = GameObject.Instantiate(config.iconModel);
 			var iconRootObject = alertBox.iconRootObject;
 			modelObject.transform.SetParent(iconRootObject.transform, false);
 			iconRootObject.SetChildrensLayer(iconRootObject.layer);
@@ -824,7 +824,7 @@ public class IconAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, ITVMenuHand
 			alertBox.completionCallback = completionCallback;
 
 			var locationConfig = config.location.LoadConfig();
-			var modelObject = (GameObject)GameObject.Instantiate(locationConfig.iconModel);
+			var modelObject = GameObject.Instantiate(locationConfig.iconModel);
 			var iconRootObject = alertBox.iconRootObject;
 			modelObject.transform.SetParent(iconRootObject.transform, false);
 			// The tournament icon sets no camera target, unlike ShowTrophy.

@@ -59,7 +59,7 @@ public class StrikeButton : MonoBehaviour, ISelectHandler, IDeselectHandler, ISu
 			{
 				GameObject prefab = (GameObject)Resources.Load("Prefabs/Selection Marker");
 
-				_selectionMarker = Instantiate(prefab) as GameObject;
+				_selectionMarker = Instantiate(prefab);
 				_selectionMarker.name = string.Format("{0} Selection Marker", name);
 				
 				RectTransform rectTransform = selectionMarker.GetComponent<RectTransform>();
@@ -83,9 +83,9 @@ public class StrikeButton : MonoBehaviour, ISelectHandler, IDeselectHandler, ISu
                 {
 					// Scales the marker to the button height measured against the sprite height;
 					// image.sprite must be set.
-					float s = buttonTransform.sizeDelta.y / image.sprite.rect.height;
+					float scale = buttonTransform.sizeDelta.y / image.sprite.rect.height;
 					_selectionMarker.transform.localScale = 
-							new Vector3(s, s, 1f);
+							new Vector3(scale, scale, 1f);
 				}
 
 				Vector2 size = buttonTransform.sizeDelta;

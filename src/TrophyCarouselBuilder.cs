@@ -28,7 +28,7 @@ public class TrophyCarouselBuilder : MonoBehaviour
 				continue;
 			}
 			
-			GameObject newObject = Instantiate(templateObject) as GameObject;
+			GameObject newObject = Instantiate(templateObject);
 			newObject.transform.SetParent(transform, false);
 			
 			newObject.name = requiredTrophyID.ToString();
@@ -47,7 +47,7 @@ public class TrophyCarouselBuilder : MonoBehaviour
 			}
 			
 			// Build the new icon model
-			GameObject newModel = Instantiate(trophyConfig.iconModel) as GameObject;
+			GameObject newModel = Instantiate(trophyConfig.iconModel);
 			GameObject modelParent = trophyItem.iconRootObject;
 			newModel.transform.SetParent(modelParent.transform, false);
 			// Relayers every child, so the new model renders on the icon root's layer.
