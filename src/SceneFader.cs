@@ -48,11 +48,11 @@ public static class SceneFader
 	{
 		if (overlay == null)
 		{
-			GameObject obj = new GameObject("SceneFader");
-			UnityEngine.Object.DontDestroyOnLoad(obj);
-			obj.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
-			obj.AddComponent<CanvasGroup>().alpha = 1f;
-			overlay = obj.AddComponent<SceneFaderOverlay>();
+			GameObject overlayObject = new GameObject("SceneFader");
+			UnityEngine.Object.DontDestroyOnLoad(overlayObject);
+			overlayObject.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+			overlayObject.AddComponent<CanvasGroup>().alpha = 1f;
+			overlay = overlayObject.AddComponent<SceneFaderOverlay>();
 		}
 		return overlay;
 	}
