@@ -16,9 +16,9 @@ namespace QUAVITO
       return Mathf.Ceil(dpSize * DPToPixel);
     }
 
-    public static float ConvertPixelToDP(float dpSize)
+    public static float ConvertPixelToDP(float pixelSize)
     {
-      return Mathf.Ceil(dpSize * PixelToDP);
+      return Mathf.Ceil(pixelSize * PixelToDP);
     }
 
     public static Vector2 PhysicalDimsInInches()
