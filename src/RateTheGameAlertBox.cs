@@ -42,13 +42,11 @@ public class RateTheGameAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, ITVM
 				string datePref = PlayerPrefs.GetString(kPromptDateKey);
 				// Stored as the DateTime.ToBinary value written as a decimal string;
 				// Convert.ToInt64 throws if the stored text is not a number.
-				long tempBinary = Convert.ToInt64(datePref);
-				return DateTime.FromBinary(tempBinary);
+				return DateTime.FromBinary(Convert.ToInt64(datePref));
 			}
 			set 
 			{
-				DateTime dateToStore = value;
-				PlayerPrefs.SetString(kPromptDateKey, dateToStore.ToBinary().ToString());
+				PlayerPrefs.SetString(kPromptDateKey, value.ToBinary().ToString());
 				PlayerPrefs.Save();
 			}
 		}
@@ -83,7 +81,7 @@ public class RateTheGameAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, ITVM
 					var framesToClear = matchState.TotalFrames;
 					var framesCleared = (float)info.LastGame.TotalFramesCleared();
 					// For example, 7 of 10 frames cleared gives 0.7, which qualifies.
-					var clearedLevelPercent = (framesCleared / (float)framesToClear);
+					var clearedLevelPercent = (framesCleared / framesToClear);
 					return (clearedLevelPercent >= 0.7f);
 					
 				default:
