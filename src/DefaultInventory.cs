@@ -9,8 +9,7 @@ public class DefaultInventory : Inventory
 	static HashSet<string> ownedByDefaultItemIds = GetOwnedByDefaultItems();
 	private static HashSet<string> GetOwnedByDefaultItems()
 	{
-		var o = new HashSet<string>();
-		return o;
+		return new HashSet<string>();
 	}
 	
 	public static bool isOwnedByDefault(string id)
