@@ -179,16 +179,15 @@ public class CloudScript
     /// </summary>
     private static List<StatisticValue> ExtractStatistics(string name, JsonObject json)
     {
-        object obj;
-        if (!json.TryGetValue(name, out obj))
+        object statsValue;
+        if (!json.TryGetValue(name, out statsValue))
         {
             Debug.LogWarningFormat("Failed to find stats for name '{0}'", name );
             return null;
         }
 
-        string serializedJson = JsonWrapper.SerializeObject(obj);
-        var list = JsonWrapper.DeserializeObject<List<StatisticValue>>(serializedJson);
-        return list;
+        string serializedJson = JsonWrapper.SerializeObject(statsValue);
+        return JsonWrapper.DeserializeObject<List<StatisticValue>>(serializedJson);
     }
 
     /// <summary>
