@@ -33,40 +33,39 @@ public class OnlineBowlerCamera : StrikeCamera
 		cam.fieldOfView = 40.0f;
 		
 		// Slerp between the start and finish rotations built from Euler angles.
-		Vector3 startRotation = Vector3.zero;
-		Vector3 finishRotation = new Vector3(6.5f, 4.8f, 0);
+		Vector3 startPosition = Vector3.zero;
+		Vector3 startAngles = new Vector3(6.5f, 4.8f, 0);
 		
-		// Despite the names, startRotation holds the start position and finishRotation holds Euler
-		// angles.
+		// The camera starts level with the opposite bowler, just off to one side.
 		Transform oppositeBowler = targetBowler.transform.parent;
 		
-		startRotation.x = oppositeBowler.position.x;
+		startPosition.x = oppositeBowler.position.x;
 		
 		// Offsets 0.4 to the side away from this camera's parent and mirrors the yaw, so the view
 		// angles in toward the lane.
-		if(transform.parent.position.x < startRotation.x)
+		if(transform.parent.position.x < startPosition.x)
 		{
-			startRotation.x -= 0.4f;
+			startPosition.x -= 0.4f;
 		}
 		else
 		{
-			startRotation.x += 0.4f;
-			finishRotation.y *= -1;
+			startPosition.x += 0.4f;
+			startAngles.y *= -1;
 		}
 		
-		startRotation.y = 0.85f;
-		startRotation.z = -12.6f;
+		startPosition.y = 0.85f;
+		startPosition.z = -12.6f;
 		
-		Vector3 finishPosition = startRotation;
+		Vector3 finishPosition = startPosition;
 		// The finish position is always 10 units further down the lane than the start.
 		finishPosition.z += 10.0f;
 		
-		Vector3 finishTranslation = finishRotation;
-		finishTranslation.y = 0.0f;
+		Vector3 finishAngles = startAngles;
+		finishAngles.y = 0.0f;
 		
-		transform.position = Vector3.Lerp(startRotation, finishPosition, weight);
+		transform.position = Vector3.Lerp(startPosition, finishPosition, weight);
 		// Slerps from yaw ±4.8 to no yaw while pitch stays at 6.5.
-		transform.localRotation = Quaternion.Slerp(Quaternion.Euler(finishRotation),
-		                                           Quaternion.Euler(finishTranslation), weight);
+		transform.localRotation = Quaternion.Slerp(Quaternion.Euler(startAngles),
+		                                           Quaternion.Euler(finishAngles), weight);
 	}
 }
