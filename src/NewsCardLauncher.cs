@@ -30,10 +30,9 @@ public class NewsCardLauncher : MonoBehaviour
         {
             if (PlayerPrefs.HasKey(firstCheckDateKey))
             {
-                var str = PlayerPrefs.GetString(firstCheckDateKey);
+                var storedDate = PlayerPrefs.GetString(firstCheckDateKey);
                 System.DateTime result = System.DateTime.Now; 
-                var ret = System.DateTime.TryParse(str,out result);
-                if (ret)
+                if (System.DateTime.TryParse(storedDate,out result))
                 {
 
                     return result;
