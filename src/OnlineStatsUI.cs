@@ -63,8 +63,8 @@ public class OnlineStatsUI : MonoBehaviour {
 		
 		if (scorePercent >= 0) {
 			// Rate is a 0..1 fraction floored to a whole percent, e.g. 0.678 shows 67.
-			float level = Mathf.FloorToInt(scorePercent * 100.0f);
-			label.text = string.Format("{0}", level);
+			float percent = Mathf.FloorToInt(scorePercent * 100.0f);
+			label.text = string.Format("{0}", percent);
 		} else {
 			label.text = string.Empty;
 		}
