@@ -432,8 +432,7 @@ public class OnlineMatchUpAlertBox : MonoBehaviour, IAlertBoxAnimationTarget, IT
         }
 
         Configure();
-        string errorMsg;
-        errorMsg = string.Format("{0}\nPlease check your internet connection and try again", cause.ToString());
+        string errorMsg = string.Format("{0}\nPlease check your internet connection and try again", cause.ToString());
         StandardAlertBox.ShowError("Failed to Connect", errorMsg,"Exit", null, (alertbox, buttonIndex) => 
         {
             Dismiss();
