@@ -26,19 +26,19 @@ namespace QUAVITO.Admob {
                 if (_instance == null) {
                     _instance = GameObject.FindObjectOfType<AdmobController>();
                     if (_instance == null) {
-                        GameObject obj = new GameObject ("AdmobController");
-                        _instance = obj.AddComponent<AdmobController> ();
+                        GameObject controllerObject = new GameObject ("AdmobController");
+                        _instance = controllerObject.AddComponent<AdmobController> ();
 
                         DontDestroyOnLoad (_instance.gameObject);
 
-                        Canvas myCanvas = obj.AddComponent<Canvas> ();
+                        Canvas myCanvas = controllerObject.AddComponent<Canvas> ();
                         myCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
 
                         GameObject background = new GameObject ("Background");
                         RawImage bgGraphic = background.AddComponent<RawImage> ();
                         bgGraphic.color = Color.black;
                         bgGraphic.raycastTarget = false;
-                        background.transform.SetParent (obj.transform);
+                        background.transform.SetParent (controllerObject.transform);
 
                         RectTransform rt = background.GetComponent<RectTransform> ();
                         rt.anchorMin = new Vector2 (0, 0.5f);
@@ -299,20 +299,11 @@ namespace QUAVITO.Admob {
 			get {
 				string text = PlayerPrefs.GetString(InterstitialAdDisplayDateKey);
 
-				long _lvalue = Convert.ToInt64(text);
-				DateTime date = DateTime.FromBinary(_lvalue);
-
-				return date;
+				return DateTime.FromBinary(Convert.ToInt64(text));
 			}
 
 			set {
-				DateTime date = (DateTime)value;
-				string key = InterstitialAdDisplayDateKey;
-				long _lvalue2 = date.ToBinary();
-
-				string _data = _lvalue2.ToString();
-
-				PlayerPrefs.SetString(key, _data);
+				PlayerPrefs.SetString(InterstitialAdDisplayDateKey, value.ToBinary().ToString());
 				PlayerPrefs.Save();
 			}
         }
@@ -593,17 +584,17 @@ namespace QUAVITO.Admob {
         void RewardBasedVideoRewarded (object sender, Reward reward) {
             AdmobDebugLog (LogType.Log, "RewardBasedVideoRewarded(), Reward = " + reward.Amount + " " + reward.Type);
 
-            Reward r = new Reward ();
-            r.Type = reward.Type;
-            r.Amount = reward.Amount;
+            Reward rewardCopy = new Reward ();
+            rewardCopy.Type = reward.Type;
+            rewardCopy.Amount = reward.Amount;
 
             if (_lastVideoReward != null) {
                 lock (_lastVideoReward) {
-                    _lastVideoReward = r;
+                    _lastVideoReward = rewardCopy;
                 }
             }
             else {
-                _lastVideoReward = r;
+                _lastVideoReward = rewardCopy;
             }
 
             ExecuteOnMainThread (Process_RewardBasedVideoRewarded);
