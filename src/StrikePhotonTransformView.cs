@@ -136,10 +136,10 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
             }
             else
             {
-                float tempSpeed = speed * Time.fixedDeltaTime;
-                if (!float.IsNaN(tempSpeed) && tempSpeed > float.Epsilon)
+                float maxStep = speed * Time.fixedDeltaTime;
+                if (!float.IsNaN(maxStep) && maxStep > float.Epsilon)
                 {
-                    this.transform.position = Vector3.MoveTowards(this.transform.position, this.newPos, tempSpeed);
+                    this.transform.position = Vector3.MoveTowards(this.transform.position, this.newPos, maxStep);
                 }
                 else
                 {
@@ -164,8 +164,7 @@ public class StrikePhotonTransformView : Photon.MonoBehaviour, IPunObservable
                 float timeDiff = (float)(newTimeStamp - prevTimeStamp);
                 if (timeDiff < 2.0f) // censor if they wait too long between packets after a disconnect.
                 {
-                    var val = lerptime / timeDiff;
-                    this.transform.rotation = Quaternion.Slerp(prevRot, newRot, val);
+                    this.transform.rotation = Quaternion.Slerp(prevRot, newRot, lerptime / timeDiff);
                     return;
                 }
                 transform.rotation = newRot;
