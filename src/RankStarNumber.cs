@@ -13,7 +13,7 @@ public class RankStarNumber : MonoBehaviour
 	{
 		GameObject prefab = Resources.Load("stars/star_number_" + number, typeof(GameObject)) as GameObject;
 		
-		GameObject newModel = Instantiate(prefab) as GameObject;
+		GameObject newModel = Instantiate(prefab);
 		ReplaceModel(numberObject, newModel);
 		numberObject = newModel;
 	}
