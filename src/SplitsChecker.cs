@@ -112,9 +112,9 @@ public class SplitsChecker
 
 		// The indexer throws if this key is missing from the plist, so the null check only catches
 		// a null value stored under the key.
-		PinLayout tenSevenSplitName = splitLayouts["The 7-10 Split!"]; // The 7-10 split
+		PinLayout sevenTenSplitLayout = splitLayouts["The 7-10 Split!"]; // The 7-10 split
 
-		if ( tenSevenSplitName == null )
+		if ( sevenTenSplitLayout == null )
 
 		{
 
@@ -126,7 +126,7 @@ public class SplitsChecker
 
 		
 
-		return pinLayout.NumberEquals ( tenSevenSplitName );
+		return pinLayout.NumberEquals ( sevenTenSplitLayout );
 
 	}
 
