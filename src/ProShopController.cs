@@ -95,8 +95,8 @@ public class ProShopController : MonoBehaviour
     /// </summary>
     private void ConfigureCarouselItemsVisibility(Carousel carousel)
     {
-        var secondaryProfile = ProfileManager.mainProfile;
-        if (secondaryProfile == null)
+        var mainProfile = ProfileManager.mainProfile;
+        if (mainProfile == null)
             return;
 
         int    itemCount = 0;
@@ -142,7 +142,7 @@ public class ProShopController : MonoBehaviour
             {
                 MonoBehaviour behaviour = carouselItem as MonoBehaviour;
                 if (behaviour != null)
-                    behaviour.gameObject.SetActive(carouselItem.ItemID.IsAvailableForProfile(secondaryProfile));
+                    behaviour.gameObject.SetActive(carouselItem.ItemID.IsAvailableForProfile(mainProfile));
             }
         }
         // The active children have just changed, so the carousel's cached list has to be rebuilt.
