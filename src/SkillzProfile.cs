@@ -11,8 +11,7 @@ public class SkillzProfile : iProfile
 	public static SkillzProfile CreateProfile()
     {
 		SkillzProfile profile = new SkillzProfile();
-		eBallID nextBall = eBallID.eSports_RedRocket;
-		profile.ballIDs = new eBallID[1] { nextBall };
+		profile.ballIDs = new eBallID[1] { eBallID.eSports_RedRocket };
         return profile;
     }
 
