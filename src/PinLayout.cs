@@ -43,13 +43,13 @@ public class PinLayout : Serializable
             return;
         }
 
-        foreach (string descripiton in descriptions)
+        foreach (string description in descriptions)
         {
-            if (descripiton.Length == 0)
+            if (description.Length == 0)
             {
                 continue;
             }
-            PinNumber pin = new PinNumber(descripiton);
+            PinNumber pin = new PinNumber(description);
             _pinNumbers.Add(pin);
         }
         _pinNumbers.Sort();
@@ -144,7 +144,7 @@ public class PinLayout : Serializable
         }
     }
 
-    private static readonly byte[] serialBytes = new byte[2];
+    private static readonly byte[] serialBytes = new byte[serialBytesSize];
 
     /// <summary>
     /// The shared buffer is locked so concurrent calls cannot overwrite each other's bytes. Returns
@@ -159,8 +159,8 @@ public class PinLayout : Serializable
         {
             serialBytes[0] = (byte)value.maxPinNumberAllowed;
             serialBytes[1] = (byte)value._pinNumbers.Count;
-            outStream.Write(serialBytes, 0, 2);
-            i += 2;
+            outStream.Write(serialBytes, 0, serialBytesSize);
+            i += serialBytesSize;
 
             foreach (PinNumber pinNumber in value._pinNumbers)
             {
@@ -177,7 +177,7 @@ public class PinLayout : Serializable
 
         lock (serialBytes)
         {
-            inStream.Read(serialBytes, 0, 2);
+            inStream.Read(serialBytes, 0, serialBytesSize);
 
             value.maxPinNumberAllowed = serialBytes[0];
             // Pin count comes from the stream; each pin then takes its own 2 bytes.
@@ -291,9 +291,9 @@ public class PinLayout : Serializable
         HashSet<PinNumber> s1 = new HashSet<PinNumber>(_pinNumbers);
         HashSet<PinNumber> s2 = new HashSet<PinNumber>(otherPinLayout._pinNumbers);
 
-        IEnumerable<PinNumber> itsTheSameThru = s1.Except(s2);
+        IEnumerable<PinNumber> difference = s1.Except(s2);
 
-        return new PinLayout(itsTheSameThru.ToList(), maxPinNumberAllowed);
+        return new PinLayout(difference.ToList(), maxPinNumberAllowed);
     }
 
     public PinLayout Intersect(PinLayout otherPinLayout)
@@ -306,9 +306,9 @@ public class PinLayout : Serializable
         HashSet<PinNumber> s1 = new HashSet<PinNumber>(_pinNumbers);
         HashSet<PinNumber> s2 = new HashSet<PinNumber>(otherPinLayout._pinNumbers);
 
-        IEnumerable<PinNumber> itsTheSameThru = s1.Intersect(s2);
+        IEnumerable<PinNumber> common = s1.Intersect(s2);
 
-        return new PinLayout(itsTheSameThru.ToList(), maxPinNumberAllowed);
+        return new PinLayout(common.ToList(), maxPinNumberAllowed);
     }
 
     /**

@@ -112,7 +112,7 @@ namespace Strike
             _number = (int)reader.ReadBits(8);
         }
 
-        private static readonly byte[] serialBytes = new byte[2];
+        private static readonly byte[] serialBytes = new byte[serialBytesSize];
 
         /// <summary>
         /// Always exactly 2 bytes, type then number, matching PhotonDeserialize.
@@ -125,10 +125,10 @@ namespace Strike
             {
                 serialBytes[0] = (byte)pinNumber.type;
                 serialBytes[1] = (byte)pinNumber.number;
-                outStream.Write(serialBytes, 0, 2);
+                outStream.Write(serialBytes, 0, serialBytesSize);
             }
 
-            return 2;
+            return serialBytesSize;
         }
 
         public static object PhotonDeserialize(ExitGames.Client.Photon.StreamBuffer inStream, short length)
@@ -136,7 +136,7 @@ namespace Strike
             PinNumber pinNumber = new PinNumber();
             lock (serialBytes)
             {
-                inStream.Read(serialBytes, 0, 2);
+                inStream.Read(serialBytes, 0, serialBytesSize);
 
                 pinNumber._type = (ePinType) serialBytes[0];
                 pinNumber._number = serialBytes[1];
