@@ -27,10 +27,10 @@ public class PinLayoutIndicator : MonoBehaviour {
 	}
 	
 	void Awake() {
-		Image rectTransform 	= GetComponent<Image>();
+		Image background 	= GetComponent<Image>();
 		// Only the background is hidden; the object still provides the layout rect for the pin
 		// icons.
-		rectTransform.color		= Color.clear;
+		background.color		= Color.clear;
 	}
 	
 	void BuildIcons(int total) {

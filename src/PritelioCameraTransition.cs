@@ -60,10 +60,10 @@ public class PritelioCameraTransition : MonoBehaviour
 
         // This component now owns the texture and frees it in OnDestroy. Start runs later than
         // this call, so handlers added to transitionStartEvent right after Execute still fire.
-        PritelioCameraTransition cameraBlur = destinationCamera.gameObject.AddComponent<PritelioCameraTransition>();
-        cameraBlur.sourceRenderTexture = renderTexture;
-        cameraBlur.duration = duration;
-        return cameraBlur;
+        PritelioCameraTransition transition = destinationCamera.gameObject.AddComponent<PritelioCameraTransition>();
+        transition.sourceRenderTexture = renderTexture;
+        transition.duration = duration;
+        return transition;
     }
 
     private void Awake()
