@@ -50,7 +50,7 @@ public class Progression : iProgression, DictionaryArchivable
 		}
 		public bool ContainsTrophy(eTrophy trophy)
 		{
-			return data.ContainsKey(KeyString(trophy).ToString());
+			return data.ContainsKey(KeyString(trophy));
 		}
 	}
 	[Serializable]
@@ -66,7 +66,7 @@ public class Progression : iProgression, DictionaryArchivable
 		}
 		public bool ContainsAchievement(eAchievement achievement)
 		{
-			return data.ContainsKey(KeyString(achievement).ToString());
+			return data.ContainsKey(KeyString(achievement));
 		}
 	}
 

@@ -18,8 +18,6 @@ public static class RandomFromDistributionExtension
       x = 0.5f - x;
     }
     x += 0.5f;
-    float range = Mathf.Lerp(min, max, x);
-
-    return range;
+    return Mathf.Lerp(min, max, x);
   }
 }

@@ -96,7 +96,7 @@ public class RobotPlayer : PlayerController
         rawLinearVelocity.y = Mathf.Max(0.1f, rawLinearVelocity.y);
         rawLinearVelocity.Normalize();
 
-        var linearVelocity = rawLinearVelocity * (float)throwSpeed;
+        var linearVelocity = rawLinearVelocity * throwSpeed;
 
         // Spin Velocity
         var angularSpin = (spinSpeedRPM / 60f) * (2f * Mathf.PI);
