@@ -240,7 +240,7 @@ public class ActionReplayRecorder
 
 			ActionReplaySequence.DataRange dataRange = sequence.keyFrameDataSuppliers[arObject.Identifier()];
 
-			frameWriter.Seek( (int)dataRange.location, SeekOrigin.Begin );
+			frameWriter.Seek( dataRange.location, SeekOrigin.Begin );
 
 			arObject.WriteActionReplayFrameData ( frameWriter );
 

@@ -44,8 +44,7 @@ namespace QUAVITO.ActionReplay {
         HashSet<string> _sfxIdentifiers;
 
 		public ActionReplaySequence (float MaxDuration) {
-			Guid guid = Guid.NewGuid ();
-			this.guid = guid.ToString ();
+			this.guid = Guid.NewGuid ().ToString ();
 			maxDuration = MaxDuration;
 		}
 
@@ -108,7 +107,7 @@ namespace QUAVITO.ActionReplay {
             // Guesses the bracketing pair by assuming evenly spaced frames: 11 frames over 5s at
             // 2.5s gives index 5, then the loops walk to the true pair.
             float t = timeInterval / Duration;
-            float range = (float)(keyFrames.Count-1);
+            float range = keyFrames.Count-1;
             
             float frameNum = range * t;
 
