@@ -44,33 +44,33 @@ public class TargetObjectCamera : MonoBehaviour {
 
     void FocusOnGameObject(GameObject gameObject)
     {
-        Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
+        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
         // With no renderers, configuredObject stays unset, so Update retries every frame.
-        if (rs.Length == 0)
+        if (renderers.Length == 0)
             return;
         // Seed from the first renderer, because a default Bounds would pull the world origin into
         // the box.
-        Bounds bounds = rs[0].bounds;
-        foreach (Renderer r in rs)
+        Bounds bounds = renderers[0].bounds;
+        foreach (Renderer renderer in renderers)
         {
-            bounds.Encapsulate (r.bounds);
+            bounds.Encapsulate (renderer.bounds);
         }
-        Vector3 c = bounds.center;
+        Vector3 center = bounds.center;
         if (!xAxis)
         {
-            c.x = 0;
+            center.x = 0;
         }
         if (!yAxis)
         {
-            c.y = 0;
+            center.y = 0;
         }
         if (!zAxis)
         {
-            c.z = 0;
+            center.z = 0;
         }
-        c += offset;
+        center += offset;
 
-        bounds.center = c;
+        bounds.center = center;
 
         cam.transform.LookAt(bounds.center, Vector3.up);
         Vector3 size = bounds.extents;

@@ -494,8 +494,8 @@ public class TouchPlayerController : PlayerController
 			Vector3 dir1 = armEnd - startSwingInput.position;
 			Vector3 dir2 = armEnd - endSwingInput.position;
 
-			float dist1 = Vector3.Dot( dir1, dir2 ) / (ArmLength()*ArmLength());
-			float theta = Mathf.Acos( dist1 );
+			float cosTheta = Vector3.Dot( dir1, dir2 ) / (ArmLength()*ArmLength());
+			float theta = Mathf.Acos( cosTheta );
 			float distance = theta * ArmLength();
 
 			// From real life, you can throw a bowing ball around 30 mph
