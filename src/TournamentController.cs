@@ -116,13 +116,13 @@ public	class TournamentController : MonoBehaviour
 		if (_instance != null)
 			DestroyInstance();
         
-        GameObject MyGameObject = new GameObject("Tournament Controller");
-		MyGameObject.tag = "TournamentController";
-		_instance = MyGameObject.AddComponent<TournamentController>();
+        GameObject controllerObject = new GameObject("Tournament Controller");
+		controllerObject.tag = "TournamentController";
+		_instance = controllerObject.AddComponent<TournamentController>();
 		_instance.config = newConfig;
 
 		// Survives scene loads because every launch path below reloads the location scene.
-		DontDestroyOnLoad(MyGameObject);
+		DontDestroyOnLoad(controllerObject);
 	}
 
 	public static void DestroyInstance()
@@ -328,10 +328,9 @@ public	class TournamentController : MonoBehaviour
 		if (matchState.profiles[0] != ProfileManager.mainProfile)
 			return;
 
-		// Autosaves are throttled to once every 30 seconds after the last save, despite the
-		// variable name.
-		DateTime sixtySecondsFromLastSave = AutoSave.Instance.saveDate.AddSeconds(30);
-		if (sixtySecondsFromLastSave > DateTime.Now)
+		// Autosaves are throttled to once every 30 seconds after the last save.
+		DateTime thirtySecondsFromLastSave = AutoSave.Instance.saveDate.AddSeconds(30);
+		if (thirtySecondsFromLastSave > DateTime.Now)
 			return;
 
 		AutoSave.Instance.SetTournamentAutosave(config.identifier, Utility.SerializeToString(state));
