@@ -146,7 +146,7 @@ public class PlayerFrameInfo : Serializable
 		PlayerThrowInfo throwInfo = throws[throwNumberInFrame-1];
 
 		// When the throw isn't done we don't show anything
-		if (GameRulesJudicator.PointsForThrow(throwInfo) == -1)
+		if (GameRulesJudicator.PointsForThrow(throwInfo) == GameRulesJudicator.SCORE_NOT_SET)
 			return string.Empty;
 
 		if (throwInfo.AreAllPinsToppled())
@@ -262,7 +262,7 @@ public class PlayerGameInfo : Serializable
 		writer.WriteBits((ulong)totalAttemptsRemaining, 4);
 		writer.WriteBits((ulong)totalContinuesRemaining, 4);
 
-		// A game which hasn't doesn't have its list of frions initiated
+		// A game which hasn't started doesn't have its list of frames initiated
 		writer.WriteBits(_frames == null ? 0UL : (ulong)_frames.Count, 8);
 
 		if (_frames != null)
@@ -549,7 +549,7 @@ public class PlayerMatchInfo : Serializable
 
 		PlayerMatchInfo matchInfo = (PlayerMatchInfo)customObject;
 
-		outStream.WriteByte((byte)(int)matchInfo.result);
+		outStream.WriteByte((byte)matchInfo.result);
 		++serializedLength;
 
 		outStream.WriteByte((byte)(matchInfo.isNewHighScore ? 1 : 0));
