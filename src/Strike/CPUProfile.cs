@@ -10,13 +10,13 @@ namespace Strike
 		/// Returns null for any ID with no entry in configAssetPaths; the path is relative to a
 		/// Resources folder.
 		/// </summary>
-		public static CPUProfile LoadConfig(this eCPUProfileID p)
+		public static CPUProfile LoadConfig(this eCPUProfileID profileID)
 		{
-			if(configAssetPaths.ContainsKey(p) == false) {
+			if(configAssetPaths.ContainsKey(profileID) == false) {
 				return null;
 			}
 			
-			return Resources.Load<CPUProfile>(configAssetPaths[p]);
+			return Resources.Load<CPUProfile>(configAssetPaths[profileID]);
 		}
 		
 		static Dictionary<eCPUProfileID, string> configAssetPaths = new Dictionary<eCPUProfileID, string>() {

@@ -9,14 +9,14 @@ namespace Strike
         /// Returns null for tournaments without a path or whose asset fails to load; otherwise a
         /// cloned copy.
         /// </summary>
-        public static TournamentConfig LoadConfig( this eTournament t )
+        public static TournamentConfig LoadConfig( this eTournament tournament )
         {
-            if( configAssetPaths.ContainsKey( t ) == false )
+            if( configAssetPaths.ContainsKey( tournament ) == false )
             {
                 return null;
             }
 
-            TournamentConfig asset = Resources.Load<TournamentConfig>( configAssetPaths[t] );
+            TournamentConfig asset = Resources.Load<TournamentConfig>( configAssetPaths[tournament] );
             if (asset == null)
             {
                 return null;
