@@ -458,7 +458,7 @@ public class TVPlayerController : PlayerController
         else
         {
             // Okay, slightly more complicated here
-            // The ball pitch angle is clamped above 0.8 on the Z axis, as in it233 must be pitched down
+            // The ball pitch angle is clamped above 0.8 on the Z axis, as in it must be pitched down
             // 75 degrees to be left of the player, or -75 degrees for a 'right' shot
             if (gravDir.z < 0.8f)
                 swingAngle *= -1;
