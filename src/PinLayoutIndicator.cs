@@ -40,7 +40,7 @@ public class PinLayoutIndicator : MonoBehaviour {
 		
 		// Pins are numbered from 1, and icon i is stored at index i-1.
 		for (int i=1; i<=total; i++) {
-			GameObject pinIcon 	= (GameObject) GameObject.Instantiate(pinIconPrefab);
+			GameObject pinIcon 	= GameObject.Instantiate(pinIconPrefab);
 			pinIcon.name 		= "Pin " + i;
 			
 			pinIcons[i-1] 		= pinIcon;
