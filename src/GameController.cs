@@ -221,6 +221,9 @@ public class GameController : MonoBehaviour
 			OnlineRematchHandler.SetWantsRematch(PhotonNetwork.player, false);
 			// Both players' results go under the same id, one of its own for each match of the room.
 			matchState.guid += "+";
+			// Incoming messages are paused while the alley reloads, as for the match-up, so none are handled before
+			// the game is ready.
+			PhotonNetwork.isMessageQueueRunning = false;
 			TournamentController.instance.RestartCurrentMatch();
 			return;
 		}

@@ -195,7 +195,12 @@ namespace Tests
 					other.Send(new JObject { ["op"] = "props", ["actor"] = 1, ["props"] = new JObject { ["WantsRematch"] = PhotonWire.Write(true) } });
 					Assert.True(RunUntil(() => GameObject.Find("RematchMsgLabel") != null && GameObject.Find("RematchMsgLabel").GetComponent<Text>().text == "Wants a rematch", 10f));
 					run.Tap("RematchButton");
-					Assert.True(RunUntil(() => Match.matchInfos[1].games.Count == 1 && Match.matchInfos[1].LastGame.frames.Count <= 1 && GameTests.Game.localUmpire.ActiveBowler != null, 30f), "no rematch");
+
+					// The other device restarts first: its new game's first frame arrives before this player's alley has reloaded.
+					Assert.True(RunUntil(() => Match.matchInfos[1].games.Count == 0, 5f), "the rematch did not begin");
+					other.matchInfo.games.Clear();
+					other.BowlGutterFrame();
+					Assert.True(RunUntil(() => Match.matchInfos[0].games.Count == 1 && Match.matchInfos[1].games.Count == 1 && Match.matchInfos[1].LastGame.frames.Count <= 1 && GameTests.Game.localUmpire.ActiveBowler != null, 30f), "no rematch");
 				}
 			});
 		}
